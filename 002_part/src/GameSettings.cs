@@ -1,0 +1,300 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityScript.Lang;
+
+/// <summary>
+/// Sets up a scene: sound volumes, the player profile, that level's scores and the settings file,
+/// all under Documents two levels above the data path.
+/// </summary>
+[Serializable]
+public class GameSettings : UnityEngine.MonoBehaviour
+{
+	public GameSettings()
+	{
+		this.level_index = 1;
+	}
+
+	public virtual void Awake()
+	{
+		// -1 is Unity's SleepTimeout.NeverSleep, so the screen never dims during play.
+		UnityEngine.Screen.sleepTimeout = -1;
+		GameSettings.isPaused = false;
+		GameSettings.ApplicationDir = UnityEngine.Application.dataPath;
+		GameSettings.actualLevel = this.level_index;
+		GameSettings.levelName = UnityEngine.Application.loadedLevelName;
+	}
+
+	public virtual void Start()
+	{
+		GamePoints.ScoreStored = false;
+		getName.getNameisDone = false;
+		GameSettings.isPaused = false;
+		UnityEngine.QualitySettings.currentLevel = UnityEngine.QualityLevel.Fast;
+		UnityEngine.AudioSource[] array = null;
+		array = (UnityEngine.AudioSource[])UnityEngine.Resources.FindObjectsOfTypeAll(typeof(UnityEngine.AudioSource));
+		foreach (UnityEngine.AudioSource audioSource in array)
+		{
+			// The music source is left out here, so soundVolume reaches only effect sources,
+			// scaled from 0-100 down to 0-1.
+			if (audioSource.name != "Music(Clone)")
+			{
+				audioSource.volume = GameSettings.soundVolume / 100f;
+			}
+		}
+		
+		string text = SaveLoadData.LoadDataFromFile(RuntimeServices.op_Addition(GameSettings.ApplicationDir, "/../../Documents"), "Player.dat");
+		string[] array2 = text.Split(new char[]
+		{
+			"|"[0]
+		});
+		// The profile is "|"-separated with the name at field 1, points at 3 and stars at 4. A
+		// present but short file throws on indexing.
+		if (!string.IsNullOrEmpty(text))
+		{
+			GamePoints.PlayerName = array2[1];
+			GamePoints.PlayerPoints = int.Parse(array2[3]);
+			GamePoints.PlayerStars = int.Parse(array2[4]);
+		}
+		
+		string text2 = SaveLoadData.LoadDataFromFile(RuntimeServices.op_Addition(GameSettings.ApplicationDir, "/../../Documents"), RuntimeServices.op_Addition(GamePoints.PlayerLevel, ".dat"));
+		string[] array3 = text2.Split(new char[]
+		{
+			"|"[0]
+		});
+		
+		// A level file needs at least 12 fields: scores at 1-10 and the player position at 11.
+		if (!string.IsNullOrEmpty(text2))
+		{
+			GamePoints.Hs1 = array3[1];
+			GamePoints.Hs2 = array3[2];
+			GamePoints.Hs3 = array3[3];
+			GamePoints.Hs4 = array3[4];
+			GamePoints.Hs5 = array3[5];
+			GamePoints.Hs6 = array3[6];
+			GamePoints.Hs7 = array3[7];
+			GamePoints.Hs8 = array3[8];
+			GamePoints.Hs9 = array3[9];
+			GamePoints.Hs10 = array3[10];
+			GamePoints.PlayerPosition = array3[11];
+		}
+		
+		string text3 = SaveLoadData.LoadDataFromFile(RuntimeServices.op_Addition(GameSettings.ApplicationDir, "/../../Documents"), "settings.ball");
+		// With no settings file, the current defaults are saved and then parsed back below, so the
+		// same path handles first run.
+		if (text3 == string.Empty)
+		{
+			this.SaveSettings();
+			text3 = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("ApplicationName=", GameSettings.ApplicationName), "|ApplicationVersion="), GameSettings.ApplicationVersion), "|soundOn="), (!GameSettings.soundOn) ? "false" : "true"), "|defCenter.x="), GameSettings.defCenter.x), "|defCenter.y="), GameSettings.defCenter.y), "|defCenter.z="), GameSettings.defCenter.z), "|sensitivity="), GameSettings.sensitivity), "|musicVolume="), GameSettings.musicVolume), "|soundVolume="), GameSettings.soundVolume), "|");
+		}
+		string[] array4 = text3.Split(new char[]
+		{
+			"|"[0]
+		});
+		string[] array5 = array4[0].Split(new char[]
+		{
+			"="[0]
+		});
+		// Values are read only if the file's name field matches this game. Otherwise the file is
+		// rewritten from defaults.
+		if (array5[1] == GameSettings.ApplicationName)
+		{
+			array5 = array4[2].Split(new char[]
+			{
+				"="[0]
+			});
+			GameSettings.soundOn = (array5[1] == "true");
+			// The later fields are optional, so older, shorter files still load and missing keys
+			// keep their current values.
+			if (array4.Length > 3)
+			{
+				array5 = array4[3].Split(new char[]
+				{
+					"="[0]
+				});
+				if (array5.Length > 1)
+				{
+					GameSettings.defCenter.x = UnityBuiltins.parseFloat(array5[1]);
+				}
+			}
+			if (array4.Length > 4)
+			{
+				array5 = array4[4].Split(new char[]
+				{
+					"="[0]
+				});
+				if (array5.Length > 1)
+				{
+					GameSettings.defCenter.y = UnityBuiltins.parseFloat(array5[1]);
+				}
+			}
+			if (array4.Length > 5)
+			{
+				array5 = array4[5].Split(new char[]
+				{
+					"="[0]
+				});
+				if (array5.Length > 1)
+				{
+					GameSettings.defCenter.z = UnityBuiltins.parseFloat(array5[1]);
+				}
+			}
+			if (array4.Length > 6)
+			{
+				array5 = array4[6].Split(new char[]
+				{
+					"="[0]
+				});
+				if (array5.Length > 1)
+				{
+					GameSettings.sensitivity = UnityBuiltins.parseFloat(array5[1]);
+				}
+			}
+			if (array4.Length > 7)
+			{
+				array5 = array4[7].Split(new char[]
+				{
+					"="[0]
+				});
+				if (array5.Length > 1)
+				{
+					GameSettings.musicVolume = UnityBuiltins.parseFloat(array5[1]);
+				}
+			}
+			if (array4.Length > 8)
+			{
+				array5 = array4[8].Split(new char[]
+				{
+					"="[0]
+				});
+				if (array5.Length > 1)
+				{
+					GameSettings.soundVolume = UnityBuiltins.parseFloat(array5[1]);
+				}
+			}
+		}
+		else
+		{
+			this.SaveSettings();
+			text3 = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("ApplicationName=", GameSettings.ApplicationName), "|ApplicationVersion="), GameSettings.ApplicationVersion), "|soundOn="), (!GameSettings.soundOn) ? "false" : "true"), "|defCenter.x="), GameSettings.defCenter.x), "|defCenter.y="), GameSettings.defCenter.y), "|defCenter.z="), GameSettings.defCenter.z), "|sensitivity="), GameSettings.sensitivity), "|musicVolume="), GameSettings.musicVolume), "|soundVolume="), GameSettings.soundVolume), "|");
+		}
+		UnityEngine.Time.timeScale = 1f;
+		// The control mode is derived after defCenter may have been replaced from the file.
+		this.SetControlID();
+	}
+
+	public virtual void SetControlID()
+	{
+		// Sorts the tilt calibration vector into a mode: z <= -0.7 gives 0, z >= 0.7 gives 2, and
+		// in between x <= -0.7 gives 1, otherwise 3.
+		if (GameSettings.defCenter.z <= -0.7f)
+		{
+			GameSettings.controlID = 0;
+		}
+		else if (GameSettings.defCenter.z <= 0.7f)
+		{
+			if (GameSettings.defCenter.x <= -0.7f)
+			{
+				GameSettings.controlID = 1;
+			}
+			else
+			{
+				GameSettings.controlID = 3;
+			}
+		}
+		else
+		{
+			GameSettings.controlID = 2;
+		}
+	}
+	
+	public virtual void Update()
+	{
+		// Other scripts set forceSave to request a save, and it is handled once per frame here.
+		if (GameSettings.forceSave)
+		{
+			this.SaveSettings();
+			this.SetControlID();
+			GameSettings.forceSave = false;
+		}
+	}
+
+	public virtual void SaveSettings()
+	{
+		// Field order must match the index-based reads in Start: name, version, soundOn, defCenter
+		// x/y/z, sensitivity, music, sound.
+		string str = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("ApplicationName=", GameSettings.ApplicationName), "|ApplicationVersion="), GameSettings.ApplicationVersion), "|soundOn="), (!GameSettings.soundOn) ? "false" : "true"), "|defCenter.x="), GameSettings.defCenter.x), "|defCenter.y="), GameSettings.defCenter.y), "|defCenter.z="), GameSettings.defCenter.z), "|sensitivity="), GameSettings.sensitivity), "|musicVolume="), GameSettings.musicVolume), "|soundVolume="), GameSettings.soundVolume), "|");
+		SaveLoadData.SaveDataToFile(RuntimeServices.op_Addition(GameSettings.ApplicationDir, "/../../Documents"), "settings.ball", str);
+	}
+
+	public virtual void Main()
+	{
+	}
+
+	[NonSerialized]
+	public static bool isPaused;
+
+	[NonSerialized]
+	public static int graphicsLevel;
+
+	[NonSerialized]
+	public static bool soundOn = true;
+
+	[NonSerialized]
+	public static int graphicsLevel_byUser = 5;
+
+	[NonSerialized]
+	public static string ApplicationName = "Ball3D";
+
+	[NonSerialized]
+	public static string ApplicationVersion = "v1.0";
+
+	[NonSerialized]
+	public static string ApplicationDir = string.Empty;
+
+	[NonSerialized]
+	public static bool forceSave;
+
+	public int level_index;
+
+	[NonSerialized]
+	public static int successLevel;
+
+	[NonSerialized]
+	public static int actualLevel;
+
+	[NonSerialized]
+	public static string levelName;
+
+	[NonSerialized]
+	public static float sensitivityX = 0.5f;
+
+	[NonSerialized]
+	public static float sensitivityY = 0.5f;
+
+	[NonSerialized]
+	public static bool TPSCameraControlAF = true;
+
+	[NonSerialized]
+	public static int controlID;
+
+	[NonSerialized]
+	public static UnityEngine.Vector3 defCenter = new UnityEngine.Vector3(0f, 0f, -1f);
+
+	[NonSerialized]
+	public static bool tryToLoginAppstore;
+
+	[NonSerialized]
+	public static bool tryToLoginGameCenter;
+
+	[NonSerialized]
+	public static float musicVolume = 65f;
+
+	[NonSerialized]
+	public static float soundVolume = 100f;
+
+	[NonSerialized]
+	public static float sensitivity = 100f;
+	
+	[NonSerialized]
+	public static float soundVolume2 = 40f;
+}

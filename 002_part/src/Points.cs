@@ -1,0 +1,29 @@
+using System;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class Points : MonoBehaviour
+{
+    public UnityScript.Lang.Array theColor;
+
+    public Color TextColor;
+
+    public Points()
+    {
+        this.theColor = new UnityScript.Lang.Array(new object[] { 1, 1, 1 });
+        this.TextColor = new Color(Boo.Lang.Runtime.RuntimeServices.UnboxSingle(this.theColor[0]), Boo.Lang.Runtime.RuntimeServices.UnboxSingle(this.theColor[1]), Boo.Lang.Runtime.RuntimeServices.UnboxSingle(this.theColor[2]), 1f);
+    }
+
+    public virtual void Start()
+    {
+        base.gameObject.renderer.material.SetColor("_Color", this.TextColor);
+        TextMesh component = this.GetComponent(typeof(TextMesh)) as TextMesh;
+        int levelPoints = GamePoints.LevelPoints;
+        component.text = levelPoints.ToString();
+    }
+
+    public virtual void Main()
+    {
+    }
+}
