@@ -27,6 +27,49 @@ static class Host
 		return go;
 	}
 
+	/// <summary>The control of the last GUI pass with that text, or null.</summary>
+	public static GUI.Drawn Drawn(string text, string kind = null)
+	{
+		return GUI.drawn.FindLast(d => d.text == text && (kind == null || d.kind == kind));
+	}
+
+	/// <summary>Clicks the drawn control with that text, in the next frame.</summary>
+	public static void Press(string text)
+	{
+		GUI.Drawn d = Drawn(text);
+		Assert.True(d != null, "no control '" + text + "' on the screen");
+		Input.Click(d.rect.x + d.rect.width / 2, Screen.height - (d.rect.y + d.rect.height / 2));
+		Engine.Frame();
+	}
+
+	/// <summary>Holds the mouse at a fraction of the n-th drawn slider for one frame.</summary>
+	public static void Slide(int n, float fraction)
+	{
+		GUI.Drawn d = GUI.drawn.FindAll(x => x.kind == "Slider")[n];
+		Input.MouseButton(0, true, new Vector3(d.rect.x + d.rect.width * fraction, Screen.height - (d.rect.y + d.rect.height / 2), 0));
+		Engine.Frame();
+		Input.MouseButton(0, false, Input.mousePosition);
+	}
+
+	/// <summary>A touch that begins at a screen point (y up from the bottom), in the next frame.</summary>
+	public static void Touch(float x, float y, TouchPhase phase = TouchPhase.Began)
+	{
+		Input.touches = new[] { new UnityEngine.Touch(new Vector2(x, y), phase, Vector2.zero) };
+	}
+
+	/// <summary>Sends a collision message from other to the object, as the engine's physics did.</summary>
+	public static void Hit(GameObject go, string message, GameObject other, Vector3 velocity = default(Vector3))
+	{
+		go.SendMessage(message, new Collision(other, velocity, new ContactPoint(go.transform.position, Vector3.up)), SendMessageOptions.DontRequireReceiver);
+	}
+
+	public static GameObject Tagged(string name, string tag, params Type[] components)
+	{
+		GameObject go = Make(name, components);
+		go.tag = tag;
+		return go;
+	}
+
 	public static string Saved(string file) { return SaveLoadData.LoadDataFromFile("", file); }
 
 	public static void Save(string file, string data) { SaveLoadData.SaveDataToFile("", file, data); }

@@ -25,6 +25,11 @@ public class MySmoothFollow : MonoBehaviour
 
     public new void Awake()
     {
+        // The path object's children, in order, are the points of the polyline.
+        Transform[] points = path.GetComponentsInChildren<Transform>();
+        pointcount = points.Length - 1;
+        pathPoint = new Vector3[pointcount];
+        for (int i = 0; i < pointcount; i++) pathPoint[i] = points[i + 1].position;
     }
 
     /// <summary>

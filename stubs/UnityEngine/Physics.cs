@@ -89,10 +89,12 @@ namespace UnityEngine
 				tMax = Math.Min(tMax, t2);
 				if (tMin > tMax) return false;
 			}
+			// A ray that starts inside the box does not hit it, as in the engine.
+			if (axis < 0) return false;
 			hit.m_collider = this;
 			hit.m_distance = tMin;
 			hit.m_point = o + d * tMin;
-			hit.m_normal = axis == 0 ? new Vector3(sign, 0, 0) : axis == 1 ? new Vector3(0, sign, 0) : axis == 2 ? new Vector3(0, 0, sign) : -d;
+			hit.m_normal = axis == 0 ? new Vector3(sign, 0, 0) : axis == 1 ? new Vector3(0, sign, 0) : new Vector3(0, 0, sign);
 			return true;
 		}
 	}
