@@ -62,14 +62,15 @@ static class LevelScene
 		return ball;
 	}
 
-	/// <summary>A fresh level: settings, a ball at (0, 1, 0), the music and the HUD; one frame run.</summary>
-	public static GameObject Build()
+	/// <summary>A fresh level: settings, a ball at (0, 1, 0), what beforeHud adds, the music and the HUD; one frame run.</summary>
+	public static GameObject Build(Action<GameObject> beforeHud = null)
 	{
 		Host.Fresh();
 		ClearStatics();
 		Resources();
 		Host.Make("GameSettings", typeof(SaveLoadData), typeof(GameSettings));
 		GameObject ball = MakeBall(new Vector3(0, 1, 0));
+		if (beforeHud != null) beforeHud(ball);
 		Host.Make("Music(Clone)", typeof(AudioSource));
 		GameObject checkpoint = Engine.Prefab(() => new GameObject("Checkpoint"));
 		Engine.Build(() => Host.Make("HUD").AddComponent<create_gui>().checkpoint = checkpoint);
