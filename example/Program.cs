@@ -1,35 +1,73 @@
 // The host's part for one play-through: it builds the scenes that the game's scene files held,
-// starts at the loading screen and drives frames and keys on the engine stand-in (stubs/UnityEngine).
+// starts at the loading screen and drives frames, keys and collision messages on the engine
+// stand-in (stubs/UnityEngine), then prints what the game did.
 using System;
 using System.IO;
 using UnityEngine;
 
 public static class Program
 {
+	static GameObject Make(string name, Vector3 at, params Type[] components)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.position = at;
+		foreach (Type t in components) go.AddComponent(t);
+		return go;
+	}
+
+	static void Hit(GameObject go, string message, GameObject other)
+	{
+		go.SendMessage(message, new Collision(other, Vector3.zero, new ContactPoint(go.transform.position, Vector3.up)), SendMessageOptions.DontRequireReceiver);
+	}
+
+	// The HUD's prefab and skins, which the game kept under Resources.
+	static void RegisterHud()
+	{
+		Engine.Register("GUI", Engine.Prefab(() =>
+		{
+			GameObject gui = new GameObject("GUI");
+			gui.AddComponent<AudioSource>().clip = new AudioClip("counter", 0.5f);
+			foreach (string part in new[] { "checkpoint", "slowmotion", "zoom", "pause", "reset", "checkpoint_reset", "bg_time", "bg_points" })
+				Make(part, Vector3.zero, typeof(GUITexture)).transform.parent = gui.transform;
+			return gui;
+		}));
+		foreach (string skin in new[] { "GUISkin_small", "GUISkin_small_point_red", "GUISkin_small_point_green", "GUISkin_normal", "GUISkin_normal_point_red", "GUISkin_normal_point_green" })
+		{
+			GUISkin s = new GUISkin();
+			s.name = skin;
+			Engine.Register(skin, s);
+		}
+	}
+
 	public static void Main()
 	{
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "ball3d-example");
+		if (Directory.Exists(Application.persistentDataPath)) Directory.Delete(Application.persistentDataPath, true);
+		RegisterHud();
+		GameObject checkpoint = Engine.Prefab(() => new GameObject("Checkpoint"));
+		GameObject sparkle = Engine.Prefab(() => new GameObject("Sparkle"));
 		Engine.Scene("Loading", () =>
 		{
-			new GameObject("Hatter").AddComponent<Renderer>();
-			new GameObject("Loader").AddComponent<ControlLoading>();
+			Make("Hatter", Vector3.zero, typeof(Renderer));
+			Make("Loader", Vector3.zero, typeof(ControlLoading));
 		});
 		Engine.Scene("Level1", () =>
 		{
-			GameObject camera = new GameObject("Main Camera");
+			Make("GameSettings", Vector3.zero, typeof(SaveLoadData), typeof(GameSettings));
+			Make("Floor", Vector3.zero, typeof(Collider)).tag = "palya";
+			GameObject ball = Make("Ball", new Vector3(0, 1, 0), typeof(Rigidbody), typeof(Collider), typeof(AudioSource), typeof(Move), typeof(Ball), typeof(Respawn));
+			ball.tag = "Player";
+			GameObject camera = Make("Main Camera", new Vector3(0, 20, 0), typeof(Camera), typeof(Follow));
 			camera.tag = "MainCamera";
-			camera.AddComponent<Camera>();
-			GameObject settings = new GameObject("GameSettings");
-			settings.AddComponent<SaveLoadData>();
-			settings.AddComponent<GameSettings>();
-			GameObject ball = new GameObject("Ball");
-			ball.transform.position = new Vector3(0, 1, 0);
-			ball.AddComponent<Rigidbody>();
-			ball.AddComponent<Collider>();
-			ball.AddComponent<AudioSource>();
-			ball.AddComponent<Move>();
-			ball.AddComponent<Ball>();
+			camera.GetComponent<Follow>().target = ball.transform;
+			camera.GetComponent<Follow>().birdView = new Vector3(0, 20, 0);
+			GameObject star = Make("PowerUp", new Vector3(4, 1, 0), typeof(AudioSource), typeof(PowerUp));
+			star.GetComponent<PowerUp>().PowerUpValue = 500;
+			star.GetComponent<PowerUp>().FXPrefab = sparkle;
+			Make("LevelEnd", new Vector3(8, 1, 0), typeof(LeveleEnd)).GetComponent<LeveleEnd>().LoadLevel = "Level2";
+			Make("HUD", Vector3.zero, typeof(create_gui)).GetComponent<create_gui>().checkpoint = checkpoint;
 		});
+		Engine.Scene("_Score", () => Make("GameSettings", Vector3.zero, typeof(SaveLoadData), typeof(GameSettings)));
 
 		ControlLoading.levelId = "Level1";
 		Engine.LoadNow("Loading");
@@ -38,12 +76,22 @@ public static class Program
 		Console.WriteLine("Scene: " + Application.loadedLevelName);
 
 		GameObject player = GameObject.Find("Ball");
-		Console.WriteLine("Ball starts at " + player.transform.position);
+		Engine.Run(3.2f);
+		Console.WriteLine("Intro over; the ball is at " + player.transform.position);
 		Input.KeyDown(KeyCode.RightArrow);
-		Engine.Run(1f);
+		for (int second = 1; player.transform.position.x < 4; second++)
+		{
+			Engine.Run(0.25f);
+			Console.WriteLine("Steering right, " + second * 0.25f + " s: ball at " + player.transform.position);
+		}
 		Input.KeyUp(KeyCode.RightArrow);
+		Hit(GameObject.Find("PowerUp"), "OnCollisionEnter", player);
+		Console.WriteLine("Power-up taken: LevelPoints " + GamePoints.LevelPoints);
+		while (player.transform.position.x < 8) Engine.Frame();
+		Console.WriteLine("Ball at the level end: " + player.transform.position + ", PlayerTime " + GamePoints.PlayerTime + " s");
+		Hit(GameObject.Find("LevelEnd"), "OnCollisionEnter", player);
 		Engine.Frame();
-		Console.WriteLine("Ball after a second of the right arrow: " + player.transform.position);
-		Console.WriteLine("Settings file: " + Path.Combine(Application.persistentDataPath, "settings.ball"));
+		Console.WriteLine("Scene: " + Application.loadedLevelName + " (level " + GamePoints.PlayerLevel + ", next " + GamePoints.PlayerNextLevel + ")");
+		Console.WriteLine("Files written: " + string.Join(", ", Array.ConvertAll(Directory.GetFiles(Application.persistentDataPath), Path.GetFileName)));
 	}
 }

@@ -27,10 +27,10 @@ static class Host
 		return go;
 	}
 
-	/// <summary>The control of the last GUI pass with that text, or null.</summary>
+	/// <summary>The control of the last GUI pass with that text (any text for null), or null.</summary>
 	public static GUI.Drawn Drawn(string text, string kind = null)
 	{
-		return GUI.drawn.FindLast(d => d.text == text && (kind == null || d.kind == kind));
+		return GUI.drawn.FindLast(d => (text == null || d.text == text) && (kind == null || d.kind == kind));
 	}
 
 	/// <summary>Clicks the drawn control with that text, in the next frame.</summary>
