@@ -39,7 +39,24 @@ public static class Program
 		}
 	}
 
+	// A tap on a key of the score screen's keyboard, seen through its camera (5 units to half the screen's height).
+	static void Tap(string key)
+	{
+		Vector3 at = GameObject.Find("Keyboard/" + key).transform.position;
+		Input.touches = new[] { new UnityEngine.Touch(new Vector2(512 + at.x * 384 / 5, 384 + at.y * 384 / 5), TouchPhase.Ended, Vector2.zero) };
+		Engine.Frame();
+	}
+
 	public static void Main()
+	{
+		using (GameServer server = new GameServer())
+		{
+			HighScore.highscore_url = server.Url + "highscore.php";
+			Play();
+		}
+	}
+
+	static void Play()
 	{
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "ball3d-example");
 		if (Directory.Exists(Application.persistentDataPath)) Directory.Delete(Application.persistentDataPath, true);
@@ -67,7 +84,21 @@ public static class Program
 			Make("LevelEnd", new Vector3(8, 1, 0), typeof(LeveleEnd)).GetComponent<LeveleEnd>().LoadLevel = "Level2";
 			Make("HUD", Vector3.zero, typeof(create_gui)).GetComponent<create_gui>().checkpoint = checkpoint;
 		});
-		Engine.Scene("_Score", () => Make("GameSettings", Vector3.zero, typeof(SaveLoadData), typeof(GameSettings)));
+		Engine.Scene("_Score", () =>
+		{
+			Make("Main Camera", new Vector3(0, 0, -10), typeof(Camera)).tag = "MainCamera";
+			GameObject keyboard = new GameObject("Keyboard");
+			Make("Name", Vector3.zero, typeof(TextMesh)).transform.parent = keyboard.transform;
+			string[] keys = { "A", "N", "ok", "shift" };
+			for (int i = 0; i < keys.Length; i++)
+				Make(keys[i], new Vector3(i, 2, 0), typeof(Renderer), typeof(Collider)).transform.parent = keyboard.transform;
+			foreach (string shown in new[] { "NextLevel", "HighscoreText", "ReaplyText" })
+				Make(shown, new Vector3(0, -3, 0), typeof(Renderer));
+			Make("Score", Vector3.zero, typeof(HighScore), typeof(HighScoreNetRefresh), typeof(getName), typeof(NextLevel));
+			Make("Stars", new Vector3(0, -2, 0), typeof(Renderer), typeof(TextMesh), typeof(Stars));
+			Make("HiPosition", new Vector3(0, -1, 0), typeof(Renderer), typeof(TextMesh), typeof(HiPosition));
+			Make("GameSettings", Vector3.zero, typeof(SaveLoadData), typeof(GameSettings));
+		});
 
 		ControlLoading.levelId = "Level1";
 		Engine.LoadNow("Loading");
@@ -92,6 +123,17 @@ public static class Program
 		Hit(GameObject.Find("LevelEnd"), "OnCollisionEnter", player);
 		Engine.Frame();
 		Console.WriteLine("Scene: " + Application.loadedLevelName + " (level " + GamePoints.PlayerLevel + ", next " + GamePoints.PlayerNextLevel + ")");
+		Engine.Frame();
+		Console.WriteLine("Stars " + GamePoints.PlayerStars + ", points with the time bonus " + GamePoints.LevelPoints + ", local rank " + GamePoints.PlayerPosition);
+		foreach (string key in new[] { "A", "N", "N", "ok" }) Tap(key);
+		Console.WriteLine("Name typed on the keyboard: " + GamePoints.PlayerName);
+		DateTime end = DateTime.Now.AddSeconds(10);
+		while (!GamePoints.ScoreStored && DateTime.Now < end)
+		{
+			System.Threading.Thread.Sleep(5);
+			Engine.Frame();
+		}
+		Console.WriteLine("Rank from the high-score server: " + GamePoints.PlayerPosition + " (" + HighScore.resultData.Replace("\n", " ").Trim() + ")");
 		Console.WriteLine("Files written: " + string.Join(", ", Array.ConvertAll(Directory.GetFiles(Application.persistentDataPath), Path.GetFileName)));
 	}
 }

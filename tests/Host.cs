@@ -70,6 +70,19 @@ static class Host
 		return go;
 	}
 
+	/// <summary>Runs frames until done() holds (a real request may take a while); false after ten seconds.</summary>
+	public static bool Until(Func<bool> done)
+	{
+		DateTime end = DateTime.Now.AddSeconds(10);
+		while (!done())
+		{
+			if (DateTime.Now > end) return false;
+			System.Threading.Thread.Sleep(2);
+			Engine.Frame();
+		}
+		return true;
+	}
+
 	public static string Saved(string file) { return SaveLoadData.LoadDataFromFile("", file); }
 
 	public static void Save(string file, string data) { SaveLoadData.SaveDataToFile("", file, data); }

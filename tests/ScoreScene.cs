@@ -1,0 +1,97 @@
+// The score screen as its scene held it: a camera looking at the on-screen keyboard and the result
+// texts, the high-score objects, and GameSettings after getName.
+using System;
+using UnityEngine;
+
+static class ScoreScene
+{
+	public static void ClearStatics()
+	{
+		GamePoints.ScoreStored = false;
+		GamePoints.PlayerName = "";
+		GamePoints.PlayerPosition = "36";
+		string[] names = { "---", "---", "---", "---", "---", "---", "---", "---", "---", "---" };
+		for (int i = 1; i <= 10; i++)
+			typeof(GamePoints).GetField("Hs" + i).SetValue(null, i + ";" + names[i - 1] + ";" + (110 - i * 10) + ";1");
+		HighScore.resultData = "";
+		HighScore.resultIsDone = HighScore.upload = false;
+		RatingControl.ratingActive = false;
+		GameStore.levelPack = false;
+		GameCenterBinding.available = GameCenterBinding.authenticated = false;
+		GameCenterBinding.calls.Clear();
+	}
+
+	/// <summary>Where the camera shows a world point on the screen (y up).</summary>
+	public static Vector2 Screen(Vector3 world) { return new Vector2(512 + world.x * 384 / 5, 384 + world.y * 384 / 5); }
+
+	/// <summary>A tap ending on the named object.</summary>
+	public static void Tap(string path)
+	{
+		Vector2 at = Screen(GameObject.Find(path).transform.position);
+		Host.Touch(at.x, at.y, TouchPhase.Ended);
+		Engine.Frame();
+	}
+
+	static GameObject Key(string name, float x, float y, Transform parent = null)
+	{
+		GameObject key = new GameObject(name);
+		key.AddComponent<Renderer>();
+		key.AddComponent<Collider>();
+		key.transform.position = new Vector3(x, y, 0);
+		if (parent != null) key.transform.parent = parent;
+		return key;
+	}
+
+	static void Text(string name, Type script)
+	{
+		GameObject go = new GameObject(name);
+		go.AddComponent<Renderer>();
+		go.AddComponent<TextMesh>();
+		if (script != null) go.AddComponent(script);
+	}
+
+	/// <summary>The score screen, built and run one frame; the high scores go to the given url.</summary>
+	public static void Build(string url)
+	{
+		HighScore.highscore_url = url;
+		Engine.Build(() =>
+		{
+			GameObject cam = new GameObject("Main Camera");
+			cam.tag = "MainCamera";
+			cam.AddComponent<Camera>();
+			cam.transform.position = new Vector3(0, 0, -10);
+			GameObject keyboard = new GameObject("Keyboard");
+			GameObject name = new GameObject("Name");
+			name.AddComponent<TextMesh>();
+			name.transform.parent = keyboard.transform;
+			string keys = "ANS";
+			for (int i = 0; i < keys.Length; i++) Key(keys[i].ToString(), -4 + i, 2, keyboard.transform);
+			Key("shift", -4, 1, keyboard.transform);
+			Key("space", -3, 1, keyboard.transform);
+			Key("del", -2, 1, keyboard.transform);
+			Key("ok", -1, 1, keyboard.transform);
+			Key("Next", 3, -3);
+			Key("Reaply", -3, -3);
+			Key("HighScore", 0, -3);
+			Key("NextLevel", 3, -2);
+			Key("HighscoreText", 0, -2);
+			Key("ReaplyText", -3, -2);
+			GameObject score = new GameObject("Score");
+			score.AddComponent<HighScore>();
+			score.AddComponent<HighScoreNetRefresh>();
+			score.AddComponent<getName>();
+			score.AddComponent<NextLevel>();
+			score.AddComponent<Reaply>();
+			score.AddComponent<HiScoreDisplay>();
+			Text("Points", typeof(Points));
+			Text("Stars", typeof(Stars));
+			Text("LevelTime", typeof(LevelTime));
+			Text("HiPosition", typeof(HiPosition));
+			Text("PlayerName", typeof(PlayerName));
+			GameObject settings = new GameObject("GameSettings");
+			settings.AddComponent<SaveLoadData>();
+			settings.AddComponent<GameSettings>();
+		});
+		Engine.Frame();
+	}
+}
