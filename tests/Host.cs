@@ -46,7 +46,7 @@ static class Host
 	public static void Slide(int n, float fraction)
 	{
 		GUI.Drawn d = GUI.drawn.FindAll(x => x.kind == "Slider")[n];
-		Input.MouseButton(0, true, new Vector3(d.rect.x + d.rect.width * fraction, Screen.height - (d.rect.y + d.rect.height / 2), 0));
+		Input.MouseButton(0, true, new Vector3(d.rect.x + Math.Min(d.rect.width * fraction, d.rect.width - 0.5f), Screen.height - (d.rect.y + d.rect.height / 2), 0));
 		Engine.Frame();
 		Input.MouseButton(0, false, Input.mousePosition);
 	}

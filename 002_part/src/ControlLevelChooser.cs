@@ -177,9 +177,8 @@ public class ControlLevelChooser : MonoBehaviour
 				if (repairData)
 				{
 					string repairedData = "|" + GamePoints.Hs1_bak + "|" + GamePoints.Hs2_bak + "|" + GamePoints.Hs3_bak + "|" + GamePoints.Hs4_bak + "|" + GamePoints.Hs5_bak + "|" + GamePoints.Hs6_bak + "|" + GamePoints.Hs7_bak + "|" + GamePoints.Hs8_bak + "|" + GamePoints.Hs9_bak + "|" + GamePoints.Hs10_bak + "|30|";
-					// The rewrite uses levelNumber - 1 in the file name, while the read above uses
-					// levelIndex.
-					SaveLoadData.SaveDataToFile(GameSettings.ApplicationDir + "/../../Documents", "Level" + (levelNumber - 1) + ".dat", repairedData);
+					// The rewrite replaces the same file that was read above.
+					SaveLoadData.SaveDataToFile(GameSettings.ApplicationDir + "/../../Documents", "Level" + levelItem.levelIndex + ".dat", repairedData);
 				}
 				levelItem.enableLink = true;
 				prevLevelisDone = true;

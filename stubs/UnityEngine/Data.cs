@@ -80,7 +80,6 @@ namespace UnityEngine
 
 	public class WWW
 	{
-		private static readonly HttpClient client = new HttpClient();
 		private readonly Task<byte[]> request;
 
 		public WWW(string url) : this(url, null) { }
@@ -93,6 +92,8 @@ namespace UnityEngine
 		private static async Task<byte[]> Fetch(string url, WWWForm form)
 		{
 			if (url.StartsWith("file://")) return File.ReadAllBytes(new Uri(url).LocalPath);
+			// A client per request, so that it takes the proxy (HttpClient.DefaultProxy) in force now.
+			using HttpClient client = new HttpClient();
 			HttpResponseMessage reply = form == null ? await client.GetAsync(url)
 				: await client.PostAsync(url, new FormUrlEncodedContent(form.fields));
 			if (!reply.IsSuccessStatusCode) throw new HttpRequestException((int)reply.StatusCode + " " + reply.ReasonPhrase);

@@ -28,6 +28,7 @@ namespace UnityEngine
 
 		private static GUISkin m_skin;
 		private static bool m_enabled = true;
+		private static Rect? hot;
 
 		public static GUISkin skin { get { return m_skin ?? (m_skin = new GUISkin()); } set { m_skin = value; } }
 		public static bool enabled { set { m_enabled = value; } }
@@ -36,6 +37,7 @@ namespace UnityEngine
 		{
 			drawn.Clear();
 			typed = null;
+			hot = null;
 			m_skin = null;
 			m_enabled = true;
 		}
@@ -67,16 +69,24 @@ namespace UnityEngine
 
 		public static void Label(Rect position, string text) { Record("Label", position, text); }
 
+		// A control is clicked when the mouse goes down on it and comes up on it.
+		private static bool Clicked(Rect position)
+		{
+			if (!m_enabled || !MouseIn(position)) return false;
+			if (Input.GetMouseButtonDown(0)) hot = position;
+			return Input.GetMouseButtonUp(0) && hot.Equals(position);
+		}
+
 		public static bool Button(Rect position, string text)
 		{
 			Record("Button", position, text);
-			return m_enabled && Input.GetMouseButtonUp(0) && MouseIn(position);
+			return Clicked(position);
 		}
 
 		public static bool Toggle(Rect position, bool value, string text)
 		{
 			Record("Toggle", position, text + (value ? " [x]" : " [ ]"));
-			return m_enabled && Input.GetMouseButtonUp(0) && MouseIn(position) ? !value : value;
+			return Clicked(position) ? !value : value;
 		}
 
 		public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue)
@@ -90,7 +100,7 @@ namespace UnityEngine
 
 		public static string TextField(Rect position, string text)
 		{
-			if (m_enabled && typed != null && Input.GetMouseButtonUp(0) && MouseIn(position))
+			if (typed != null && Clicked(position))
 			{
 				text = typed;
 				typed = null;
