@@ -17,6 +17,9 @@ static class MenuScene
 		GameCenterBinding.calls.Clear();
 		StoreKitBinding.paymentsAllowed = false;
 		StoreKitBinding.calls.Clear();
+		ControlLevelChooser.myTouchCount = 0;
+		ControlLevelChooser.myTouchPhase = "";
+		ControlLevelChooser.ShowWaiting = ControlLevelChooser.ClearLoadedLevelData = false;
 	}
 
 	public static GameObject Item(string name, Vector3 at, Transform parent = null, params string[] clips)
