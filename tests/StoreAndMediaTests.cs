@@ -198,7 +198,8 @@ public class RatingTests
 				Host.Make("Rating", typeof(RatingControl_Lite));
 				Engine.Frame();
 				Assert.True(Host.Until(() => served));
-				Engine.Run(0.2f);
+				System.Threading.Thread.Sleep(300);
+				Engine.Run(0.1f);
 				Assert.Equal(answer.StartsWith("https") ? answer : "", RatingControl_Lite.HTTP_GAME);
 			}
 			finally
