@@ -9,6 +9,7 @@ public class LevelChooserTests
 		ControlLevelChooser chooser = null;
 		Engine.Build(() =>
 		{
+			new GameObject("Saver").AddComponent<SaveLoadData>();
 			GameObject item = Engine.Prefab(() =>
 			{
 				GameObject i = new GameObject("Item");
@@ -77,6 +78,7 @@ public class LevelChooserTests
 		MenuScene.ClearStatics();
 		ControlLevelChooser.myTouchCount = 0;
 		ControlLevelChooser.myTouchPhase = "";
+		Host.Make("Saver", typeof(SaveLoadData));
 		Host.Save("Level1.dat", "|1;Ann;4200;2|2;B;100;1|");
 		Host.Save("Level2.dat", "|1;Ann|");
 		using (GameServer server = new GameServer())
@@ -137,6 +139,7 @@ public class LevelChooserTests
 		Host.Fresh();
 		MenuScene.ClearStatics();
 		HighScore.highscore_url = "http://127.0.0.1:1/";
+		Host.Make("Saver", typeof(SaveLoadData));
 		for (int l = 1; l <= 10; l++) Host.Save("Level" + l + ".dat", "|1;A;10;1|");
 		Chooser(11);
 		Engine.Run(1f);

@@ -12,6 +12,8 @@ static class Host
 	{
 		Engine.Reset();
 		Debug.logged.Clear();
+		// The file key comes from a SaveLoadData component's Awake, in each scene that saves.
+		SaveLoadData.cryptWord = null;
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "ball3d-tests", Guid.NewGuid().ToString("N"));
 	}
 

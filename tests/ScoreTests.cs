@@ -11,6 +11,7 @@ public class LevelResultTests
 		GamePoints.PlayerLevel = level;
 		GamePoints.LevelPoints = points;
 		GamePoints.PlayerTime = time;
+		Host.Make("Saver", typeof(SaveLoadData));
 	}
 
 	static void Type(params string[] keys)
@@ -48,6 +49,7 @@ public class LevelResultTests
 		using (GameServer server = new GameServer())
 		{
 			string url = server.Url + "highscore.php";
+			Host.Fresh();
 			for (int i = 0; i < 10; i++)
 			{
 				HighScore.highscore_url = url;

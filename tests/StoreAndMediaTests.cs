@@ -12,7 +12,7 @@ public class LevelPackTests
 	{
 		Host.Fresh();
 		MenuScene.ClearStatics();
-		GameObject store = Host.Make("GameStore", typeof(GameStore), typeof(BuyLevelMenu));
+		GameObject store = Host.Make("GameStore", typeof(SaveLoadData), typeof(GameStore), typeof(BuyLevelMenu));
 		Engine.Frame();
 		Assert.Null(Host.Drawn("Level Packs"));
 		store.SendMessage("Show");

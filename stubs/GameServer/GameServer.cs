@@ -50,8 +50,12 @@ public sealed class GameServer : IDisposable
 			try { Answer(context); }
 			catch (Exception e)
 			{
-				context.Response.StatusCode = 500;
-				Write(context.Response, e.Message);
+				try
+				{
+					context.Response.StatusCode = 500;
+					Write(context.Response, e.Message);
+				}
+				catch (Exception) { }
 			}
 		}
 	}
