@@ -16,6 +16,7 @@ namespace UnityEngine
 		internal static readonly List<Invocation> invokes = new List<Invocation>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		private static readonly List<Object> toDestroy = new List<Object>();
+		private static readonly List<Action> nextFrame = new List<Action>();
 		private static readonly List<Component> toAwake = new List<Component>();
 		private static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		private static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
@@ -55,6 +56,7 @@ namespace UnityEngine
 			invokes.Clear();
 			coroutines.Clear();
 			toDestroy.Clear();
+			nextFrame.Clear();
 			toAwake.Clear();
 			scenes.Clear();
 			resources.Clear();
@@ -122,6 +124,9 @@ namespace UnityEngine
 		{
 			frameCount++;
 			Time.BeginFrame(dt);
+			Action[] due = nextFrame.ToArray();
+			nextFrame.Clear();
+			foreach (Action a in due) a();
 			foreach (MonoBehaviour b in Behaviours())
 				if (!b.started && b.awoken && Runs(b))
 				{
@@ -183,6 +188,9 @@ namespace UnityEngine
 			foreach (GameObject go in objects.ToArray())
 				if (go.keep) go.SendMessage("OnLevelWasLoaded", SendMessageOptions.DontRequireReceiver);
 		}
+
+		/// <summary>Sends a message to every object at the start of the next frame, as a network reply arrives later.</summary>
+		internal static void BroadcastLater(string message, object value = null) { nextFrame.Add(() => Broadcast(message, value)); }
 
 		/// <summary>Sends a message to every behaviour of every active object, as the engine's events do.</summary>
 		public static void Broadcast(string message, object value = null)

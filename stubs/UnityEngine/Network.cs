@@ -1,5 +1,6 @@
 // Stand-in of the Unity engine's old built-in networking (not Unity's code): a plain in-process
-// loopback with one peer, server or client. RPCs whose mode includes this peer call the named
+// loopback with one peer, server or client. Connection and master-server replies arrive in the next
+// frame; RPCs whose mode includes this peer call the named
 // method on the components of the view's object, the others are recorded; the master server
 // list holds what this process registered; connection events go to every object as messages.
 using System;
@@ -49,6 +50,17 @@ namespace UnityEngine
 		public int connectedPlayers;
 		public int playerLimit;
 		internal int port;
+
+		public HostData() { }
+
+		/// <summary>A game that another process registered, listening on a port of 127.0.0.1 (the host makes it).</summary>
+		public HostData(string gameName, int port, int connectedPlayers, int playerLimit)
+		{
+			this.gameName = gameName;
+			this.port = port;
+			this.connectedPlayers = connectedPlayers;
+			this.playerLimit = playerLimit;
+		}
 	}
 
 	public class BitStream
@@ -103,7 +115,7 @@ namespace UnityEngine
 
 	public class Network
 	{
-		internal static int port;
+		internal static int port, maxConnections;
 		private static readonly List<NetworkPlayer> m_connections = new List<NetworkPlayer>();
 
 		/// <summary>Host setting: the ports where a server listens (another process's game); Connect succeeds there.</summary>
@@ -152,7 +164,8 @@ namespace UnityEngine
 			if (peerType != NetworkPeerType.Disconnected) return NetworkConnectionError.AlreadyConnectedToAnotherServer;
 			peerType = NetworkPeerType.Server;
 			port = listenPort;
-			Engine.Broadcast("OnServerInitialized");
+			maxConnections = connections;
+			Engine.BroadcastLater("OnServerInitialized");
 			return NetworkConnectionError.NoError;
 		}
 
@@ -164,9 +177,9 @@ namespace UnityEngine
 				peerType = NetworkPeerType.Client;
 				port = remotePort + 1;
 				m_connections.Add(new NetworkPlayer("127.0.0.1", remotePort));
-				Engine.Broadcast("OnConnectedToServer");
+				Engine.BroadcastLater("OnConnectedToServer");
 			}
-			else Engine.Broadcast("OnFailedToConnect", NetworkConnectionError.ConnectionFailed);
+			else Engine.BroadcastLater("OnFailedToConnect", NetworkConnectionError.ConnectionFailed);
 			return NetworkConnectionError.NoError;
 		}
 
@@ -177,9 +190,10 @@ namespace UnityEngine
 		public static void Disconnect(int timeout)
 		{
 			if (peerType == NetworkPeerType.Disconnected) return;
+			// The message comes while the peer still knows whether it was the server.
+			Engine.Broadcast("OnDisconnectedFromServer", NetworkDisconnection.Disconnected);
 			peerType = NetworkPeerType.Disconnected;
 			m_connections.Clear();
-			Engine.Broadcast("OnDisconnectedFromServer", NetworkDisconnection.Disconnected);
 		}
 
 		/// <summary>Host: the connection to the server is lost.</summary>
@@ -205,7 +219,8 @@ namespace UnityEngine
 
 	public class MasterServer
 	{
-		internal static readonly List<HostData> hosts = new List<HostData>();
+		/// <summary>The registered games: this process's (RegisterHost) and those the host adds for other processes.</summary>
+		public static readonly List<HostData> hosts = new List<HostData>();
 		internal static HostData[] polled = new HostData[0];
 
 		public static void RegisterHost(string gameTypeName, string gameName, string comment)
@@ -214,11 +229,12 @@ namespace UnityEngine
 			h.gameName = gameName;
 			h.connectedPlayers = 1 + Network.connections.Length;
 			h.port = Network.port;
+			h.playerLimit = Network.maxConnections;
 			hosts.Add(h);
-			Engine.Broadcast("OnMasterServerEvent", MasterServerEvent.RegistrationSucceeded);
+			Engine.BroadcastLater("OnMasterServerEvent", MasterServerEvent.RegistrationSucceeded);
 		}
 
-		public static void UnregisterHost() { hosts.Clear(); }
+		public static void UnregisterHost() { hosts.RemoveAll(h => h.port == Network.port); }
 
 		public static void RequestHostList(string gameTypeName) { polled = hosts.ToArray(); }
 
