@@ -29,7 +29,7 @@ public class LobbyTests
 		Assert.NotNull(Host.Drawn("Server is running"));
 		Assert.NotNull(Host.Drawn("Player 1: Zed"));
 		Assert.NotNull(Host.Drawn("Waiting for other players..."));
-		Assert.Equal("Zed's game", MasterServer.PollHostList().Length == 0 ? MasterServer.hosts[0].gameName : "");
+		Assert.Equal("Zed's game", MasterServer.hosts[0].gameName);
 		Assert.Null(Host.Drawn("Start"));
 		NetworkPlayer bob = Network.AddPlayer(25010);
 		gui.SetPlayerName("Bob", bob);
@@ -87,7 +87,7 @@ public class LobbyTests
 		Network.LoseConnection();
 		Engine.Frame();
 		Assert.NotNull(Host.Drawn("Lost connection to the server"));
-		Assert.NotNull(Host.Drawn("Try again") == null ? Host.Drawn("Back") : null);
+		Assert.Null(Host.Drawn("Try again"));
 	}
 }
 

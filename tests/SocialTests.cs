@@ -111,11 +111,11 @@ public class SocialButtonTests
 		GCScore.Value = 5;
 		GameObject go = Host.Make("GC", typeof(GCScore));
 		GameCenterScore score = new GameCenterScore();
-		go.SendMessage("SetGameCenterScore", score, SendMessageOptions.RequireReceiver);
+		go.SendMessage("SetGameCenterScore", score, SendMessageOptions.DontRequireReceiver);
 		Assert.True(GCScore.finish && GCScore.isExist);
 		Assert.Equal(5, GCScore.Value);
 		score.value = 7000;
-		go.SendMessage("SetGameCenterScore", score, SendMessageOptions.RequireReceiver);
+		go.SendMessage("SetGameCenterScore", score, SendMessageOptions.DontRequireReceiver);
 		Assert.Equal(7000, GCScore.Value);
 		Assert.Same(score, GCScore.result);
 		GameCenterBinding.calls.Clear();

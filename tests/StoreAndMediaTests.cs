@@ -32,13 +32,13 @@ public class LevelPackTests
 		Assert.NotNull(Host.Drawn("Waiting for purchase."));
 		StoreKitProduct product = new StoreKitProduct();
 		product.productIdentifier = GameStore.LevelPackId;
-		store.SendMessage("SetGameStoreProduct", product, SendMessageOptions.RequireReceiver);
+		store.SendMessage("SetGameStoreProduct", product, SendMessageOptions.DontRequireReceiver);
 		Engine.Frame();
 		Assert.Equal("purchaseProduct " + GameStore.LevelPackId + " 1", StoreKitBinding.calls[1]);
 		Assert.Null(Host.Drawn("Level Packs"));
 		Assert.False(GameStore.levelPack);
 		ControlLevelChooser.ShowWaiting = true;
-		store.SendMessage("PurchasedProduct", GameStore.LevelPackId, SendMessageOptions.RequireReceiver);
+		store.SendMessage("PurchasedProduct", GameStore.LevelPackId, SendMessageOptions.DontRequireReceiver);
 		Assert.True(GameStore.levelPack && GameStore.megaPack);
 		Assert.False(ControlLevelChooser.ShowWaiting);
 		Assert.Equal("lvlPack1=TRUE|lvlPack2=TRUE|lvlPack3=TRUE|levelPack=TRUE|megapack=TRUE|", Host.Saved("purchaseditems.dat"));
@@ -149,10 +149,10 @@ public class RatingTests
 	{
 		GameObject r = Prompt(3);
 		Assert.Null(Host.Drawn("Do You like this game?"));
-		for (int i = 0; i < 5; i++) r.SendMessage("OnApplicationPause", false, SendMessageOptions.RequireReceiver);
+		for (int i = 0; i < 5; i++) r.SendMessage("OnApplicationPause", false, SendMessageOptions.DontRequireReceiver);
 		Engine.Frame();
 		Assert.Equal("viewed=9", Host.Saved("viewed.ball"));
-		r.SendMessage("OnApplicationPause", false, SendMessageOptions.RequireReceiver);
+		r.SendMessage("OnApplicationPause", false, SendMessageOptions.DontRequireReceiver);
 		Engine.Frame();
 		Assert.NotNull(Host.Drawn("Do You like this game?"));
 		Host.Press("No");

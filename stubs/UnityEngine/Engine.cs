@@ -504,7 +504,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum QualityLevel { Fastest = 0, Fast = 1 }
+	public enum QualityLevel { Fast = 1 }
 
 	public class QualitySettings
 	{

@@ -6,11 +6,11 @@ namespace UnityEngine
 {
 	public enum KeyCode
 	{
-		None = 0, Escape = 27, Space = 32, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276,
+		Escape = 27, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276,
 		PageUp = 280, PageDown = 281, LeftShift = 304
 	}
 
-	public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
+	public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3 }
 
 	public struct Touch
 	{
@@ -75,7 +75,6 @@ namespace UnityEngine
 			switch (key)
 			{
 				case KeyCode.Escape: return "escape";
-				case KeyCode.Space: return "space";
 				case KeyCode.UpArrow: return "up";
 				case KeyCode.DownArrow: return "down";
 				case KeyCode.RightArrow: return "right";

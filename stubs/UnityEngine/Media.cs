@@ -115,7 +115,7 @@ namespace UnityEngine
 	{
 		private readonly string m_text;
 
-		public TextAsset(string text) { m_text = text; }
+		internal TextAsset(string text) { m_text = text; }
 
 		public string text { get { return m_text; } }
 	}
@@ -125,7 +125,7 @@ namespace UnityEngine
 		public string text { get; set; } = "";
 	}
 
-	public enum LightType { Spot = 0, Directional = 1, Point = 2 }
+	public enum LightType { Spot = 0, Point = 2 }
 
 	public enum LightShadows { None = 0 }
 
@@ -186,7 +186,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum WrapMode { Default = 0, Once = 1, Loop = 2, ClampForever = 8 }
+	public enum WrapMode { Once = 1, Loop = 2, ClampForever = 8 }
 
 	public class TrackedReference
 	{
@@ -274,7 +274,7 @@ namespace UnityEngine
 			{
 				if (!s.playing) continue;
 				s.time += dt * s.speed;
-				WrapMode mode = s.wrapMode != WrapMode.Default ? s.wrapMode : m_wrapMode;
+				WrapMode mode = s.wrapMode != 0 ? s.wrapMode : m_wrapMode;
 				if (s.time >= 0 && s.time < s.length) continue;
 				if (mode == WrapMode.Loop) s.time = s.length > 0 ? (s.time % s.length + s.length) % s.length : 0;
 				else if (mode == WrapMode.ClampForever) s.time = Mathf.Clamp(s.time, 0, s.length);

@@ -14,11 +14,11 @@ namespace UnityEngine
 
 	public enum NetworkDisconnection { Disconnected = 19, LostConnection = 20 }
 
-	public enum ConnectionTesterStatus { Undetermined = -1, PublicIPIsConnectable = 1 }
+	public enum ConnectionTesterStatus { Undetermined = -1 }
 
-	public enum MasterServerEvent { RegistrationFailedGameName = 0, RegistrationSucceeded = 3, HostListReceived = 4 }
+	public enum MasterServerEvent { RegistrationSucceeded = 3 }
 
-	public enum RPCMode { Server = 0, Others = 1, OthersBuffered = 5, All = 2, AllBuffered = 6 }
+	public enum RPCMode { Server = 0, Others = 1, OthersBuffered = 5, AllBuffered = 6 }
 
 	public struct NetworkMessageInfo { }
 
@@ -92,8 +92,8 @@ namespace UnityEngine
 
 		public void RPC(string name, RPCMode mode, params object[] args)
 		{
-			bool here = mode == RPCMode.All || mode == RPCMode.AllBuffered || (mode == RPCMode.Server && Network.isServer);
-			if (Network.isServer ? mode != RPCMode.Server : mode != RPCMode.All && mode != RPCMode.AllBuffered)
+			bool here = mode == RPCMode.AllBuffered || (mode == RPCMode.Server && Network.isServer);
+			if (Network.isServer ? mode != RPCMode.Server : mode != RPCMode.AllBuffered)
 				sent.Add(name + " " + mode);
 			if (!here) return;
 			foreach (Component c in gameObject.components.ToArray())
@@ -155,7 +155,7 @@ namespace UnityEngine
 			Engine.Broadcast("OnPlayerDisconnected", p);
 		}
 
-		public static ConnectionTesterStatus TestConnection() { return ConnectionTesterStatus.PublicIPIsConnectable; }
+		public static ConnectionTesterStatus TestConnection() { return ConnectionTesterStatus.Undetermined; }
 
 		public static bool HavePublicAddress() { return false; }
 

@@ -11,7 +11,7 @@ namespace UnityEngine
 
 	public enum PrimitiveType { Plane = 4, Quad = 5 }
 
-	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
+	public enum SendMessageOptions { DontRequireReceiver = 1 }
 
 	public class Object
 	{
@@ -183,7 +183,7 @@ namespace UnityEngine
 				child.gameObject.Collect(found);
 		}
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+		public void SendMessage(string methodName) { SendMessage(methodName, null, (SendMessageOptions)0); }
 
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
@@ -193,7 +193,7 @@ namespace UnityEngine
 			foreach (Component c in components.ToArray())
 				if (c is MonoBehaviour && !c.destroyed)
 					received |= Engine.Send((MonoBehaviour)c, methodName, value, value != null);
-			if (!received && options == SendMessageOptions.RequireReceiver)
+			if (!received && options == (SendMessageOptions)0)
 				Debug.Log("SendMessage " + methodName + " has no receiver!");
 		}
 

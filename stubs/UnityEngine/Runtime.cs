@@ -22,7 +22,6 @@ namespace UnityScript
 			public object this[int index]
 			{
 				get { return index >= 0 && index < items.Count ? items[index] : null; }
-				set { items[index] = value; }
 			}
 
 			public void Push(object value) { items.Add(value); }
