@@ -89,6 +89,36 @@ public class FollowTests
 	}
 
 	[Fact]
+	public void OverheadDragAndPinchAndPhonePan()
+	{
+		GameObject ball;
+		Follow follow = Level(out ball);
+		Engine.Run(3.2f);
+		Follow.enabledBirdView = true;
+		Input.touches = new[] { new UnityEngine.Touch(new Vector2(500, 300), TouchPhase.Moved, new Vector2(-100, 0)) };
+		Engine.Frame();
+		Assert.True(follow.birdView.x > 1);
+		float x = follow.birdView.x;
+		Input.touches = new[] { new UnityEngine.Touch(new Vector2(400, 300), TouchPhase.Stationary, Vector2.zero), new UnityEngine.Touch(new Vector2(500, 300), TouchPhase.Began, Vector2.zero) };
+		Engine.Frame();
+		Input.touches = new[] { new UnityEngine.Touch(new Vector2(400, 300), TouchPhase.Stationary, Vector2.zero), new UnityEngine.Touch(new Vector2(550, 300), TouchPhase.Moved, Vector2.zero) };
+		Engine.Frame();
+		// Fingers 50 px further apart lower the view 5 units.
+		Assert.Equal(15f, follow.birdView.y, 3);
+		Assert.Equal(x, follow.birdView.x, 3);
+		Follow.enabledBirdView = false;
+		Application.platform = RuntimePlatform.IPhonePlayer;
+		for (int i = 0; i < 100; i++)
+		{
+			Input.touches = new[] { new UnityEngine.Touch(new Vector2(500, 300), TouchPhase.Moved, new Vector2(10, 0)) };
+			Engine.Frame();
+		}
+		Assert.Equal(50f, follow.transform.position.x, 0);
+		Engine.Run(5f);
+		Assert.Equal(0f, follow.transform.position.x, 0);
+	}
+
+	[Fact]
 	public void RightMousePanIsClamped()
 	{
 		GameObject ball;

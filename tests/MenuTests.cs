@@ -84,6 +84,25 @@ public class MainMenuTests
 	}
 
 	[Fact]
+	public void MouseOnTheLevelStripFeedsTheChooser()
+	{
+		MenuScene.Build();
+		Engine.Build(() => MenuScene.Item("LevelSelect", new Vector3(0, -1, 0)));
+		Input.MouseButton(0, true, new Vector3(512, 384 - 384 / 5f, 0));
+		Engine.Frame();
+		Assert.Equal("Began", ControlLevelChooser.myTouchPhase);
+		Assert.Equal(1, ControlLevelChooser.myTouchCount);
+		Input.mousePosition = Input.mousePosition + new Vector3(-10, 0, 0);
+		Engine.Frame();
+		Assert.Equal("Moved", ControlLevelChooser.myTouchPhase);
+		Assert.Equal(new Vector2(-50, 0), ControlLevelChooser.myTouchdeltaPosition);
+		Input.MouseButton(0, false, Input.mousePosition);
+		Engine.Frame();
+		Engine.Frame();
+		Assert.Equal(0, ControlLevelChooser.myTouchCount);
+	}
+
+	[Fact]
 	public void LevelPackButtonShowsTheBuyMenu()
 	{
 		MenuScene.Build();
