@@ -235,7 +235,13 @@ namespace UnityEngine
 			MethodInfo m = Method(b.GetType(), name);
 			if (m == null) return false;
 			ParameterInfo[] ps = m.GetParameters();
-			object[] args = ps.Length == 0 ? new object[0] : new object[] { hasValue || !ps[0].ParameterType.IsValueType ? value : Activator.CreateInstance(ps[0].ParameterType) };
+			Invoke(b, m, ps.Length == 0 ? new object[0] : new object[] { hasValue || !ps[0].ParameterType.IsValueType ? value : Activator.CreateInstance(ps[0].ParameterType) });
+			return true;
+		}
+
+		/// <summary>Calls a script's method (a message or an RPC): its own exception surfaces, and one that returns IEnumerator runs as a coroutine.</summary>
+		internal static void Invoke(MonoBehaviour b, MethodInfo m, object[] args)
+		{
 			object result;
 			try { result = m.Invoke(b, args); }
 			catch (TargetInvocationException e)
@@ -244,7 +250,6 @@ namespace UnityEngine
 				throw;
 			}
 			if (result is IEnumerator) StartCoroutine(b, (IEnumerator)result);
-			return true;
 		}
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)

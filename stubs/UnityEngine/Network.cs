@@ -105,8 +105,7 @@ namespace UnityEngine
 						object[] full = new object[m.GetParameters().Length];
 						Array.Copy(args, full, args.Length);
 						for (int i = args.Length; i < full.Length; i++) full[i] = Activator.CreateInstance(m.GetParameters()[i].ParameterType);
-						object result = m.Invoke(c, full);
-						if (result is System.Collections.IEnumerator) ((MonoBehaviour)c).StartCoroutine((System.Collections.IEnumerator)result);
+						Engine.Invoke((MonoBehaviour)c, m, full);
 						break;
 					}
 			}
