@@ -95,7 +95,7 @@ public class FollowTests
 		Follow follow = Level(out ball);
 		Engine.Run(3.2f);
 		Follow.enabledBirdView = true;
-		Input.touches = new[] { new UnityEngine.Touch(new Vector2(500, 300), TouchPhase.Moved, new Vector2(-100, 0)) };
+		Host.Touch(500, 300, TouchPhase.Moved, -100);
 		Engine.Frame();
 		Assert.True(follow.birdView.x > 1);
 		float x = follow.birdView.x;
@@ -110,7 +110,7 @@ public class FollowTests
 		Application.platform = RuntimePlatform.IPhonePlayer;
 		for (int i = 0; i < 100; i++)
 		{
-			Input.touches = new[] { new UnityEngine.Touch(new Vector2(500, 300), TouchPhase.Moved, new Vector2(10, 0)) };
+			Host.Touch(500, 300, TouchPhase.Moved, 10);
 			Engine.Frame();
 		}
 		Assert.Equal(50f, follow.transform.position.x, 0);

@@ -156,8 +156,7 @@ public class DebugPieceTests
 {
 	static GameObject TopCamera()
 	{
-		GameObject cam = Host.Make("Main Camera", typeof(Camera));
-		cam.tag = "MainCamera";
+		GameObject cam = Host.MainCamera();
 		cam.transform.position = new Vector3(0, 10, 0);
 		cam.transform.rotation = Quaternion.LookRotation(new Vector3(0, -1, 0));
 		return cam;

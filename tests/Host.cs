@@ -53,10 +53,23 @@ static class Host
 		Input.MouseButton(0, false, Input.mousePosition);
 	}
 
-	/// <summary>A touch that begins at a screen point (y up from the bottom), in the next frame.</summary>
-	public static void Touch(float x, float y, TouchPhase phase = TouchPhase.Began)
+	/// <summary>The main camera, looking along +z from (0, 0, z): 5 units to half the screen's height.</summary>
+	public static GameObject MainCamera(float z = -5)
 	{
-		Input.touches = new[] { new UnityEngine.Touch(new Vector2(x, y), phase, Vector2.zero) };
+		GameObject cam = new GameObject("Main Camera");
+		cam.tag = "MainCamera";
+		cam.AddComponent<Camera>();
+		cam.transform.position = new Vector3(0, 0, z);
+		return cam;
+	}
+
+	/// <summary>Where the main camera shows a world point on the screen (y up).</summary>
+	public static Vector2 ScreenOf(Vector3 world) { return new Vector2(512 + world.x * 384 / 5, 384 + world.y * 384 / 5); }
+
+	/// <summary>One touch at a screen point (y up from the bottom), in the next frame; it begins unless told otherwise.</summary>
+	public static void Touch(float x, float y, TouchPhase phase = TouchPhase.Began, float dx = 0)
+	{
+		Input.touches = new[] { new UnityEngine.Touch(new Vector2(x, y), phase, new Vector2(dx, 0)) };
 	}
 
 	/// <summary>Sends a collision message from other to the object, as the engine's physics did.</summary>

@@ -55,7 +55,7 @@ static class MenuScene
 	public static void Click(string path)
 	{
 		Vector3 at = GameObject.Find(path).transform.position;
-		Vector3 screen = new Vector3(512 + at.x * 384 / 5, 384 + at.y * 384 / 5, 0);
+		Vector3 screen = Host.ScreenOf(at);
 		Input.MouseButton(0, true, screen);
 		Engine.Frame();
 		Input.MouseButton(0, false, screen);
@@ -85,10 +85,7 @@ static class MenuScene
 		MainMenuControl menu = null;
 		Engine.Scene("Menu", () =>
 		{
-			GameObject cam = new GameObject("Main Camera");
-			cam.tag = "MainCamera";
-			cam.AddComponent<Camera>();
-			cam.transform.position = new Vector3(0, 0, -5);
+			Host.MainCamera();
 			GameObject facebook = new GameObject("Facebook");
 			facebook.AddComponent<GUITexture>();
 			GameObject news = new GameObject("News");

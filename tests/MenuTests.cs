@@ -125,7 +125,7 @@ public class MainMenuTests
 		// The music knob sits at sqrt(0.25) of the way from the right end (2) to the left (-2): at 0.
 		GameObject knob = GameObject.Find("OptionsMenu/scroll_Music");
 		Vector3 from = knob.transform.position;
-		Input.MouseButton(0, true, new Vector3(512 + from.x * 384 / 5, 384 + from.y * 384 / 5, 0));
+		Input.MouseButton(0, true, Host.ScreenOf(from));
 		Engine.Frame();
 		Input.mousePosition = Input.mousePosition + new Vector3(384 / 5f * 10, 0, 0);
 		Engine.Frame();

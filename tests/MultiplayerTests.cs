@@ -306,7 +306,7 @@ public class NetworkedBallTests
 		Assert.True(ball.rigidbody.velocity.x > 0 && ball.rigidbody.velocity.z > 0);
 		for (int i = 0; i < 10; i++)
 		{
-			Input.touches = new[] { new UnityEngine.Touch(new Vector2(100, 100), TouchPhase.Moved, new Vector2(100, 0)) };
+			Host.Touch(100, 100, TouchPhase.Moved, 100);
 			Engine.Frame();
 		}
 		Assert.True(cam.transform.position.x > 1);

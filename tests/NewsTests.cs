@@ -108,10 +108,7 @@ public class MoreGamesTests
 		ControlMoreGames games = null;
 		Engine.Build(() =>
 		{
-			GameObject cam = new GameObject("Main Camera");
-			cam.tag = "MainCamera";
-			cam.AddComponent<Camera>();
-			cam.transform.position = new Vector3(0, 0, -5);
+			Host.MainCamera();
 			GameObject target = new GameObject("RenderTarget");
 			target.AddComponent<Renderer>();
 			target.AddComponent<Collider>().size = new Vector3(4, 2, 1);

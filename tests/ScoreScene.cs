@@ -21,13 +21,10 @@ static class ScoreScene
 		GameCenterBinding.calls.Clear();
 	}
 
-	/// <summary>Where the camera shows a world point on the screen (y up).</summary>
-	public static Vector2 Screen(Vector3 world) { return new Vector2(512 + world.x * 384 / 5, 384 + world.y * 384 / 5); }
-
 	/// <summary>A tap ending on the named object.</summary>
 	public static void Tap(string path)
 	{
-		Vector2 at = Screen(GameObject.Find(path).transform.position);
+		Vector2 at = Host.ScreenOf(GameObject.Find(path).transform.position);
 		Host.Touch(at.x, at.y, TouchPhase.Ended);
 		Engine.Frame();
 	}
@@ -56,10 +53,7 @@ static class ScoreScene
 		HighScore.highscore_url = url;
 		Engine.Build(() =>
 		{
-			GameObject cam = new GameObject("Main Camera");
-			cam.tag = "MainCamera";
-			cam.AddComponent<Camera>();
-			cam.transform.position = new Vector3(0, 0, -10);
+			Host.MainCamera(-10);
 			GameObject keyboard = new GameObject("Keyboard");
 			GameObject name = new GameObject("Name");
 			name.AddComponent<TextMesh>();

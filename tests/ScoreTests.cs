@@ -220,9 +220,7 @@ public class ScoreMoveTests
 	public void BackButtonsReturn()
 	{
 		Host.Fresh();
-		GameObject cam = Host.Make("Main Camera", typeof(Camera));
-		cam.tag = "MainCamera";
-		cam.transform.position = new Vector3(0, 0, -10);
+		Host.MainCamera(-10);
 		Host.Make("Back", typeof(Collider));
 		Host.Make("Buttons", typeof(Back));
 		ScoreScene.Tap("Back");

@@ -126,19 +126,12 @@ public class SocialButtonTests
 
 public class SmallMenuPieceTests
 {
-	static void Camera()
-	{
-		GameObject cam = Host.Make("Main Camera", typeof(UnityEngine.Camera));
-		cam.tag = "MainCamera";
-		cam.transform.position = new Vector3(0, 0, -5);
-	}
-
 	[Fact]
 	public void MenuItemHighlightsAndLoadsOrQuits()
 	{
 		Host.Fresh();
 		Engine.buildOrder.AddRange(new[] { "Menu", "Level1" });
-		Camera();
+		Host.MainCamera();
 		GameObject item = Host.Make("Play", typeof(Renderer), typeof(Collider), typeof(MenuItem));
 		Input.mousePosition = new Vector3(512, 384, 0);
 		Engine.Frame();
@@ -146,7 +139,7 @@ public class SmallMenuPieceTests
 		Input.Click(512, 384);
 		Engine.Frame();
 		Assert.Equal("Level1", Application.loadedLevelName);
-		Camera();
+		Host.MainCamera();
 		GameObject quit = Host.Make("Quit", typeof(Renderer), typeof(Collider), typeof(MenuItem));
 		quit.GetComponent<MenuItem>().isQuitBtn = true;
 		Input.Click(512, 384);
@@ -162,7 +155,7 @@ public class SmallMenuPieceTests
 	{
 		Host.Fresh();
 		m_create_gui.showMenu = false;
-		Camera();
+		Host.MainCamera();
 		GameObject button = Host.Make("MenuButton", typeof(GUITexture), typeof(Collider), typeof(click));
 		Input.Click(512, 384);
 		Engine.Frame();
@@ -174,7 +167,7 @@ public class SmallMenuPieceTests
 	public void SimpleButtonSendsItsMessageOrLogsTheMissingTarget()
 	{
 		Host.Fresh();
-		Camera();
+		Host.MainCamera();
 		GameObject target = Host.Make("News", typeof(ControlNewsScroll));
 		target.GetComponent<ControlNewsScroll>().enabled = false;
 		SimpleButton button = Host.Make("Hide", typeof(Collider), typeof(SimpleButton)).GetComponent<SimpleButton>();
