@@ -48,7 +48,10 @@ public class NewsTickerTests
 		float x = GUI.drawn.FindLast(d => d.kind == "Label").rect.x;
 		Assert.InRange(x, -201f, -195f);
 		Engine.Run(3.5f);
-		Assert.True(GUI.drawn.FindLast(d => d.kind == "Label").rect.x > 300);
+		x = GUI.drawn.FindLast(d => d.kind == "Label").rect.x;
+		Assert.True(x > 300);
+		Engine.Run(1f);
+		Assert.InRange(GUI.drawn.FindLast(d => d.kind == "Label").rect.x, x - 201f, x - 195f);
 		news.SendMessage("Down");
 		Engine.Frame();
 		Assert.Empty(GUI.drawn);

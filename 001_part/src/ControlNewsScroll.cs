@@ -135,7 +135,7 @@ public class ControlNewsScroll : MonoBehaviour
 		
 		// Once the label has scrolled its whole width off the left, it restarts from the right
 		// screen edge.
-		if (Mathf.Abs(labelRect.x)>labelRect.width)
+		if (labelRect.x < -labelRect.width)
 		{
 			labelRect.x=Screen.width;
 		}
