@@ -9,6 +9,7 @@ public class StartScreenTests
 	{
 		Host.Fresh();
 		GameSettings.soundOn = true;
+		ConnectionGUI.showMenu = false;
 		Host.Make("Start", typeof(create_gui_mainmenu));
 		Engine.Frame();
 		Assert.NotNull(Host.Drawn("Tap the screen to start!"));

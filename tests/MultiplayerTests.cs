@@ -8,8 +8,12 @@ public class LobbyTests
 		Host.Fresh();
 		Multiplayer.myNick = "Ann";
 		Multiplayer.disconnectByUser = false;
+		// The start screen's Game Menu opens the lobby.
+		Host.Make("Start", typeof(create_gui_mainmenu));
 		ConnectionGUI gui = Host.Make("Lobby", typeof(ConnectionGUI)).GetComponent<ConnectionGUI>();
-		ConnectionGUI.showMenu = true;
+		Host.Touch(10, 10, TouchPhase.Ended);
+		Engine.Frame();
+		Host.Press("Multi Player");
 		Engine.Frame();
 		return gui;
 	}
@@ -27,6 +31,7 @@ public class LobbyTests
 		Engine.Frame();
 		Assert.True(Network.isServer);
 		Assert.NotNull(Host.Drawn("Server is running"));
+		Assert.Null(Host.Drawn("Settings"));
 		Assert.NotNull(Host.Drawn("Player 1: Zed"));
 		Assert.NotNull(Host.Drawn("Waiting for other players..."));
 		Assert.Equal("Zed's game", MasterServer.hosts[0].gameName);
@@ -69,6 +74,7 @@ public class LobbyTests
 		Host.Press("Connect");
 		Engine.Frame();
 		Assert.NotNull(Host.Drawn("Multiplayer Client"));
+		Assert.Null(Host.Drawn("Settings"));
 		Host.Press("Old game 1 / 3");
 		Engine.Frame();
 		Assert.NotNull(Host.Drawn("Could not connect to server: ConnectionFailed"));

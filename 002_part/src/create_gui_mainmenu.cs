@@ -63,6 +63,11 @@ public class create_gui_mainmenu : MonoBehaviour
 	{
 		int h = 0;
 		int w = 0;
+		// The multiplayer lobby covers the start screen and takes its taps.
+		if (ConnectionGUI.showMenu)
+		{
+			return;
+		}
 		if (showMenu == false)
 		{
 			GUI.skin = mySkin;
@@ -110,6 +115,11 @@ public class create_gui_mainmenu : MonoBehaviour
 				if (GUI.Button(new Rect(w + 20, h + 50, 460, 50), "Single Player"))
 				{
 					Application.LoadLevel("LevelChooser");
+				}
+
+				if (GUI.Button(new Rect(w + 20, h + 130, 460, 50), "Multi Player"))
+				{
+					ConnectionGUI.showMenu = true;
 				}
 
 				if (GUI.Button(new Rect(w + 20, h + 210, 460, 50), "Settings"))

@@ -29,6 +29,7 @@ namespace UnityEngine
 		private static GUISkin m_skin;
 		private static bool m_enabled = true;
 		private static Rect? hot;
+		private static bool used;
 
 		public static GUISkin skin { get { return m_skin ?? (m_skin = new GUISkin()); } set { m_skin = value; } }
 		public static bool enabled { set { m_enabled = value; } }
@@ -46,6 +47,7 @@ namespace UnityEngine
 		{
 			drawn.Clear();
 			m_enabled = true;
+			used = false;
 		}
 
 		private static void Record(string kind, Rect rect, string text, Texture texture = null)
@@ -69,12 +71,14 @@ namespace UnityEngine
 
 		public static void Label(Rect position, string text) { Record("Label", position, text); }
 
-		// A control is clicked when the mouse goes down on it and comes up on it.
+		// A control is clicked when the mouse goes down on it and comes up on it; the first one
+		// clicked takes the mouse-up, so no later control of the pass (another script's) sees it.
 		private static bool Clicked(Rect position)
 		{
-			if (!m_enabled || !MouseIn(position)) return false;
+			if (used || !m_enabled || !MouseIn(position)) return false;
 			if (Input.GetMouseButtonDown(0)) hot = position;
-			return Input.GetMouseButtonUp(0) && hot.Equals(position);
+			used = Input.GetMouseButtonUp(0) && hot.Equals(position);
+			return used;
 		}
 
 		public static bool Button(Rect position, string text)
