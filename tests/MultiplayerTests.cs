@@ -301,6 +301,8 @@ public class NetworkedBallTests
 		GameSettings.soundOn = true;
 		m_Respawn.forceRespawn = false;
 		GameObject ball = Host.Make("m_Ball(Clone)", typeof(Rigidbody), typeof(AudioSource), typeof(m_Ball), typeof(m_Respawn));
+		// A heavy ball barely moves, so the camera settles where the tilt leads it.
+		ball.rigidbody.mass = 1E+06f;
 		GameObject cam = Host.Make("Camera", typeof(m_Follow));
 		cam.transform.position = new Vector3(0, 20, 0);
 		Host.Make("Control", typeof(m_Move));
@@ -309,6 +311,10 @@ public class NetworkedBallTests
 		// 0.2 g is 20, / 50 x 25 = 10; -0.9 g gives 90 / 50 x 25 = 45, clamped to 25.
 		Assert.Equal(10f, m_Move.rotX, 3);
 		Assert.Equal(25f, m_Move.rotZ, 3);
+		Assert.InRange(cam.transform.position.x, -1.05f, -0.95f);
+		Assert.InRange(cam.transform.position.z, -2.55f, -2.45f);
+		ball.rigidbody.mass = 1;
+		Engine.Run(1f);
 		Assert.True(ball.rigidbody.velocity.x > 0 && ball.rigidbody.velocity.z > 0);
 		for (int i = 0; i < 10; i++)
 		{

@@ -64,7 +64,7 @@ public class m_Follow : MonoBehaviour {
 			Vector3 relativePoint  = wantedPosition - transform.position; 
 		
 			// Calulation for cam position
-			Vector3 wantedPosition3 = new Vector3(target.position.x/posXdiv - Move.rotX/10, transform.position.y, target.position.z/posYdiv - Move.rotZ/10); 
+			Vector3 wantedPosition3 = new Vector3(target.position.x/posXdiv - m_Move.rotX/10, transform.position.y, target.position.z/posYdiv - m_Move.rotZ/10); 
 		
 			// Multitouch control
 			if (Input.touchCount > 0){
