@@ -155,9 +155,10 @@ public class SmallMenuPieceTests
 	{
 		Host.Fresh();
 		m_create_gui.showMenu = false;
-		Host.MainCamera();
-		GameObject button = Host.Make("MenuButton", typeof(GUITexture), typeof(Collider), typeof(click));
-		Input.Click(512, 384);
+		// The in-game pause button: a GUI texture without a collider.
+		GameObject button = Host.Make("g_Pause", typeof(GUITexture), typeof(click));
+		button.guiTexture.pixelInset = new Rect(10, 10, 50, 50);
+		Input.Click(30, 30);
 		Engine.Frame();
 		Assert.True(m_create_gui.showMenu);
 		Assert.False(button.guiTexture.enabled);

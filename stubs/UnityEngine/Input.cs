@@ -1,5 +1,5 @@
 // Stand-in of the Unity engine (not Unity's code): Input, set by the host each frame (keys, mouse,
-// touches, acceleration, axes), and the mouse messages sent to colliders under the mouse.
+// touches, acceleration, axes), and the mouse messages sent to the GUI texture or collider under the mouse.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -138,13 +138,16 @@ namespace UnityEngine
 			return axes.TryGetValue(axisName, out v) ? v : 0;
 		}
 
-		// OnMouseEnter/Exit/Up for the collider under the mouse, seen through Camera.main.
+		// OnMouseEnter/Exit/Up for the enabled GUI texture under the mouse, else the collider under
+		// it, seen through Camera.main.
 		internal static void MouseMessages()
 		{
 			Camera cam = Camera.main;
 			GameObject now = null;
 			RaycastHit hit;
-			if (cam != null && Physics.Raycast(cam.ScreenPointToRay(mousePosition), out hit)) now = hit.collider.gameObject;
+			foreach (GUITexture t in Object.FindObjectsOfType(typeof(GUITexture)))
+				if (now == null && t.enabled && t.HitTest(mousePosition)) now = t.gameObject;
+			if (now == null && cam != null && Physics.Raycast(cam.ScreenPointToRay(mousePosition), out hit)) now = hit.collider.gameObject;
 			if (hover != now)
 			{
 				if (hover) hover.SendMessage("OnMouseExit", SendMessageOptions.DontRequireReceiver);
