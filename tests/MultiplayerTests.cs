@@ -124,7 +124,7 @@ public class ConnectPanelTests
 		Engine.Frame();
 		Host.Press("Start Server");
 		Assert.True(Network.isServer);
-		Assert.Equal(2, System.Array.FindAll(Engine.Objects, g => g.name == "m_Ball(Clone)").Length);
+		Assert.Single(System.Array.FindAll(Engine.Objects, g => g.name == "m_Ball(Clone)"));
 	}
 
 	[Fact]
@@ -270,15 +270,15 @@ public class NetworkedBallTests
 	public void SkinIdIsSentAndAppliedInRange()
 	{
 		Host.Fresh();
-		GameObject ball = Host.Make("m_Ball(Clone)", typeof(Renderer), typeof(PlayerSkin));
+		GameObject ball = Host.Make("m_Ball(Clone)", typeof(Renderer), typeof(NetworkView), typeof(PlayerSkin));
 		PlayerSkin skin = ball.GetComponent<PlayerSkin>();
 		skin.colors = new[] { Color.red, Color.yellow };
-		BitStream sent = new BitStream(true);
-		skin.OnSerializeNetworkView(sent, new NetworkMessageInfo());
-		sent.Rewind();
-		int id = -1;
-		sent.Serialize(ref id);
-		Assert.Equal(0, id);
+		Engine.Frame();
+		Assert.DoesNotContain("Send: 0", Debug.logged);
+		// While connected, the view's script writes its skin id every frame.
+		Network.InitializeServer(3, 25002, false);
+		Engine.Frame();
+		Assert.Contains("Send: 0", Debug.logged);
 		foreach (int skinId in new[] { 2, 3, 0 })
 		{
 			BitStream s = new BitStream(true);

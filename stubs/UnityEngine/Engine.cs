@@ -166,6 +166,7 @@ namespace UnityEngine
 					foreach (Component c in go.components.ToArray())
 						if (c is Animation) ((Animation)c).Advance(Time.m_deltaTime);
 			Call("LateUpdate");
+			Network.Serialize();
 			GUI.BeginPass();
 			Call("OnGUI");
 			Input.EndFrame();

@@ -2,7 +2,8 @@
 // loopback with one peer, server or client. Connection and master-server replies arrive in the next
 // frame; RPCs whose mode includes this peer call the named
 // method on the components of the view's object, the others are recorded; the master server
-// list holds what this process registered; connection events go to every object as messages.
+// list holds what this process registered; connection events go to every object as messages; while
+// connected, the scripts of each networked object write their state once a frame.
 using System;
 using System.Collections.Generic;
 
@@ -116,6 +117,8 @@ namespace UnityEngine
 	{
 		internal static int port, maxConnections;
 		private static readonly List<NetworkPlayer> m_connections = new List<NetworkPlayer>();
+		// The player that made each networked object.
+		private static readonly Dictionary<GameObject, NetworkPlayer> owners = new Dictionary<GameObject, NetworkPlayer>();
 
 		/// <summary>Host setting: the ports where a server listens (another process's game); Connect succeeds there.</summary>
 		public static readonly List<int> listening = new List<int>();
@@ -125,6 +128,7 @@ namespace UnityEngine
 			peerType = NetworkPeerType.Disconnected;
 			port = 0;
 			m_connections.Clear();
+			owners.Clear();
 			listening.Clear();
 			NetworkView.sent.Clear();
 			MasterServer.hosts.Clear();
@@ -206,13 +210,37 @@ namespace UnityEngine
 		public static void RemoveRPCs(NetworkPlayer playerToRemove) { }
 		public static void RemoveRPCs(NetworkPlayer playerToRemove, int group) { }
 		public static void RemoveRPCsInGroup(int group) { }
-		public static void DestroyPlayerObjects(NetworkPlayer playerToDestroy) { }
+		public static void DestroyPlayerObjects(NetworkPlayer playerToDestroy)
+		{
+			foreach (KeyValuePair<GameObject, NetworkPlayer> o in new List<KeyValuePair<GameObject, NetworkPlayer>>(owners))
+				if (o.Value == playerToDestroy)
+				{
+					Object.Destroy(o.Key);
+					owners.Remove(o.Key);
+				}
+		}
+
 		public static void SetLevelPrefix(int prefix) { }
 		public static void SetSendingEnabled(int group, bool enabled) { }
 
 		public static Object Instantiate(Object prefab, Vector3 position, Quaternion rotation, int group)
 		{
-			return Object.Instantiate(prefab, position, rotation);
+			Object clone = Object.Instantiate(prefab, position, rotation);
+			owners[clone is Component ? ((Component)clone).gameObject : (GameObject)clone] = player;
+			return clone;
+		}
+
+		// A view's observed script writes its state (OnSerializeNetworkView) once a frame while this
+		// peer is a server or a client; the peers that would read it are not in this process.
+		internal static void Serialize()
+		{
+			if (peerType != NetworkPeerType.Server && peerType != NetworkPeerType.Client) return;
+			foreach (NetworkView view in Object.FindObjectsOfType(typeof(NetworkView)))
+				foreach (Component c in view.gameObject.components.ToArray())
+				{
+					System.Reflection.MethodInfo m = c is MonoBehaviour ? c.GetType().GetMethod("OnSerializeNetworkView", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic) : null;
+					if (m != null) Engine.Invoke((MonoBehaviour)c, m, new object[] { new BitStream(true), new NetworkMessageInfo() });
+				}
 		}
 	}
 
