@@ -94,10 +94,13 @@ public static class Program
 				Make(keys[i], new Vector3(i, 2, 0), typeof(Renderer), typeof(Collider)).transform.parent = keyboard.transform;
 			foreach (string shown in new[] { "NextLevel", "HighscoreText", "ReaplyText" })
 				Make(shown, new Vector3(0, -3, 0), typeof(Renderer));
-			Make("Score", Vector3.zero, typeof(HighScore), typeof(HighScoreNetRefresh), typeof(getName), typeof(NextLevel));
+			// GameSettings reloads the saves and reopens the name entry: it starts after getName and
+			// before HighScoreNetRefresh rates the run.
+			Make("Name entry", Vector3.zero, typeof(getName));
+			Make("GameSettings", Vector3.zero, typeof(SaveLoadData), typeof(GameSettings));
+			Make("Score", Vector3.zero, typeof(HighScore), typeof(HighScoreNetRefresh), typeof(NextLevel));
 			Make("Stars", new Vector3(0, -2, 0), typeof(Renderer), typeof(TextMesh), typeof(Stars));
 			Make("HiPosition", new Vector3(0, -1, 0), typeof(Renderer), typeof(TextMesh), typeof(HiPosition));
-			Make("GameSettings", Vector3.zero, typeof(SaveLoadData), typeof(GameSettings));
 		});
 
 		ControlLoading.levelId = "Level1";
@@ -109,15 +112,16 @@ public static class Program
 		GameObject player = GameObject.Find("Ball");
 		Engine.Run(3.2f);
 		Console.WriteLine("Intro over; the ball is at " + player.transform.position);
+		// Frame by frame, so that each collision is sent in the frame the ball reaches its object.
 		Input.KeyDown(KeyCode.RightArrow);
-		for (int second = 1; player.transform.position.x < 4; second++)
+		for (int frame = 1; player.transform.position.x < 4; frame++)
 		{
-			Engine.Run(0.25f);
-			Console.WriteLine("Steering right, " + second * 0.25f + " s: ball at " + player.transform.position);
+			Engine.Frame();
+			if (frame % 5 == 0) Console.WriteLine("Steering right, " + frame / 50f + " s: ball at " + player.transform.position);
 		}
 		Input.KeyUp(KeyCode.RightArrow);
 		Hit(GameObject.Find("PowerUp"), "OnCollisionEnter", player);
-		Console.WriteLine("Power-up taken: LevelPoints " + GamePoints.LevelPoints);
+		Console.WriteLine("Power-up taken at " + player.transform.position + ": LevelPoints " + GamePoints.LevelPoints);
 		while (player.transform.position.x < 8) Engine.Frame();
 		Console.WriteLine("Ball at the level end: " + player.transform.position + ", PlayerTime " + GamePoints.PlayerTime + " s");
 		Hit(GameObject.Find("LevelEnd"), "OnCollisionEnter", player);

@@ -1,5 +1,5 @@
 // The score screen as its scene held it: a camera looking at the on-screen keyboard and the result
-// texts, the high-score objects, and GameSettings after getName.
+// texts, and the result's scripts in their start order: getName, GameSettings, the high-score objects.
 using System;
 using UnityEngine;
 
@@ -70,10 +70,15 @@ static class ScoreScene
 			Key("NextLevel", 3, -2);
 			Key("HighscoreText", 0, -2);
 			Key("ReaplyText", -3, -2);
+			// GameSettings reloads the saves and reopens the name entry: it starts after getName and
+			// before HighScoreNetRefresh rates the run.
+			new GameObject("Name entry").AddComponent<getName>();
+			GameObject settings = new GameObject("GameSettings");
+			settings.AddComponent<SaveLoadData>();
+			settings.AddComponent<GameSettings>();
 			GameObject score = new GameObject("Score");
 			score.AddComponent<HighScore>();
 			score.AddComponent<HighScoreNetRefresh>();
-			score.AddComponent<getName>();
 			score.AddComponent<NextLevel>();
 			score.AddComponent<Reaply>();
 			score.AddComponent<HiScoreDisplay>();
@@ -82,9 +87,6 @@ static class ScoreScene
 			Text("LevelTime", typeof(LevelTime));
 			Text("HiPosition", typeof(HiPosition));
 			Text("PlayerName", typeof(PlayerName));
-			GameObject settings = new GameObject("GameSettings");
-			settings.AddComponent<SaveLoadData>();
-			settings.AddComponent<GameSettings>();
 		});
 		Engine.Frame();
 	}

@@ -25,6 +25,9 @@ public class LevelResultTests
 		using (GameServer server = new GameServer())
 		{
 			Finished("Level2", 1000, 30);
+			// A second play: the profile and the level's table are saved already.
+			Host.Save("Player.dat", "|Ann|40|500|1|Level1|");
+			Host.Save("Level2.dat", "|1;Bo;900;2|2;---;90;1|3;---;80;1|4;---;70;1|5;---;60;1|6;---;50;1|7;---;40;1|8;---;30;1|9;---;20;1|10;---;10;1|5|");
 			GameCenterBinding.available = GameCenterBinding.authenticated = true;
 			GCScore.Value = 0;
 			ScoreScene.Build(server.Url + "highscore.php");
@@ -32,12 +35,12 @@ public class LevelResultTests
 			Assert.Equal(17666, GamePoints.LevelPoints);
 			Assert.Equal(3, GamePoints.PlayerStars);
 			Assert.Equal("1", GamePoints.PlayerPosition);
-			Assert.Equal("2;---;100;1", GamePoints.Hs2);
+			Assert.Equal("2;Bo;900;2", GamePoints.Hs2);
 			Assert.Equal("10;---;20;1", GamePoints.Hs10);
 			Assert.Contains("reportScore 17666 fenrifen_alltime", GameCenterBinding.calls);
-			Type("A", "N", "N", "ok");
+			Type("ok");
 			Assert.True(Host.Until(() => GamePoints.ScoreStored));
-			Assert.StartsWith("|1;Ann;17666;3|2;---;100;1|", Host.Saved("Level2.dat"));
+			Assert.StartsWith("|1;Ann;17666;3|2;Bo;900;2|", Host.Saved("Level2.dat"));
 			Assert.Equal("1", GamePoints.PlayerPosition);
 			Assert.Equal("error=-1;\n1;Ann;17666;3\n", HighScore.resultData);
 		}
