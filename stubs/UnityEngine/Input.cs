@@ -1,5 +1,6 @@
 // Stand-in of the Unity engine (not Unity's code): Input, set by the host each frame (keys, mouse,
-// touches, acceleration, axes), and the mouse messages sent to the GUI texture or collider under the mouse.
+// touches, acceleration, axes), and the mouse messages sent to the GUI texture or collider under
+// the mouse.
 using System.Collections.Generic;
 
 namespace UnityEngine
