@@ -96,7 +96,12 @@ namespace UnityEngine
 			bool here = mode == RPCMode.AllBuffered || (mode == RPCMode.Server && Network.isServer);
 			if (Network.isServer ? mode != RPCMode.Server : mode != RPCMode.AllBuffered)
 				sent.Add(name + " " + mode);
-			if (!here) return;
+			if (here) Call(name, args);
+		}
+
+		// Calls the named method on the scripts of the view's object, missing arguments defaulted.
+		internal void Call(string name, object[] args)
+		{
 			foreach (Component c in gameObject.components.ToArray())
 			{
 				if (!(c is MonoBehaviour)) continue;
@@ -236,11 +241,7 @@ namespace UnityEngine
 		{
 			if (peerType != NetworkPeerType.Server && peerType != NetworkPeerType.Client) return;
 			foreach (NetworkView view in Object.FindObjectsOfType(typeof(NetworkView)))
-				foreach (Component c in view.gameObject.components.ToArray())
-				{
-					System.Reflection.MethodInfo m = c is MonoBehaviour ? c.GetType().GetMethod("OnSerializeNetworkView", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic) : null;
-					if (m != null) Engine.Invoke((MonoBehaviour)c, m, new object[] { new BitStream(true), new NetworkMessageInfo() });
-				}
+				view.Call("OnSerializeNetworkView", new object[] { new BitStream(true), new NetworkMessageInfo() });
 		}
 	}
 
