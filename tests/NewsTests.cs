@@ -67,7 +67,7 @@ public class NewsTickerTests
 		string site = Path.Combine(Path.GetTempPath(), "ball3d-tests", Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(Path.Combine(site, "news"));
 		File.WriteAllText(Path.Combine(site, "news", "news.txt"),
-			"news = <t>^4Fresh^- news</t>\n[moregame]\n{\nname = <t>Rock Roll</t>\nfilename = rock\n}\n[moregame]\n{\nname = <t>Bad</t>\nfilename = ../../outside\n}\n");
+			"news = <t>^4Fresh^- news</t>\n[moregame]\n{\nname = <t>Gone</t>\nfilename = gone\n}\n[moregame]\n{\nname = <t>Rock Roll</t>\nfilename = rock\n}\n[moregame]\n{\nname = <t>Bad</t>\nfilename = ../../outside\n}\n");
 		Png(Path.Combine(site, "news", "rock.png"), 64, 32);
 		using (GameServer server = new GameServer(site))
 		{
@@ -81,6 +81,7 @@ public class NewsTickerTests
 			Assert.Equal("Cached news", Shown());
 			Assert.Equal(DateTime.Today.ToString(), PlayerPrefs.GetString("LastDownloadDate", "none"));
 			Assert.True(Host.Until(() => Debug.logged.Contains("save image: rock")));
+			// The missing picture is not cached.
 			Assert.Equal(new[] { "news.txt", "rock.png" }, Array.ConvertAll(Directory.GetFiles(Cache), Path.GetFileName).OrderBy());
 			Assert.Contains("ControlNewsScroll::DownloadNews invalid image file name: ../../outside", Debug.logged);
 			Assert.False(File.Exists(Path.Combine(Path.GetDirectoryName(Application.persistentDataPath), "outside.png")));
@@ -113,7 +114,7 @@ public class MoreGamesTests
 		{
 			Host.MainCamera();
 			GameObject target = new GameObject("RenderTarget");
-			target.AddComponent<Renderer>();
+			target.AddComponent<Renderer>().material.mainTexture = new Texture2D(4, 4);
 			target.AddComponent<Collider>().size = new Vector3(4, 2, 1);
 			CoverFlow flow = new GameObject("CoverFlow").AddComponent<CoverFlow>();
 			flow.renderSceneParent = new GameObject("Scene");
@@ -156,6 +157,10 @@ public class MoreGamesTests
 		Texture t = Images()[0].renderer.material.mainTexture;
 		Assert.Equal(64, t.width);
 		Assert.Equal(new Vector2(1, -1), (Vector2)Images()[0].renderer.material.mainTextureScale);
+		// The carousel camera draws into a new texture on the target, over a clear background.
+		Camera camera = games.coverFlow.CameraObject.camera;
+		Assert.Same(camera.targetTexture, GameObject.Find("RenderTarget").renderer.material.mainTexture);
+		Assert.Equal(CameraClearFlags.SolidColor, camera.clearFlags);
 		Input.Tap(KeyCode.RightArrow);
 		Engine.Frame();
 		Input.Tap(KeyCode.RightArrow);
@@ -181,7 +186,7 @@ public class MoreGamesTests
 		string records = "";
 		for (int i = 0; i < 5; i++)
 		{
-			records += "[moregame]\n{\nname = <t>Game " + i + "</t>\ndescription = <t>Number " + i + "</t>\nfilename = g" + i + "\nsprite_pos = 0 0 32 16\n}\n";
+			records += "[moregame]\n{\nname = <t>Game " + i + "</t>\n" + (i > 0 ? "description = <t>Number " + i + "</t>\n" : "") + "filename = g" + i + "\nsprite_pos = 0 0 32 16\n}\n";
 			File.Copy(Path.Combine(AppContext.BaseDirectory, "Resources", "first_cache", "sky_hop.png"), Path.Combine(cache, "g" + i + ".png"));
 		}
 		File.WriteAllText(Path.Combine(cache, "news.txt"), records);
@@ -198,6 +203,11 @@ public class MoreGamesTests
 		Assert.Equal("Game 1", games.titleText.text);
 		Assert.True(Images()[3].renderer.enabled);
 		Assert.True(Host.Until(() => Images()[3].renderer.material.mainTexture != null));
+		// A key step brings the next plane into view in its slot beside the neighbour.
+		Input.Tap(KeyCode.RightArrow);
+		Engine.Run(1.1f);
+		Assert.True(Images()[4].renderer.enabled);
+		Assert.Equal(4f, Images()[4].transform.localPosition.x, 3);
 	}
 
 	[Fact]
@@ -212,12 +222,17 @@ public class MoreGamesTests
 		Assert.Equal(new[] { 4, 5, 6, 7 }, infos[1].spritePos);
 		Assert.Equal("https://b.example", infos[1].storeLink);
 		Assert.Contains("ControlMoreGames::ProcessNews error", Debug.logged);
-		// A single item cannot be dragged.
+		// A new list hides the far items and replaces the old poses; a single item cannot be dragged.
 		ControlMoreGames games = Games();
+		List<GameObject> four = new List<GameObject>();
+		for (int i = 0; i < 4; i++) four.Add(GameObject.CreatePrimitive(PrimitiveType.Quad));
+		games.coverFlow.InitWithGameObjects(four, new Vector2(0.3f, -0.2f));
+		Assert.False(four[3].renderer.enabled);
 		games.coverFlow.InitWithGameObjects(new List<GameObject> { GameObject.CreatePrimitive(PrimitiveType.Quad) }, new Vector2(0.3f, -0.2f));
 		Drag(-40, 6);
 		Assert.Equal(0, games.coverFlow.SelectedIndex);
 		Assert.Contains("CoverFlow::InputSetNextTarget got invalid index:1", Debug.logged);
+		Assert.Equal(2, Array.FindAll(Engine.Objects, g => g.name == "New Game Object").Length);
 	}
 }
 

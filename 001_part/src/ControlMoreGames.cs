@@ -91,10 +91,15 @@ public class ControlMoreGames : MonoBehaviour
 
 	/// <summary>
 	/// Inserts a newline after a space so lines stay near maxCharPerLine. Existing newlines restart
-	/// the count, and text shorter than the limit comes back unchanged.
+	/// the count, and text shorter than the limit (or empty) comes back unchanged.
 	/// </summary>
 	private string TextBreak(string text,int maxCharPerLine)
 	{
+		// An entry without a description has nothing to break.
+		if (string.IsNullOrEmpty(text))
+		{
+			return text;
+		}
 		int lastBreak=0;
 		int charIndex=0;
 		string result=text;

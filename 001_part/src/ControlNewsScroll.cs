@@ -328,10 +328,18 @@ public class ControlNewsScroll : MonoBehaviour
 			www = new WWW(url);
 			
 			yield return www;
+			// A failed request writes no image file.
+			if (www.error != null)
+			{
+				Debug.Log("ControlNewsScroll::DownloadNews error:"+www.error);
+				continue;
+			}
 			try{
-				FileStream file=new FileStream(imagePath, FileMode.Create,FileAccess.Write);
-				file.Write(www.bytes,0,www.bytes.Length);
-				file.Close();
+				using (FileStream file=new FileStream(imagePath, FileMode.Create,FileAccess.Write))
+				{
+					file.Write(www.bytes,0,www.bytes.Length);
+					file.Close();
+				}
 				Debug.Log("save image: "+info.filename);
 			}
 			catch(Exception e)

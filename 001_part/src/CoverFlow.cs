@@ -442,7 +442,7 @@ public class CoverFlow : MonoBehaviour
         for (int i = 0; i < texturePlanes.Length; i++)
         {
             // Only items within visibleNeighbour (2) of the selection are rendered. MoveImages
-            // likewise updates only those.
+            // updates those and the ones near the target, which come into view after the step.
             if (Mathf.Abs(selectedIndex - i) <= visibleNeighbour)
             {
                 texturePlanes[i].renderer.enabled = true;              
@@ -456,9 +456,9 @@ public class CoverFlow : MonoBehaviour
 
     void setupScene()
     {
-        // A texture already on the target material is reused only if it is a RenderTexture;
-        // otherwise the cast gives null.
-        if (renderTargetObject.renderer.material.mainTexture != null)
+        // A RenderTexture already on the target material is reused; any other texture there is a
+        // placeholder and is replaced.
+        if (renderTargetObject.renderer.material.mainTexture is RenderTexture)
         {
             renderTexture = (renderTargetObject.renderer.material.mainTexture as RenderTexture);
         }
@@ -477,6 +477,7 @@ public class CoverFlow : MonoBehaviour
             cameraObject.transform.up = Vector3.up;
             renderCamera = cameraObject.AddComponent<Camera>();
             renderCamera.targetTexture = renderTexture;
+            renderCamera.clearFlags = CameraClearFlags.SolidColor;
             renderCamera.backgroundColor = new Color(0, 0, 0, 0);
 
             print("rendercamera alpha: " + renderCamera.backgroundColor.a);
@@ -512,6 +513,7 @@ public class CoverFlow : MonoBehaviour
     public void InitWithTextures(List<Texture2D> textures, Vector2 texturePlaneScale)
     {
         this.texturePlaneScale = texturePlaneScale;
+        DestroyPoseHolders();
         currentTransforms = new Transform[textures.Count];
         nextTransforms = new Transform[textures.Count];
         for (int i = 0; i < textures.Count; i++)
@@ -524,6 +526,7 @@ public class CoverFlow : MonoBehaviour
         calculateTransforms(currentTransforms, 0);
             
         CreateTexturePlanes(textures, currentTransforms); 
+        CheckVisibility();
         renderLight.gameObject.active = true;
 
     }
@@ -531,6 +534,7 @@ public class CoverFlow : MonoBehaviour
     public void InitWithGameObjects(List<GameObject> gameObjects, Vector2 goScale)
     {
         this.texturePlaneScale = goScale;
+        DestroyPoseHolders();
         currentTransforms = new Transform[gameObjects.Count];
         nextTransforms = new Transform[gameObjects.Count];
         for(int i = 0; i < gameObjects.Count; i++)
@@ -561,6 +565,7 @@ public class CoverFlow : MonoBehaviour
             go.transform.localScale = currentTransforms[i].localScale;
             texturePlanes[i] = go; 
         }
+        CheckVisibility();
         renderLight.gameObject.active = true;
     }
        
@@ -609,7 +614,7 @@ public class CoverFlow : MonoBehaviour
     {
         for (int i = 0; i < current.Length; i++)
         {
-            if (Mathf.Abs(selectedIndex - i) <= visibleNeighbour)
+            if (Mathf.Abs(selectedIndex - i) <= visibleNeighbour || Mathf.Abs(targetIndex - i) <= visibleNeighbour)
             {
                 texturePlanes[i].transform.localPosition = Vector3.Lerp(current[i].localPosition, next[i].localPosition, time);
                 texturePlanes[i].transform.localRotation = Quaternion.Lerp(current[i].localRotation, next[i].localRotation, time);
@@ -634,8 +639,12 @@ public class CoverFlow : MonoBehaviour
     {
         if (texturePlanes != null)
         {
+            // Each plane's material was made for it below, so it goes with the plane.
             foreach (GameObject plane in texturePlanes)
+            {
+                Destroy(plane.renderer.material);
                 Destroy(plane);
+            }
         }
 
         texturePlanes = new GameObject[textures.Count];
@@ -659,6 +668,21 @@ public class CoverFlow : MonoBehaviour
         }
 
     }
+    /// <summary>
+    /// A re-init replaces the pose holders of the previous item list.
+    /// </summary>
+    void DestroyPoseHolders()
+    {
+        if (currentTransforms == null)
+            return;
+
+        for (int i = 0; i < currentTransforms.Length; i++)
+        {
+            Destroy(currentTransforms[i].gameObject);
+            Destroy(nextTransforms[i].gameObject);
+        }
+    }
+
     void CopyTransforms(Transform[] source, Transform[] destination)
     {
         // On a length mismatch the loop still runs over source.Length.

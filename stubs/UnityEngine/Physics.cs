@@ -213,12 +213,15 @@ namespace UnityEngine
 		public ContactPoint[] contacts { get { return m_contacts; } }
 	}
 
+	public enum CameraClearFlags { Skybox = 1, SolidColor = 2 }
+
 	public class Camera : Behaviour
 	{
 		/// <summary>Host setting: half the view's height in world units (the projection is orthographic).</summary>
 		public float orthographicSize = 5;
 
 		public Color backgroundColor { get; set; }
+		public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
 		public RenderTexture targetTexture { get; set; }
 		public float depth { get; set; }
 
