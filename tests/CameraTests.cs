@@ -32,8 +32,9 @@ public class FollowTests
 		Host.Fresh();
 		LevelScene.ClearStatics();
 		GameObject ball = Host.Make("Ball");
-		Rig(ball);
+		// The HUD's Start sets time running before the camera's Start stops it.
 		Host.Make("HUDClock", typeof(l));
+		Rig(ball);
 		Engine.Frame();
 		Assert.True(Move.freeze);
 		Assert.Equal(new Vector3(0, 20, 0), GameObject.Find("Main Camera").transform.position);

@@ -47,7 +47,7 @@ public class LevelChooserTests
 			{
 				chooser.Levels[l] = new Level();
 				chooser.Levels[l].level = l + 1;
-				chooser.Levels[l].name = ": Stage " + (l + 1);
+				chooser.Levels[l].name = "Stage " + (l + 1);
 				chooser.Levels[l].description = "Roll|Hint " + (l + 1);
 				chooser.Levels[l].texture = new Texture2D(4, 4);
 			}

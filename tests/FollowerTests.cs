@@ -57,6 +57,12 @@ public class FollowerTests
 		Assert.Equal(10f, cam.transform.position.x, 1);
 		Assert.Equal(0f, cam.transform.position.z, 1);
 		Assert.True(Vector3.Angle(cam.transform.forward, new Vector3(1, 0, 0.1f)) < 2);
+		// Facing back near the end, the camera walks forward and stops at the last point.
+		GameSettings.TPSCameraControlAF = false;
+		ball.transform.position = new Vector3(39, 0, 0);
+		ball.transform.forward = new Vector3(-1, 0, 0);
+		Engine.Run(10f);
+		Assert.Equal(49f, cam.transform.position.x, 0);
 	}
 
 	[Fact]

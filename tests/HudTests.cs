@@ -89,13 +89,14 @@ public class HudTests
 		Input.Tap("g");
 		Engine.Frame();
 		Assert.Equal(1499, GamePoints.LevelPoints);
-		GamePoints.LevelPoints = 1500;
+		GamePoints.LevelPoints = 2500;
 		Engine.Run(2.5f);
 		Input.Tap("g");
+		Input.Tap("c");
 		Engine.Frame();
 		Assert.Equal(0, GamePoints.LevelPoints);
 		Engine.Frame();
-		// The penalty bar shows the points spent.
+		// The penalty bar shows the points spent, full for slow motion and a checkpoint.
 		Assert.NotNull(Host.Drawn("IIIIIIIIII", "Box"));
 		Engine.Run(0.5f);
 		float slow = Time.timeScale;

@@ -107,6 +107,13 @@ public class MachineryTests
 		Assert.Equal("on", go.renderer.material.name);
 		Assert.True(s.SelectObjectAnim1.animation.isPlaying);
 		Assert.Single(go.audio.oneShots);
+		// With the second platform at rest, both start together on the next frame.
+		Switch(out s);
+		s.SelectObjectAnim1 = Animated("C");
+		s.SelectObjectAnim2 = Animated("D");
+		s.OnCollisionEnter();
+		Engine.Run(0.1f);
+		Assert.True(s.SelectObjectAnim1.animation.isPlaying && s.SelectObjectAnim2.animation.isPlaying);
 	}
 
 	[Fact]

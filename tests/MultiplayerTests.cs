@@ -237,6 +237,13 @@ public class SessionTests
 		Assert.NotNull(Host.Drawn("3"));
 		for (int i = 0; i < 4; i++) m.SyncWithServer("P" + i, new NetworkPlayer("127.0.0.1", 26000 + i));
 		Assert.Equal("P2", Multiplayer.Nicks[5]);
+		// The player in the last slot leaves, and the slot is free.
+		Multiplayer.activePlayers = 6;
+		m.OnPlayerDisconnected(new NetworkPlayer("127.0.0.1", 26002));
+		Assert.False(Multiplayer.PlayerSlots[5]);
+		// A client's reset before the server's resend empties every slot.
+		m.ResetPlayersData();
+		Assert.DoesNotContain(true, Multiplayer.PlayerSlots);
 	}
 
 	[Fact]
@@ -360,6 +367,9 @@ public class NetworkedBallTests
 		Host.Press("Settings");
 		Engine.Frame();
 		Assert.NotNull(Host.Drawn("Settings"));
+		Input.acceleration = new Vector3(-0.9f, 0.1f, 0.3f);
+		Host.Press("Calibration");
+		Assert.Equal(Input.acceleration, GameSettings.defCenter);
 		Host.Press("Save");
 		Engine.Frame();
 		Host.Press("Quit game");

@@ -21,12 +21,12 @@ static class ScoreScene
 		GameCenterBinding.calls.Clear();
 	}
 
-	/// <summary>A tap ending on the named object.</summary>
-	public static void Tap(string path)
+	/// <summary>A tap ending on the named object, in a frame of dt seconds.</summary>
+	public static void Tap(string path, float dt = 0.02f)
 	{
 		Vector2 at = Host.ScreenOf(GameObject.Find(path).transform.position);
 		Host.Touch(at.x, at.y, TouchPhase.Ended);
-		Engine.Frame();
+		Engine.Frame(dt);
 	}
 
 	static GameObject Key(string name, float x, float y, Transform parent = null)

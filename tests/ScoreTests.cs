@@ -108,6 +108,12 @@ public class LevelResultTests
 		Host.Make("Poster", typeof(HighScore));
 		Assert.True(Host.Until(() => HighScore.resultIsDone));
 		Assert.StartsWith("Error downloading: ", HighScore.resultData);
+		// The result screen then keeps its local table and finishes.
+		Finished("Level1", 100, 35);
+		ScoreScene.Build(HighScore.highscore_url);
+		getName.getNameisDone = true;
+		Assert.True(Host.Until(() => GamePoints.ScoreStored));
+		Assert.StartsWith("|1;;10100;2|", Host.Saved("Level1.dat"));
 	}
 }
 
@@ -216,6 +222,11 @@ public class ScoreMoveTests
 		RatingControl.ratingActive = false;
 		Engine.Frame();
 		Input.KeyUp(KeyCode.UpArrow);
+		Assert.Equal("_HighScore", Application.loadedLevelName);
+
+		// A tap in a short frame, with no physics step in it.
+		Scene();
+		ScoreScene.Tap("HighScore", 0.01f);
 		Assert.Equal("_HighScore", Application.loadedLevelName);
 	}
 

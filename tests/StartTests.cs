@@ -70,8 +70,11 @@ public class SettingsTests
 		Host.Fresh();
 		Scene().GetComponent<GameSettings>().enabled = false;
 		Host.Save("settings.ball", "ApplicationName=Ball3D|ApplicationVersion=v1.0|soundOn=false|defCenter.x=-0.9|defCenter.y=0.1|defCenter.z=0.2|sensitivity=50|musicVolume=20|soundVolume=30|");
+		GameSettings.soundVolume = 100;
+		AudioSource effect = Host.Make("Effect", typeof(AudioSource)).audio;
 		Scene();
 		Engine.Frame();
+		Assert.Equal(0.3f, effect.volume, 3);
 		Assert.False(GameSettings.soundOn);
 		Assert.Equal(new Vector3(-0.9f, 0.1f, 0.2f), GameSettings.defCenter);
 		Assert.Equal(50f, GameSettings.sensitivity);

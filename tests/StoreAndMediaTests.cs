@@ -141,7 +141,8 @@ public class RatingTests
 		Assert.Equal(RatingControl.HTTP_GAME, Engine.opened[0]);
 		Assert.False(RatingControl.ratingActive);
 		Assert.Null(Host.Drawn("Do You like this game?"));
-		Assert.Equal("viewed=3", Host.Saved("viewed.ball"));
+		// The answer is kept, so later launches no longer ask.
+		Assert.Equal("viewed=101", Host.Saved("viewed.ball"));
 	}
 
 	[Fact]

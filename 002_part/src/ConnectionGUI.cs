@@ -265,9 +265,9 @@ public class ConnectionGUI : MonoBehaviour
     {
         if (this.startServer)
         {
+            this.message = "Start server...";
             this.StartingServer();
             this.startServer = false;
-            this.message = "Start server...";
         }
     }
 

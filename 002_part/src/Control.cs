@@ -12,7 +12,10 @@ public class Control : MonoBehaviour
     {
         if (GUI.Button(new Rect(20f, 100f, 50f, 50f), "up"))
         {
-            GameObject.Find("Player(Clone)").transform.position = new Vector3(0f, 5f, 0f);
+            // No player may have been spawned yet.
+            GameObject player = GameObject.Find("Player(Clone)");
+            if (player)
+                player.transform.position = new Vector3(0f, 5f, 0f);
         }
     }
 

@@ -350,7 +350,7 @@ public class ControlLevelChooser : MonoBehaviour
 						Invoke("CheckHighScore", 0.5f);
 						levelBigPic.renderer.material.mainTexture = Levels[levelItem.levelId].texture;
 						textMesh = (TextMesh)GameObject.Find("text_LevelName").GetComponent(typeof(TextMesh));
-						textMesh.text = "Level " + levelItem.levelIndex + string.Empty + Levels[levelItem.levelId].name;
+						textMesh.text = "Level " + levelItem.levelIndex + ": " + Levels[levelItem.levelId].name;
 						GamePoints.PlayerLevel = "Level" + levelItem.levelIndex;
 						GamePoints.LevelPoints = 0;
 						MainMenuControl.selectedLevelName = "Level " + levelItem.levelIndex + ": " + Levels[levelItem.levelId].name;

@@ -42,11 +42,11 @@ public class Follow : UnityEngine.MonoBehaviour
 	public virtual void Start()
 	{
 		// The camera starts at the overhead point, with time frozen until StartFunction runs 0.05
-		// s later.
+		// s of real time later.
 		this.transform.position = this.birdView;
 		this.cameraFocusAct = new UnityEngine.Vector3(this.birdView.x, 0f, this.birdView.z);
 		UnityEngine.Time.timeScale = 0f;
-		this.Invoke("StartFunction", 0.05f);
+		this.StartCoroutine(this.StartFunctionAfter(0.05f));
 		// The ball stays frozen through the intro; EnablePlaying releases it about 3 s after
 		// start.
 		Move.freeze = true;
@@ -201,13 +201,15 @@ public class Follow : UnityEngine.MonoBehaviour
 					{
 						print("utkozes2!!!");
 						vector5 = vector3 * (hit.distance - 1f);
+						vector4 += vector5;
 					}
 					else
 					{
 						vector4 += vector5;
 					}
 					
-					a = vector4 + vector5;
+					// vector4 now holds the move up to the wall and the slide along it.
+					a = vector4;
 				}
 			}
 			
@@ -350,6 +352,17 @@ public class Follow : UnityEngine.MonoBehaviour
 		this.transform.position = UnityEngine.Vector3.SmoothDamp(this.transform.position, position, ref this.Velocity, this.smoothTime);
 		this.cameraFocusAct = UnityEngine.Vector3.SmoothDamp(this.cameraFocusAct, position2, ref this.Velocity2, this.smoothTime);
 		this.transform.LookAt(this.cameraFocusAct, worldUp);
+	}
+
+	// Invoke counts scaled time, which stands still at timeScale 0, so this waits in real time.
+	private System.Collections.IEnumerator StartFunctionAfter(float seconds)
+	{
+		float start = UnityEngine.Time.realtimeSinceStartup;
+		while (UnityEngine.Time.realtimeSinceStartup < start + seconds)
+		{
+			yield return null;
+		}
+		this.StartFunction();
 	}
 
 	public virtual void StartFunction()

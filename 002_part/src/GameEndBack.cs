@@ -15,7 +15,7 @@ public class GameEndBack : MonoBehaviour
     {
     }
 
-    public virtual void FixedUpdate()
+    public virtual void Update()
     {
         var num = Input.GetKey(KeyCode.DownArrow);
         if (num)
@@ -27,7 +27,7 @@ public class GameEndBack : MonoBehaviour
         else if (Input.touchCount == 1 && Input.GetTouch(0).phase == TouchPhase.Ended)
         {
             ray = Camera.main.ScreenPointToRay(Input.touches[0].position);
-            Debug.DrawLine(ray.origin, ray.direction * 10);
+            Debug.DrawLine(ray.origin, ray.origin + ray.direction * 10);
             if (Physics.Raycast(ray.origin, ray.direction * 10, out hit) || num)
                 if (hit.transform.name == "Back")
                 {

@@ -30,18 +30,6 @@ public class GameSettings : UnityEngine.MonoBehaviour
 		getName.getNameisDone = false;
 		GameSettings.isPaused = false;
 		UnityEngine.QualitySettings.currentLevel = UnityEngine.QualityLevel.Fast;
-		UnityEngine.AudioSource[] array = null;
-		array = (UnityEngine.AudioSource[])UnityEngine.Resources.FindObjectsOfTypeAll(typeof(UnityEngine.AudioSource));
-		foreach (UnityEngine.AudioSource audioSource in array)
-		{
-			// The music source is left out here, so soundVolume reaches only effect sources,
-			// scaled from 0-100 down to 0-1.
-			if (audioSource.name != "Music(Clone)")
-			{
-				audioSource.volume = GameSettings.soundVolume / 100f;
-			}
-		}
-		
 		string text = SaveLoadData.LoadDataFromFile(RuntimeServices.op_Addition(GameSettings.ApplicationDir, "/../../Documents"), "Player.dat");
 		string[] array2 = text.Split(new char[]
 		{
@@ -176,6 +164,17 @@ public class GameSettings : UnityEngine.MonoBehaviour
 		{
 			this.SaveSettings();
 			text3 = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("ApplicationName=", GameSettings.ApplicationName), "|ApplicationVersion="), GameSettings.ApplicationVersion), "|soundOn="), (!GameSettings.soundOn) ? "false" : "true"), "|defCenter.x="), GameSettings.defCenter.x), "|defCenter.y="), GameSettings.defCenter.y), "|defCenter.z="), GameSettings.defCenter.z), "|sensitivity="), GameSettings.sensitivity), "|musicVolume="), GameSettings.musicVolume), "|soundVolume="), GameSettings.soundVolume), "|");
+		}
+		UnityEngine.AudioSource[] array = null;
+		array = (UnityEngine.AudioSource[])UnityEngine.Resources.FindObjectsOfTypeAll(typeof(UnityEngine.AudioSource));
+		foreach (UnityEngine.AudioSource audioSource in array)
+		{
+			// Applied once the settings file is read. The music source is left out here, so
+			// soundVolume reaches only effect sources, scaled from 0-100 down to 0-1.
+			if (audioSource.name != "Music(Clone)")
+			{
+				audioSource.volume = GameSettings.soundVolume / 100f;
+			}
 		}
 		UnityEngine.Time.timeScale = 1f;
 		// The control mode is derived after defCenter may have been replaced from the file.

@@ -15,7 +15,7 @@ public class HiScoreDisplay : MonoBehaviour
     {
     }
 
-    public virtual void FixedUpdate()
+    public virtual void Update()
     {
         var x = true;
         // Blocks taps through the rating overlay; reads RatingControl, not the Lite flag.
@@ -27,7 +27,7 @@ public class HiScoreDisplay : MonoBehaviour
             else if (Input.touchCount == 1 && Input.GetTouch(0).phase == TouchPhase.Ended && getName.getNameisDone == x)
             {
                 ray = Camera.main.ScreenPointToRay(Input.touches[0].position);
-                Debug.DrawLine(ray.origin, ray.direction * 10);
+                Debug.DrawLine(ray.origin, ray.origin + ray.direction * 10);
                 if (Physics.Raycast(ray.origin, ray.direction * 10, out hit) || num)
                     if (hit.transform.name == "HighScore") Application.LoadLevel("_HighScore");
             }

@@ -265,13 +265,16 @@ public class HighScoreNetRefresh : MonoBehaviour
 				if (HighScore.resultIsDone && requestSend) {
 					resultArray = HighScore.resultData.Split(System.Convert.ToChar(System.Environment.NewLine[0]));
 					// A three-line reply is taken as the submit answer; the rank is the text after
-					// the second '=' up to the next ';'.
+					// the second '=' up to the next ';'. Any other reply (an error) skips the fetch,
+					// and the exchange ends below with the local table.
 					if (resultArray.Length == 3 && HighScore.resultIsDone == bl) {
 						string[] player = HighScore.resultData.Split(System.Convert.ToChar("="[0]));
 						string p1 = player[2];
 						string[] positionParts = p1.Split(System.Convert.ToChar(";"[0]));
 						GamePoints.PlayerPosition = positionParts[0];
 						HighScore.HighScoreGet(Leveln);
+						OneTime1 = 1;
+					} else {
 						OneTime1 = 1;
 					}
 				}

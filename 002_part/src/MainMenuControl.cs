@@ -418,9 +418,10 @@ public class MainMenuControl : MonoBehaviour {
 				}
 			}
 			
+			// Queued once: the items stay hidden until the first show call runs.
 			if (Menuitem1isHide && Menuitem2isHide && Menuitem3isHide && Menuitem4isHide
 				&& MenuOpened == 0 && !Menuitem1.animation.isPlaying && !Menuitem2.animation.isPlaying &&
-				!Menuitem3.animation.isPlaying && !Menuitem4.animation.isPlaying) {
+				!Menuitem3.animation.isPlaying && !Menuitem4.animation.isPlaying && !IsInvoking("MenuitemShow1")) {
 				Invoke("MenuitemShow1", 0.4f/animSpeed);
 				Invoke("MenuitemShow2", 0.6f/animSpeed);
 				Invoke("MenuitemShow3", 0.8f/animSpeed);

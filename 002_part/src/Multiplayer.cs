@@ -203,18 +203,25 @@ public class Multiplayer : MonoBehaviour {
 				if(Players[i] == player)
 					break;
 		
+			// The departed player's slot is freed, which is all there is to do for the last slot.
+			if(i < Players.Length)
+				PlayerSlots[i] = playerReady[i] = false;
+		
 			i++;
 		
-			// Later slots move down by one, so occupied slots stay packed from index 0.
+			// Later slots move down by one, with their ready flags, so occupied slots stay packed
+			// from index 0.
 			for(; i < Players.Length; i++){
 			
 				Nicks[i-1] = Nicks[i];
 				Players[i-1] = Players[i];
 				PlayerSlots[i-1] = PlayerSlots[i];
+				playerReady[i-1] = playerReady[i];
 			
 				Nicks[i] = string.Empty;
 				Players[i] = new NetworkPlayer();
 				PlayerSlots[i] = false;
+				playerReady[i] = false;
 			
 			}
 		
@@ -337,6 +344,7 @@ public class Multiplayer : MonoBehaviour {
 		Nicks 			= new string[6];
 		Players 		= new NetworkPlayer[6];
 		playerReady 	= new bool[6];
+		PlayerSlots 	= new bool[6];
 		
 	}
 	

@@ -216,8 +216,8 @@ public class MultiplayerMenu : MonoBehaviour
 		// calculate Fps
 		timeleft -= Time.deltaTime;
 		// Each sample is the frame's rate, e.g. deltaTime 1/60 at timeScale 1 adds 60. After 0.5 s
-		// of such frames, Fps shows 60.00.
-		accum += Time.timeScale / Time.deltaTime;
+		// of such frames, Fps shows 60.00. A paused frame (deltaTime 0) adds 0.
+		if (Time.deltaTime > 0) accum += Time.timeScale / Time.deltaTime;
 		++frames;
 
 		// Interval ended - update GUI text and start new interval

@@ -41,9 +41,9 @@ public class MusicControl : MonoBehaviour
 
     public virtual void OnGUI()
     {
-        // Update may not run while paused, so OnGUI keeps volume tracking the slider during the
-        // pause.
-        if (GameSettings.isPaused) audio.volume = Mathf.SmoothDamp(audio.volume, (float)(GameSettings.musicVolume / 100), ref yVelocity, smoothTime);
+        // Time stands still while paused, so nothing eases; OnGUI sets the volume straight from
+        // the slider during the pause.
+        if (GameSettings.isPaused) audio.volume = (float)(GameSettings.musicVolume / 100);
     }
 
     public virtual void Update()

@@ -98,7 +98,7 @@ public class MySmoothFollow : MonoBehaviour
             if (Vector3.Angle(pathPoint[index] - target.position, target.forward) < 90)
             {
                 index = closestIndex;
-                while (Vector3.Distance(pathPoint[index], target.position) < distance && (index >= 0 && index < pointcount)) index++;
+                while (Vector3.Distance(pathPoint[index], target.position) < distance && (index >= 0 && index < pointcount - 1)) index++;
             }
         }
         Vector3 pathPosition = pathPoint[index];

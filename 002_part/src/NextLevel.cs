@@ -17,7 +17,7 @@ public class NextLevel : MonoBehaviour
     {
     }
 
-    public virtual void FixedUpdate()
+    public virtual void Update()
     {
         var x = true;
         var num = 0;
@@ -54,7 +54,7 @@ public class NextLevel : MonoBehaviour
             else if (Input.touchCount == 1 && Input.GetTouch(0).phase == TouchPhase.Ended && getName.getNameisDone == x)
             {
                 ray = Camera.main.ScreenPointToRay(Input.touches[0].position);
-                Debug.DrawLine(ray.origin, ray.direction * 10);
+                Debug.DrawLine(ray.origin, ray.origin + ray.direction * 10);
                 if (Physics.Raycast(ray.origin, ray.direction * 10, out hit) || num2)
                 {
                     Debug.Log(hit.transform.name);

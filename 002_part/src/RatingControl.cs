@@ -94,10 +94,10 @@ public class RatingControl : MonoBehaviour
 
     public virtual void Update()
     {
-        if (changeView && viewed < 101)
+        if (changeView && viewed <= 101)
         {
-            // Persists only while below 101, so the answered state is never written and a save
-            // occurs at most once per change.
+            // Persists up to 101, the answered state, and saves at most once per change; the
+            // launch after an answer counts 102, which is not written.
             SaveLoadData.SaveDataToFile(GameSettings.ApplicationDir + "/../../Documents", "viewed.ball", "viewed=" + viewed);
             changeView = false;
         }

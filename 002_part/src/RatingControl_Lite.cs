@@ -103,7 +103,7 @@ public class RatingControl_Lite : MonoBehaviour
 
     public virtual void Update()
     {
-        if (changeView && viewed < 101)
+        if (changeView && viewed <= 101)
         {
             SaveLoadData.SaveDataToFile(GameSettings.ApplicationDir + "/../../Documents", "viewed.ball", "viewed=" + viewed);
             changeView = false;

@@ -12,7 +12,7 @@ public class Reaply : MonoBehaviour
 
     public string[] data;
 
-    public virtual void FixedUpdate()
+    public virtual void Update()
     {
         if (!RatingControl.ratingActive)
         {
@@ -27,7 +27,7 @@ public class Reaply : MonoBehaviour
             else if (Input.touchCount == 1 && Input.GetTouch(0).phase == TouchPhase.Ended && getName.getNameisDone == true)
             {
                 this.ray = Camera.main.ScreenPointToRay(Input.touches[0].position);
-                Debug.DrawLine(this.ray.origin, this.ray.direction * 10f);
+                Debug.DrawLine(this.ray.origin, this.ray.origin + this.ray.direction * 10f);
                 if (Physics.Raycast(this.ray.origin, this.ray.direction * 10f, out this.hit) || flag)
                 {
                     if (this.hit.transform.name == "Reaply")

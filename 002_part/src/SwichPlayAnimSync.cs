@@ -51,7 +51,7 @@ public class SwichPlayAnimSync : MonoBehaviour {
 		
 		if(starting && !movingEnabled) 
 		{
-			if(!SelectObjectAnim2.animation.isPlaying && SelectObjectAnim2.animation["Take 001"].speed > 0)
+			if(!secondPlatformEnabled && !SelectObjectAnim2.animation.isPlaying && SelectObjectAnim2.animation["Take 001"].speed > 0)
 			{
 				SelectObjectAnim2.animation.wrapMode = WrapMode.Loop;
 				secondPlatformEnabled = true;

@@ -15,7 +15,7 @@ public class Touch : MonoBehaviour
             if (Input.GetTouch(0).phase == TouchPhase.Ended)
             {
                 this.ray = Camera.main.ScreenPointToRay(Input.touches[0].position);
-                Debug.DrawLine(this.ray.origin, this.ray.direction * 10f);
+                Debug.DrawLine(this.ray.origin, this.ray.origin + this.ray.direction * 10f);
                 if (Physics.Raycast(this.ray.origin, this.ray.direction * 10f, out this.hit))
                 {
                     Debug.Log(this.hit.transform.name);

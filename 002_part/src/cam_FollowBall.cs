@@ -63,4 +63,10 @@ public class cam_FollowBall : MonoBehaviour
 			}
 		}
 	}
+
+	// HideAndDontSave keeps the texture past a scene unload, so it goes with this object.
+	public virtual void  OnDestroy ()
+	{
+		UnityEngine.Object.DestroyImmediate(rtex);
+	}
 }

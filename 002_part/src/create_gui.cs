@@ -65,7 +65,7 @@ public class create_gui : MonoBehaviour
 	
 	/// <summary>
 	/// Every layout size is divided by this value, so a 480-pixel-wide screen gets all rects and
-	/// touch zones at half size; it must not stay 0 by the time Update reads it.
+	/// touch zones at half size; Update skips touches while it is still 0.
 	/// </summary>
 	private int setGUIStyle; // 0 = unset, 1 = normal, 2 = small
 	
@@ -93,8 +93,7 @@ public class create_gui : MonoBehaviour
 
 	public virtual void  OnGUI ()
 	{
-		// Resolved lazily on the first OnGUI, so Update touch checks before the first GUI pass
-		// would divide by zero.
+		// Resolved lazily on the first OnGUI; Update reads no touch before the first GUI pass.
 		if (0 == setGUIStyle)
 		{
 			if (Screen.width == 480)
@@ -223,8 +222,8 @@ public class create_gui : MonoBehaviour
 					SlowMotionFloat = gui_scoreDif;
 					GUI.skin = guiSkin_pointRed;
 					// A penalty of 1500 gives -1500 / 1500 * 10 = -10, so index 10 draws the full
-					// bar; a penalty above 1500 would index past the 11 entries.
-					GUI.Box(new Rect(((Screen.width / 2.5f)), ((10)), ((80)), ((20))), string.Empty + score[-1 * UnityScript.Lang.UnityBuiltins.parseInt((SlowMotionFloat / 1500 * 10))]);
+					// bar; a larger penalty (slow motion and a checkpoint together) also draws it.
+					GUI.Box(new Rect(((Screen.width / 2.5f)), ((10)), ((80)), ((20))), string.Empty + score[Math.Min(10, -1 * UnityScript.Lang.UnityBuiltins.parseInt((SlowMotionFloat / 1500 * 10)))]);
 				}
 				else
 				{
@@ -383,8 +382,9 @@ public class create_gui : MonoBehaviour
 		}
 		
 		// Only the first touch is read, and only on the frame it begins; each zone is measured
-		// from the bottom-left corner in pixels scaled by setGUIStyle.
-		if (Input.touchCount > 0)
+		// from the bottom-left corner in pixels scaled by setGUIStyle, so none is read before the
+		// first OnGUI has set it.
+		if (Input.touchCount > 0 && setGUIStyle != 0)
 		{
 			if (Input.GetTouch(0).phase == TouchPhase.Began)
 			{

@@ -57,7 +57,7 @@ public class getName : MonoBehaviour
                 if (Input.GetTouch(0).phase == TouchPhase.Began || Input.GetTouch(0).phase == TouchPhase.Ended || Input.GetTouch(0).phase == TouchPhase.Moved)
                 {
                     this.ray = Camera.main.ScreenPointToRay(Input.touches[0].position);
-                    Debug.DrawLine(this.ray.origin, this.ray.direction * 10f);
+                    Debug.DrawLine(this.ray.origin, this.ray.origin + this.ray.direction * 10f);
                     if (Physics.Raycast(this.ray.origin, this.ray.direction * 10f, out this.hit))
                     {
                         if (this.prevKey)

@@ -103,7 +103,7 @@ public class gizmoFollowBall_bak : MonoBehaviour
 	/// <summary>
 	/// Seeds the reference positions: oldPosition from the target, oldPosition2 from this object.
 	/// </summary>
-	public void Main()
+	public void Start()
 	{
 		oldSpeed = new Vector3(0, 0, 0);
 		oldPosition = new Vector3(target.position.x, target.position.y, target.position.z);

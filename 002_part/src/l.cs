@@ -41,6 +41,7 @@ public class l : MonoBehaviour
 	{
 		timeleft = updateInterval;
 		timeleft2 = updateInterval;
+		p_timeleft = updateInterval;
 		
 		Time.timeScale = 1.0f;
 	}

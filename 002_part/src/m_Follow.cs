@@ -119,8 +119,8 @@ public class m_Follow : MonoBehaviour {
 			transform.position 		= Vector3.SmoothDamp(transform.position, wantedPosition3, ref Velocity, smoothTime); 
 			
 			
-			// Smoothing cam rotation
-			transform.LookAt(relativePoint, relativePoint2);
+			// Smoothing cam rotation: relativePoint is a direction from the camera.
+			transform.LookAt(transform.position + relativePoint, relativePoint2);
 				
 			
 			

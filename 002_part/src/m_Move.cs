@@ -39,9 +39,9 @@ public class m_Move : MonoBehaviour {
 	
 	public virtual void  Start (){
 		
-		Move.rotX = 0;
-		Move.rotY = 0;
-		Move.rotZ = 0;
+		m_Move.rotX = 0;
+		m_Move.rotY = 0;
+		m_Move.rotZ = 0;
 		
 		// rotLimit2 mirrors the instance limit so it can be read statically.
 		rotLimit2 = rotLimit;

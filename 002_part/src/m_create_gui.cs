@@ -60,7 +60,7 @@ public class m_create_gui : MonoBehaviour {
 				
 				// Calibration
 				if(GUI.Button(new Rect(x+100, y+100, 300, 40), "Calibration"))
-						GameSettings.defCenter = new Vector3(Input.acceleration.x, Input.acceleration.y);
+						GameSettings.defCenter = new Vector3(Input.acceleration.x, Input.acceleration.y, Input.acceleration.z);
 				
 				// Sensitivity
 				GUI.Label(new Rect(x+175, y+150, 150, 30), "Sensitivity");
@@ -98,13 +98,14 @@ public class m_create_gui : MonoBehaviour {
 					// lost-connection menu.
 					Multiplayer.disconnectByUser = true;
 					
-					Network.Disconnect();
-					
-					// The server removes its host entry, and a client clears its cached host list.
+					// The server removes its host entry, and a client clears its cached host list,
+					// while the peer type still tells which one this is.
 					if(Network.isServer)
 						MasterServer.UnregisterHost();
 					else
 						MasterServer.ClearHostList();
+					
+					Network.Disconnect();
 					
 					Application.LoadLevel("MainMenu");
 				}
@@ -164,8 +165,8 @@ public class m_create_gui : MonoBehaviour {
 		
 		 timeleft -= Time.deltaTime;
         // The FPS is averaged over updateInterval. For example, 30 frames of 1/60 s give 60.00,
-        // and with timeScale 0 it reads 0.
-        accum += Time.timeScale / Time.deltaTime;
+        // and frames with timeScale 0 (and so deltaTime 0) add 0.
+        if (Time.deltaTime > 0) accum += Time.timeScale / Time.deltaTime;
         ++frames;
  
         // Interval ended - update GUI text and start new interval

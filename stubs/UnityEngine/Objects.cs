@@ -388,6 +388,8 @@ namespace UnityEngine
 
 		public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.target == this); }
 
+		public bool IsInvoking(string methodName) { return Engine.invokes.Exists(i => i.target == this && i.method == methodName); }
+
 		public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.target == this && i.method == methodName); }
 	}
 
