@@ -86,7 +86,7 @@ public class BuyLevelMenu : MonoBehaviour
 					// OnGUI can run several times per frame, so the dot animation speed follows
 					// GUI event count: one dot is added every 250 calls, cycling through zero to
 					// three.
-					for (System.Int32 i = 0; i < (dotCounter / 250) % 4; i++) {
+					for (int i = 0; i < (dotCounter / 250) % 4; i++) {
 						bck = RuntimeServices.op_Addition(bck, ".");
 					}
 					GUI.Box(menuRect, bck);
@@ -98,7 +98,7 @@ public class BuyLevelMenu : MonoBehaviour
 				GUI.Box(bgRect, string.Empty);
 				GUI.Box(menuRect, "Level Packs");
 				buttonRect.y = menuRect.y + topBorder;
-				for (System.Int32 i = 0; i < buttonCaptions.length; i++) {
+				for (int i = 0; i < buttonCaptions.length; i++) {
 					GUI.enabled = true;
 					if (GUI.Button(buttonRect, buttonCaptions[i].ToString())) {
 						// When payments are disabled the click does nothing and no message is

@@ -20,7 +20,7 @@ public class Follow : UnityEngine.MonoBehaviour
 		this.allowMove = new UnityEngine.Vector2(1f, 0f);
 		this.distanceFromBall = 20f;
 		this.Velocity = UnityEngine.Vector3.zero;
-		this.Velocity2 = UnityEngine.Vector3.zero;
+		this.FocusVelocity = UnityEngine.Vector3.zero;
 		this.touchControl = new UnityEngine.Vector2(0f, 0f);
 		this.defaultPos = new UnityEngine.Vector3(0f, 20f, 0f);
 		this.cameraFocusAct = new UnityEngine.Vector3(0f, 0f, 0f);
@@ -79,12 +79,12 @@ public class Follow : UnityEngine.MonoBehaviour
 		}
 		
 		UnityEngine.Vector3 position;
-		UnityEngine.Vector3 position2;
+		UnityEngine.Vector3 focus;
 		if (!Follow.enabledBirdView)
 		{
-			// position2 is the look-at focus. Dividing x and z shrinks the target's offset, so
+			// focus is the look-at point. Dividing x and z shrinks the target's offset, so
 			// with div 5 a ball at x=10 gives focus x=2.
-			position2 = new UnityEngine.Vector3(this.target.position.x / this.posXdiv2, this.target.position.y, this.target.position.z / this.posYdiv2);
+			focus = new UnityEngine.Vector3(this.target.position.x / this.posXdiv2, this.target.position.y, this.target.position.z / this.posYdiv2);
 			if (this.allowMove.x != 0f)
 			{
 				// Move.rotX and rotZ tilt the camera position against the board's rotation, at a
@@ -105,11 +105,11 @@ public class Follow : UnityEngine.MonoBehaviour
 				position.y = this.defaultPos.y;
 			}
 			
-			position2.y = this.target.position.y;
+			focus.y = this.target.position.y;
 		}
 		else
 		{
-			UnityEngine.Vector3 a = UnityEngine.Vector3.zero;
+			UnityEngine.Vector3 move = UnityEngine.Vector3.zero;
 			if (UnityEngine.Input.touchCount == 1)
 			{
 				if (UnityEngine.Input.GetTouch(0).phase == UnityEngine.TouchPhase.Moved || UnityEngine.Input.GetTouch(0).phase == UnityEngine.TouchPhase.Stationary)
@@ -118,8 +118,8 @@ public class Follow : UnityEngine.MonoBehaviour
 					// Pixels per world unit at the current height. With a 1080 px screen and
 					// height 20: 1080/(20*0.577*2) is about 46.8, so a 47 px drag moves the view
 					// about 1 unit.
-					float num = UnityEngine.Screen.height / (this.transform.position.y * this.CameraDeg * 2f);
-					a = new UnityEngine.Vector3(-deltaPosition.x / num, 0f, -deltaPosition.y / num);
+					float pixelsPerUnit = UnityEngine.Screen.height / (this.transform.position.y * this.CameraDeg * 2f);
+					move = new UnityEngine.Vector3(-deltaPosition.x / pixelsPerUnit, 0f, -deltaPosition.y / pixelsPerUnit);
 				}
 			}
 			
@@ -129,8 +129,8 @@ public class Follow : UnityEngine.MonoBehaviour
 				// active, and the move step below then stays off.
 				if (UnityEngine.Input.GetTouch(1).phase == UnityEngine.TouchPhase.Began)
 				{
-					UnityEngine.Vector2 vector = UnityEngine.Input.GetTouch(1).position - UnityEngine.Input.GetTouch(0).position;
-					this.touchZoomDelta = vector.magnitude;
+					UnityEngine.Vector2 spread = UnityEngine.Input.GetTouch(1).position - UnityEngine.Input.GetTouch(0).position;
+					this.touchZoomDelta = spread.magnitude;
 				}
 				
 				if (UnityEngine.Input.GetTouch(1).phase == UnityEngine.TouchPhase.Ended)
@@ -140,83 +140,83 @@ public class Follow : UnityEngine.MonoBehaviour
 				
 				if ((UnityEngine.Input.GetTouch(0).phase == UnityEngine.TouchPhase.Moved || UnityEngine.Input.GetTouch(1).phase == UnityEngine.TouchPhase.Moved) && this.touchZoomDelta != 0f)
 				{
-					UnityEngine.Vector2 vector2 = UnityEngine.Input.GetTouch(1).position - UnityEngine.Input.GetTouch(0).position;
+					UnityEngine.Vector2 spread = UnityEngine.Input.GetTouch(1).position - UnityEngine.Input.GetTouch(0).position;
 					// Fingers moving apart give a negative y, so the camera drops and zooms in. A
 					// 50 px spread lowers it 5 units.
-					float y = (this.touchZoomDelta - vector2.magnitude) / 10f;
-					a = new UnityEngine.Vector3(0f, y, 0f);
-					this.touchZoomDelta = vector2.magnitude;
+					float y = (this.touchZoomDelta - spread.magnitude) / 10f;
+					move = new UnityEngine.Vector3(0f, y, 0f);
+					this.touchZoomDelta = spread.magnitude;
 				}
 			}
 			
 			if (UnityEngine.Input.GetKey(UnityEngine.KeyCode.UpArrow))
 			{
-				a += new UnityEngine.Vector3(0f, 0f, 1f);
+				move += new UnityEngine.Vector3(0f, 0f, 1f);
 			}
 			if (UnityEngine.Input.GetKey(UnityEngine.KeyCode.RightArrow))
 			{
-				a += new UnityEngine.Vector3(1f, 0f, 0f);
+				move += new UnityEngine.Vector3(1f, 0f, 0f);
 			}
 			if (UnityEngine.Input.GetKey(UnityEngine.KeyCode.LeftArrow))
 			{
-				a += new UnityEngine.Vector3(-1f, 0f, 0f);
+				move += new UnityEngine.Vector3(-1f, 0f, 0f);
 			}
 			if (UnityEngine.Input.GetKey(UnityEngine.KeyCode.DownArrow))
 			{
-				a += new UnityEngine.Vector3(0f, 0f, -1f);
+				move += new UnityEngine.Vector3(0f, 0f, -1f);
 			}
 			if (UnityEngine.Input.GetKey(UnityEngine.KeyCode.PageUp))
 			{
-				a += new UnityEngine.Vector3(0f, -1f, 0f);
+				move += new UnityEngine.Vector3(0f, -1f, 0f);
 			}
 			if (UnityEngine.Input.GetKey(UnityEngine.KeyCode.PageDown))
 			{
-				a += new UnityEngine.Vector3(0f, 1f, 0f);
+				move += new UnityEngine.Vector3(0f, 1f, 0f);
 			}
 			
-			if (a != UnityEngine.Vector3.zero)
+			if (move != UnityEngine.Vector3.zero)
 			{
 				UnityEngine.RaycastHit hit;
-				float num2 = a.magnitude;
-				UnityEngine.Vector3 a2 = a.normalized;
-				UnityEngine.Vector3 vector3 = UnityEngine.Vector3.zero;
-				UnityEngine.Vector3 vector4 = UnityEngine.Vector3.zero;
-				UnityEngine.Vector3 vector5 = UnityEngine.Vector3.zero;
+				float moveLength = move.magnitude;
+				UnityEngine.Vector3 moveDirection = move.normalized;
+				UnityEngine.Vector3 slideDirection = UnityEngine.Vector3.zero;
+				UnityEngine.Vector3 clampedMove = UnityEngine.Vector3.zero;
+				UnityEngine.Vector3 slide = UnityEngine.Vector3.zero;
 				// The cast reaches 1 unit past the move so the camera halts 1 unit short of any
 				// surface it hits.
-				if (UnityEngine.Physics.Raycast(this.birdView, a2, out hit, num2 + 1f))
+				if (UnityEngine.Physics.Raycast(this.birdView, moveDirection, out hit, moveLength + 1f))
 				{
 					print("utkozes!!!");
-					vector4 = a2 * (hit.distance - 1f);
-					num2 -= hit.distance - 1f;
+					clampedMove = moveDirection * (hit.distance - 1f);
+					moveLength -= hit.distance - 1f;
 					// A horizontal tangent to the surface hit, from the normal (x,y,z) mapped to
 					// (z,y,-x). The leftover motion is projected onto it so the camera slides
 					// along the wall.
-					vector3 = new UnityEngine.Vector3(hit.normal.z, hit.normal.y, -hit.normal.x);
-					vector5 = UnityEngine.Vector3.Project(a2 * num2, vector3);
-					vector3 = vector5.normalized;
+					slideDirection = new UnityEngine.Vector3(hit.normal.z, hit.normal.y, -hit.normal.x);
+					slide = UnityEngine.Vector3.Project(moveDirection * moveLength, slideDirection);
+					slideDirection = slide.normalized;
 					// A second cast along the slide direction stops the slide 1 unit before a
 					// further obstacle.
-					if (UnityEngine.Physics.Raycast(this.birdView + vector4, vector3, out hit, num2 + 1f))
+					if (UnityEngine.Physics.Raycast(this.birdView + clampedMove, slideDirection, out hit, moveLength + 1f))
 					{
 						print("utkozes2!!!");
-						vector5 = vector3 * (hit.distance - 1f);
-						vector4 += vector5;
+						slide = slideDirection * (hit.distance - 1f);
+						clampedMove += slide;
 					}
 					else
 					{
-						vector4 += vector5;
+						clampedMove += slide;
 					}
 					
-					// vector4 now holds the move up to the wall and the slide along it.
-					a = vector4;
+					// clampedMove now holds the move up to the wall and the slide along it.
+					move = clampedMove;
 				}
 			}
 			
-			this.birdView += a;
+			this.birdView += move;
 			position = this.birdView;
-			position2 = position;
-			position2.y = 0f;
+			focus = position;
+			focus.y = 0f;
 		}
 		
 		if (!Follow.enabledBirdView)
@@ -236,31 +236,27 @@ public class Follow : UnityEngine.MonoBehaviour
 				
 				if (this.MouseControl)
 				{
-					UnityEngine.Vector2 vector6 = (UnityEngine.Vector2)UnityEngine.Input.mousePosition - this.prevMousePosition;
-					this.touchControl.x = this.touchControl.x + vector6.x * this.sensitivity;
-					this.touchControl.y = this.touchControl.y + vector6.y * this.sensitivity;
-					UnityEngine.Vector2 vector7 = this.touchControl;
-					if (!(vector7.x <= this.touchControlMax))
+					UnityEngine.Vector2 mouseDelta = (UnityEngine.Vector2)UnityEngine.Input.mousePosition - this.prevMousePosition;
+					this.touchControl.x = this.touchControl.x + mouseDelta.x * this.sensitivity;
+					this.touchControl.y = this.touchControl.y + mouseDelta.y * this.sensitivity;
+					if (!(this.touchControl.x <= this.touchControlMax))
 					{
-						this.touchControl.x = (float)this.touchControlMax;
+						this.touchControl.x = this.touchControlMax;
 					}
 					
-					UnityEngine.Vector2 vector8 = this.touchControl;
-					if (!(vector8.x >= -this.touchControlMax))
+					if (!(this.touchControl.x >= -this.touchControlMax))
 					{
-						this.touchControl.x = -(float)this.touchControlMax;
+						this.touchControl.x = -this.touchControlMax;
 					}
 					
-					UnityEngine.Vector2 vector9 = this.touchControl;
-					if (!(vector9.y <= this.touchControlMax))
+					if (!(this.touchControl.y <= this.touchControlMax))
 					{
-						this.touchControl.y = (float)this.touchControlMax;
+						this.touchControl.y = this.touchControlMax;
 					}
 					
-					UnityEngine.Vector2 vector10 = this.touchControl;
-					if (!(vector10.y >= -this.touchControlMax))
+					if (!(this.touchControl.y >= -this.touchControlMax))
 					{
-						this.touchControl.y = -(float)this.touchControlMax;
+						this.touchControl.y = -this.touchControlMax;
 					}
 					
 					this.prevMousePosition = UnityEngine.Input.mousePosition;
@@ -289,31 +285,27 @@ public class Follow : UnityEngine.MonoBehaviour
 				
 				if (UnityEngine.Input.touchCount > 0 && (UnityEngine.Input.GetTouch(0).phase == UnityEngine.TouchPhase.Moved || UnityEngine.Input.GetTouch(0).phase == UnityEngine.TouchPhase.Stationary))
 				{
-					UnityEngine.Vector2 deltaPosition2 = UnityEngine.Input.GetTouch(0).deltaPosition;
-					this.touchControl.x = this.touchControl.x + deltaPosition2.x * this.sensitivity;
-					this.touchControl.y = this.touchControl.y + deltaPosition2.y * this.sensitivity;
-					UnityEngine.Vector2 vector11 = this.touchControl;
-					if (!(vector11.x <= this.touchControlMax))
+					UnityEngine.Vector2 deltaPosition = UnityEngine.Input.GetTouch(0).deltaPosition;
+					this.touchControl.x = this.touchControl.x + deltaPosition.x * this.sensitivity;
+					this.touchControl.y = this.touchControl.y + deltaPosition.y * this.sensitivity;
+					if (!(this.touchControl.x <= this.touchControlMax))
 					{
-						this.touchControl.x = (float)this.touchControlMax;
+						this.touchControl.x = this.touchControlMax;
 					}
 					
-					UnityEngine.Vector2 vector12 = this.touchControl;
-					if (!(vector12.x >= -this.touchControlMax))
+					if (!(this.touchControl.x >= -this.touchControlMax))
 					{
-						this.touchControl.x = -(float)this.touchControlMax;
+						this.touchControl.x = -this.touchControlMax;
 					}
 					
-					UnityEngine.Vector2 vector13 = this.touchControl;
-					if (!(vector13.y <= this.touchControlMax))
+					if (!(this.touchControl.y <= this.touchControlMax))
 					{
-						this.touchControl.y = (float)this.touchControlMax;
+						this.touchControl.y = this.touchControlMax;
 					}
 					
-					UnityEngine.Vector2 vector14 = this.touchControl;
-					if (!(vector14.y >= -this.touchControlMax))
+					if (!(this.touchControl.y >= -this.touchControlMax))
 					{
-						this.touchControl.y = -(float)this.touchControlMax;
+						this.touchControl.y = -this.touchControlMax;
 					}
 					
 					if (UnityEngine.Input.touchCount == 2 && UnityEngine.Input.GetTouch(1).phase == UnityEngine.TouchPhase.Ended)
@@ -330,12 +322,12 @@ public class Follow : UnityEngine.MonoBehaviour
 			}
 			
 			position.x = position.x + this.touchControl.x;
-			position2.x = position2.x + this.touchControl.x / 10f;
+			focus.x = focus.x + this.touchControl.x / 10f;
 			position.z = position.z + this.touchControl.y;
 			// Height drops with the square of the offset over 5. At the 50 clamp on one axis that
 			// is (50/5)^2 = 100 units.
 			position.y = position.y - this.touchControl.magnitude / 5f * (this.touchControl.magnitude / 5f);
-			position2.z = position2.z + this.touchControl.y / 10f;
+			focus.z = focus.z + this.touchControl.y / 10f;
 		}
 		
 		UnityEngine.Vector3 worldUp = UnityEngine.Vector3.zero;
@@ -350,7 +342,7 @@ public class Follow : UnityEngine.MonoBehaviour
 		// Position and focus share smoothTime but keep separate velocities, since SmoothDamp keeps
 		// its state in each ref.
 		this.transform.position = UnityEngine.Vector3.SmoothDamp(this.transform.position, position, ref this.Velocity, this.smoothTime);
-		this.cameraFocusAct = UnityEngine.Vector3.SmoothDamp(this.cameraFocusAct, position2, ref this.Velocity2, this.smoothTime);
+		this.cameraFocusAct = UnityEngine.Vector3.SmoothDamp(this.cameraFocusAct, focus, ref this.FocusVelocity, this.smoothTime);
 		this.transform.LookAt(this.cameraFocusAct, worldUp);
 	}
 
@@ -420,7 +412,7 @@ public class Follow : UnityEngine.MonoBehaviour
 	
 	private UnityEngine.Vector3 Velocity;
 
-	private UnityEngine.Vector3 Velocity2;
+	private UnityEngine.Vector3 FocusVelocity;
 
 	private float camX;
 

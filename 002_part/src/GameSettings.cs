@@ -30,144 +30,143 @@ public class GameSettings : UnityEngine.MonoBehaviour
 		getName.getNameisDone = false;
 		GameSettings.isPaused = false;
 		UnityEngine.QualitySettings.currentLevel = UnityEngine.QualityLevel.Fast;
-		string text = SaveLoadData.LoadDataFromFile(RuntimeServices.op_Addition(GameSettings.ApplicationDir, "/../../Documents"), "Player.dat");
-		string[] array2 = text.Split(new char[]
+		string profileData = SaveLoadData.LoadDataFromFile(RuntimeServices.op_Addition(GameSettings.ApplicationDir, "/../../Documents"), "Player.dat");
+		string[] profileFields = profileData.Split(new char[]
 		{
-			"|"[0]
+			'|'
 		});
 		// The profile is "|"-separated with the name at field 1, points at 3 and stars at 4. A
 		// present but short file throws on indexing.
-		if (!string.IsNullOrEmpty(text))
+		if (!string.IsNullOrEmpty(profileData))
 		{
-			GamePoints.PlayerName = array2[1];
-			GamePoints.PlayerPoints = int.Parse(array2[3]);
-			GamePoints.PlayerStars = int.Parse(array2[4]);
+			GamePoints.PlayerName = profileFields[1];
+			GamePoints.PlayerPoints = int.Parse(profileFields[3]);
+			GamePoints.PlayerStars = int.Parse(profileFields[4]);
 		}
 		
-		string text2 = SaveLoadData.LoadDataFromFile(RuntimeServices.op_Addition(GameSettings.ApplicationDir, "/../../Documents"), RuntimeServices.op_Addition(GamePoints.PlayerLevel, ".dat"));
-		string[] array3 = text2.Split(new char[]
+		string levelData = SaveLoadData.LoadDataFromFile(RuntimeServices.op_Addition(GameSettings.ApplicationDir, "/../../Documents"), RuntimeServices.op_Addition(GamePoints.PlayerLevel, ".dat"));
+		string[] levelFields = levelData.Split(new char[]
 		{
-			"|"[0]
+			'|'
 		});
 		
 		// A level file needs at least 12 fields: scores at 1-10 and the player position at 11.
-		if (!string.IsNullOrEmpty(text2))
+		if (!string.IsNullOrEmpty(levelData))
 		{
-			GamePoints.Hs1 = array3[1];
-			GamePoints.Hs2 = array3[2];
-			GamePoints.Hs3 = array3[3];
-			GamePoints.Hs4 = array3[4];
-			GamePoints.Hs5 = array3[5];
-			GamePoints.Hs6 = array3[6];
-			GamePoints.Hs7 = array3[7];
-			GamePoints.Hs8 = array3[8];
-			GamePoints.Hs9 = array3[9];
-			GamePoints.Hs10 = array3[10];
-			GamePoints.PlayerPosition = array3[11];
+			GamePoints.Hs1 = levelFields[1];
+			GamePoints.Hs2 = levelFields[2];
+			GamePoints.Hs3 = levelFields[3];
+			GamePoints.Hs4 = levelFields[4];
+			GamePoints.Hs5 = levelFields[5];
+			GamePoints.Hs6 = levelFields[6];
+			GamePoints.Hs7 = levelFields[7];
+			GamePoints.Hs8 = levelFields[8];
+			GamePoints.Hs9 = levelFields[9];
+			GamePoints.Hs10 = levelFields[10];
+			GamePoints.PlayerPosition = levelFields[11];
 		}
 		
-		string text3 = SaveLoadData.LoadDataFromFile(RuntimeServices.op_Addition(GameSettings.ApplicationDir, "/../../Documents"), "settings.ball");
+		string settingsData = SaveLoadData.LoadDataFromFile(RuntimeServices.op_Addition(GameSettings.ApplicationDir, "/../../Documents"), "settings.ball");
 		// With no settings file, the current defaults are saved and then parsed back below, so the
 		// same path handles first run.
-		if (text3 == string.Empty)
+		if (settingsData == string.Empty)
 		{
 			this.SaveSettings();
-			text3 = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("ApplicationName=", GameSettings.ApplicationName), "|ApplicationVersion="), GameSettings.ApplicationVersion), "|soundOn="), (!GameSettings.soundOn) ? "false" : "true"), "|defCenter.x="), GameSettings.defCenter.x), "|defCenter.y="), GameSettings.defCenter.y), "|defCenter.z="), GameSettings.defCenter.z), "|sensitivity="), GameSettings.sensitivity), "|musicVolume="), GameSettings.musicVolume), "|soundVolume="), GameSettings.soundVolume), "|");
+			settingsData = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("ApplicationName=", GameSettings.ApplicationName), "|ApplicationVersion="), GameSettings.ApplicationVersion), "|soundOn="), (!GameSettings.soundOn) ? "false" : "true"), "|defCenter.x="), GameSettings.defCenter.x), "|defCenter.y="), GameSettings.defCenter.y), "|defCenter.z="), GameSettings.defCenter.z), "|sensitivity="), GameSettings.sensitivity), "|musicVolume="), GameSettings.musicVolume), "|soundVolume="), GameSettings.soundVolume), "|");
 		}
-		string[] array4 = text3.Split(new char[]
+		string[] settingsFields = settingsData.Split(new char[]
 		{
-			"|"[0]
+			'|'
 		});
-		string[] array5 = array4[0].Split(new char[]
+		string[] keyValue = settingsFields[0].Split(new char[]
 		{
-			"="[0]
+			'='
 		});
 		// Values are read only if the file's name field matches this game. Otherwise the file is
 		// rewritten from defaults.
-		if (array5[1] == GameSettings.ApplicationName)
+		if (keyValue[1] == GameSettings.ApplicationName)
 		{
-			array5 = array4[2].Split(new char[]
+			keyValue = settingsFields[2].Split(new char[]
 			{
-				"="[0]
+				'='
 			});
-			GameSettings.soundOn = (array5[1] == "true");
+			GameSettings.soundOn = (keyValue[1] == "true");
 			// The later fields are optional, so older, shorter files still load and missing keys
 			// keep their current values.
-			if (array4.Length > 3)
+			if (settingsFields.Length > 3)
 			{
-				array5 = array4[3].Split(new char[]
+				keyValue = settingsFields[3].Split(new char[]
 				{
-					"="[0]
+					'='
 				});
-				if (array5.Length > 1)
+				if (keyValue.Length > 1)
 				{
-					GameSettings.defCenter.x = UnityBuiltins.parseFloat(array5[1]);
+					GameSettings.defCenter.x = UnityBuiltins.parseFloat(keyValue[1]);
 				}
 			}
-			if (array4.Length > 4)
+			if (settingsFields.Length > 4)
 			{
-				array5 = array4[4].Split(new char[]
+				keyValue = settingsFields[4].Split(new char[]
 				{
-					"="[0]
+					'='
 				});
-				if (array5.Length > 1)
+				if (keyValue.Length > 1)
 				{
-					GameSettings.defCenter.y = UnityBuiltins.parseFloat(array5[1]);
+					GameSettings.defCenter.y = UnityBuiltins.parseFloat(keyValue[1]);
 				}
 			}
-			if (array4.Length > 5)
+			if (settingsFields.Length > 5)
 			{
-				array5 = array4[5].Split(new char[]
+				keyValue = settingsFields[5].Split(new char[]
 				{
-					"="[0]
+					'='
 				});
-				if (array5.Length > 1)
+				if (keyValue.Length > 1)
 				{
-					GameSettings.defCenter.z = UnityBuiltins.parseFloat(array5[1]);
+					GameSettings.defCenter.z = UnityBuiltins.parseFloat(keyValue[1]);
 				}
 			}
-			if (array4.Length > 6)
+			if (settingsFields.Length > 6)
 			{
-				array5 = array4[6].Split(new char[]
+				keyValue = settingsFields[6].Split(new char[]
 				{
-					"="[0]
+					'='
 				});
-				if (array5.Length > 1)
+				if (keyValue.Length > 1)
 				{
-					GameSettings.sensitivity = UnityBuiltins.parseFloat(array5[1]);
+					GameSettings.sensitivity = UnityBuiltins.parseFloat(keyValue[1]);
 				}
 			}
-			if (array4.Length > 7)
+			if (settingsFields.Length > 7)
 			{
-				array5 = array4[7].Split(new char[]
+				keyValue = settingsFields[7].Split(new char[]
 				{
-					"="[0]
+					'='
 				});
-				if (array5.Length > 1)
+				if (keyValue.Length > 1)
 				{
-					GameSettings.musicVolume = UnityBuiltins.parseFloat(array5[1]);
+					GameSettings.musicVolume = UnityBuiltins.parseFloat(keyValue[1]);
 				}
 			}
-			if (array4.Length > 8)
+			if (settingsFields.Length > 8)
 			{
-				array5 = array4[8].Split(new char[]
+				keyValue = settingsFields[8].Split(new char[]
 				{
-					"="[0]
+					'='
 				});
-				if (array5.Length > 1)
+				if (keyValue.Length > 1)
 				{
-					GameSettings.soundVolume = UnityBuiltins.parseFloat(array5[1]);
+					GameSettings.soundVolume = UnityBuiltins.parseFloat(keyValue[1]);
 				}
 			}
 		}
 		else
 		{
 			this.SaveSettings();
-			text3 = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("ApplicationName=", GameSettings.ApplicationName), "|ApplicationVersion="), GameSettings.ApplicationVersion), "|soundOn="), (!GameSettings.soundOn) ? "false" : "true"), "|defCenter.x="), GameSettings.defCenter.x), "|defCenter.y="), GameSettings.defCenter.y), "|defCenter.z="), GameSettings.defCenter.z), "|sensitivity="), GameSettings.sensitivity), "|musicVolume="), GameSettings.musicVolume), "|soundVolume="), GameSettings.soundVolume), "|");
+			settingsData = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("ApplicationName=", GameSettings.ApplicationName), "|ApplicationVersion="), GameSettings.ApplicationVersion), "|soundOn="), (!GameSettings.soundOn) ? "false" : "true"), "|defCenter.x="), GameSettings.defCenter.x), "|defCenter.y="), GameSettings.defCenter.y), "|defCenter.z="), GameSettings.defCenter.z), "|sensitivity="), GameSettings.sensitivity), "|musicVolume="), GameSettings.musicVolume), "|soundVolume="), GameSettings.soundVolume), "|");
 		}
-		UnityEngine.AudioSource[] array = null;
-		array = (UnityEngine.AudioSource[])UnityEngine.Resources.FindObjectsOfTypeAll(typeof(UnityEngine.AudioSource));
-		foreach (UnityEngine.AudioSource audioSource in array)
+		UnityEngine.AudioSource[] audioSources = (UnityEngine.AudioSource[])UnityEngine.Resources.FindObjectsOfTypeAll(typeof(UnityEngine.AudioSource));
+		foreach (UnityEngine.AudioSource audioSource in audioSources)
 		{
 			// Applied once the settings file is read. The music source is left out here, so
 			// soundVolume reaches only effect sources, scaled from 0-100 down to 0-1.

@@ -26,10 +26,9 @@ public class HighScoreNetRefresh : MonoBehaviour
 		if (!GamePoints.ScoreStored && GamePoints.LevelPoints != 0) {
 			// "Level"[4] is 'l', so a level name such as "Level7" splits into "Leve" and "7";
 			// level[1] is the level number.
-			string[] level = GamePoints.PlayerLevel.Split(System.Convert.ToChar("Level"[4]));
-			int l = int.Parse(level[1]);
+			string[] level = GamePoints.PlayerLevel.Split("Level"[4]);
+			int index = int.Parse(level[1]);
 			int LTime = 0;
-			int index = l;
 			// Indices outside 0..31 leave LTime at 0, which makes the point formula below divide
 			// zero by the player time and grants three stars for any time.
 			if (index == 0) {
@@ -122,19 +121,19 @@ public class HighScoreNetRefresh : MonoBehaviour
 			}
 			// Table rows have the form "rank;name;points;stars", so index 2 is the points compared
 			// below.
-			string[] Hs1 = GamePoints.Hs1.Split(System.Convert.ToChar(";"[0]));
-			string[] Hs2 = GamePoints.Hs2.Split(System.Convert.ToChar(";"[0]));
-			string[] Hs3 = GamePoints.Hs3.Split(System.Convert.ToChar(";"[0]));
-			string[] Hs4 = GamePoints.Hs4.Split(System.Convert.ToChar(";"[0]));
-			string[] Hs5 = GamePoints.Hs5.Split(System.Convert.ToChar(";"[0]));
-			string[] Hs6 = GamePoints.Hs6.Split(System.Convert.ToChar(";"[0]));
-			string[] Hs7 = GamePoints.Hs7.Split(System.Convert.ToChar(";"[0]));
-			string[] Hs8 = GamePoints.Hs8.Split(System.Convert.ToChar(";"[0]));
-			string[] Hs9 = GamePoints.Hs9.Split(System.Convert.ToChar(";"[0]));
-			string[] Hs10 = GamePoints.Hs10.Split(System.Convert.ToChar(";"[0]));
+			string[] Hs1 = GamePoints.Hs1.Split(';');
+			string[] Hs2 = GamePoints.Hs2.Split(';');
+			string[] Hs3 = GamePoints.Hs3.Split(';');
+			string[] Hs4 = GamePoints.Hs4.Split(';');
+			string[] Hs5 = GamePoints.Hs5.Split(';');
+			string[] Hs6 = GamePoints.Hs6.Split(';');
+			string[] Hs7 = GamePoints.Hs7.Split(';');
+			string[] Hs8 = GamePoints.Hs8.Split(';');
+			string[] Hs9 = GamePoints.Hs9.Split(';');
+			string[] Hs10 = GamePoints.Hs10.Split(';');
 			// The entry written into the table; the rank prefix is added per slot.
 			string newString = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(string.Empty, GamePoints.PlayerName), ";"), GamePoints.LevelPoints), ";"), GamePoints.PlayerStars);
-			string[] splitItem2 = null;
+			string[] rowAbove = null;
 			// Insertion sort by cascade: each slot the new score beats pushes that slot's old
 			// entry down one place under the lower rank number. Ties do not displace, so an equal
 			// score ranks below the existing one. List stays "11" when the score misses the table.
@@ -142,50 +141,50 @@ public class HighScoreNetRefresh : MonoBehaviour
 				GamePoints.Hs10 = RuntimeServices.op_Addition("10;", newString);
 				List = "10";
 				if (GamePoints.LevelPoints > int.Parse(Hs9[2])) {
-					splitItem2 = GamePoints.Hs9.Split(System.Convert.ToChar(";"[0]));
+					rowAbove = GamePoints.Hs9.Split(';');
 					// Copies name, points and stars from the row above so the rank prefix matches
 					// the new slot.
-					GamePoints.Hs10 = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("10;", splitItem2[1]), ";"), splitItem2[2]), ";"), splitItem2[3]);
+					GamePoints.Hs10 = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("10;", rowAbove[1]), ";"), rowAbove[2]), ";"), rowAbove[3]);
 					GamePoints.Hs9 = RuntimeServices.op_Addition("9;", newString);
 					List = "9";
 					if (GamePoints.LevelPoints > int.Parse(Hs8[2])) {
-						splitItem2 = GamePoints.Hs8.Split(System.Convert.ToChar(";"[0]));
-						GamePoints.Hs9 = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("9;", splitItem2[1]), ";"), splitItem2[2]), ";"), splitItem2[3]);
+						rowAbove = GamePoints.Hs8.Split(';');
+						GamePoints.Hs9 = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("9;", rowAbove[1]), ";"), rowAbove[2]), ";"), rowAbove[3]);
 						GamePoints.Hs8 = RuntimeServices.op_Addition("8;", newString);
 						List = "8";
 						if (GamePoints.LevelPoints > int.Parse(Hs7[2])) {
-							splitItem2 = GamePoints.Hs7.Split(System.Convert.ToChar(";"[0]));
-							GamePoints.Hs8 = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("8;", splitItem2[1]), ";"), splitItem2[2]), ";"), splitItem2[3]);
+							rowAbove = GamePoints.Hs7.Split(';');
+							GamePoints.Hs8 = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("8;", rowAbove[1]), ";"), rowAbove[2]), ";"), rowAbove[3]);
 							GamePoints.Hs7 = RuntimeServices.op_Addition("7;", newString);
 							List = "7";
 							if (GamePoints.LevelPoints > int.Parse(Hs6[2])) {
-								splitItem2 = GamePoints.Hs6.Split(System.Convert.ToChar(";"[0]));
-								GamePoints.Hs7 = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("7;", splitItem2[1]), ";"), splitItem2[2]), ";"), splitItem2[3]);
+								rowAbove = GamePoints.Hs6.Split(';');
+								GamePoints.Hs7 = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("7;", rowAbove[1]), ";"), rowAbove[2]), ";"), rowAbove[3]);
 								GamePoints.Hs6 = RuntimeServices.op_Addition("6;", newString);
 								List = "6";
 								if (GamePoints.LevelPoints > int.Parse(Hs5[2])) {
-									splitItem2 = GamePoints.Hs5.Split(System.Convert.ToChar(";"[0]));
-									GamePoints.Hs6 = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("6;", splitItem2[1]), ";"), splitItem2[2]), ";"), splitItem2[3]);
+									rowAbove = GamePoints.Hs5.Split(';');
+									GamePoints.Hs6 = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("6;", rowAbove[1]), ";"), rowAbove[2]), ";"), rowAbove[3]);
 									GamePoints.Hs5 = RuntimeServices.op_Addition("5;", newString);
 									List = "5";
 									if (GamePoints.LevelPoints > int.Parse(Hs4[2])) {
-										splitItem2 = GamePoints.Hs4.Split(System.Convert.ToChar(";"[0]));
-										GamePoints.Hs5 = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("5;", splitItem2[1]), ";"), splitItem2[2]), ";"), splitItem2[3]);
+										rowAbove = GamePoints.Hs4.Split(';');
+										GamePoints.Hs5 = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("5;", rowAbove[1]), ";"), rowAbove[2]), ";"), rowAbove[3]);
 										GamePoints.Hs4 = RuntimeServices.op_Addition("4;", newString);
 										List = "4";
 										if (GamePoints.LevelPoints > int.Parse(Hs3[2])) {
-											splitItem2 = GamePoints.Hs3.Split(System.Convert.ToChar(";"[0]));
-											GamePoints.Hs4 = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("4;", splitItem2[1]), ";"), splitItem2[2]), ";"), splitItem2[3]);
+											rowAbove = GamePoints.Hs3.Split(';');
+											GamePoints.Hs4 = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("4;", rowAbove[1]), ";"), rowAbove[2]), ";"), rowAbove[3]);
 											GamePoints.Hs3 = RuntimeServices.op_Addition("3;", newString);
 											List = "3";
 											if (GamePoints.LevelPoints > int.Parse(Hs2[2])) {
-												splitItem2 = GamePoints.Hs2.Split(System.Convert.ToChar(";"[0]));
-												GamePoints.Hs3 = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("3;", splitItem2[1]), ";"), splitItem2[2]), ";"), splitItem2[3]);
+												rowAbove = GamePoints.Hs2.Split(';');
+												GamePoints.Hs3 = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("3;", rowAbove[1]), ";"), rowAbove[2]), ";"), rowAbove[3]);
 												GamePoints.Hs2 = RuntimeServices.op_Addition("2;", newString);
 												List = "2";
 												if (GamePoints.LevelPoints > int.Parse(Hs1[2])) {
-													splitItem2 = GamePoints.Hs1.Split(System.Convert.ToChar(";"[0]));
-													GamePoints.Hs2 = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("2;", splitItem2[1]), ";"), splitItem2[2]), ";"), splitItem2[3]);
+													rowAbove = GamePoints.Hs1.Split(';');
+													GamePoints.Hs2 = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("2;", rowAbove[1]), ";"), rowAbove[2]), ";"), rowAbove[3]);
 													GamePoints.Hs1 = RuntimeServices.op_Addition("1;", newString);
 													List = "1";
 												}
@@ -205,7 +204,6 @@ public class HighScoreNetRefresh : MonoBehaviour
 
 	public virtual void Update()
 	{
-		bool bl = true;
 		// getGCPoint starts true and nothing shown clears it, so this Game Center fetch runs only
 		// if another component sets it false.
 		if (!getGCPoint) {
@@ -257,20 +255,19 @@ public class HighScoreNetRefresh : MonoBehaviour
 				// requestSend guards against posting the score again on every frame while waiting
 				// for the reply.
 				if (!requestSend) {
-					level = GamePoints.PlayerLevel.Split(System.Convert.ToChar("Level"[4]));
+					level = GamePoints.PlayerLevel.Split("Level"[4]);
 					Leveln = int.Parse(level[1]);
 					HighScore.HighScoreSet(Leveln, GamePoints.PlayerName, GamePoints.LevelPoints, GamePoints.PlayerStars);
 					requestSend = true;
 				}
 				if (HighScore.resultIsDone && requestSend) {
-					resultArray = HighScore.resultData.Split(System.Convert.ToChar(System.Environment.NewLine[0]));
+					resultArray = HighScore.resultData.Split(System.Environment.NewLine[0]);
 					// A three-line reply is taken as the submit answer; the rank is the text after
 					// the second '=' up to the next ';'. Any other reply (an error) skips the fetch,
 					// and the exchange ends below with the local table.
-					if (resultArray.Length == 3 && HighScore.resultIsDone == bl) {
-						string[] player = HighScore.resultData.Split(System.Convert.ToChar("="[0]));
-						string p1 = player[2];
-						string[] positionParts = p1.Split(System.Convert.ToChar(";"[0]));
+					if (resultArray.Length == 3 && HighScore.resultIsDone) {
+						string[] player = HighScore.resultData.Split('=');
+						string[] positionParts = player[2].Split(';');
 						GamePoints.PlayerPosition = positionParts[0];
 						HighScore.HighScoreGet(Leveln);
 						OneTime1 = 1;
@@ -280,8 +277,7 @@ public class HighScoreNetRefresh : MonoBehaviour
 				}
 			}
 			if (OneTime1 == 1 && OneTime == 0 && HighScore.resultIsDone) {
-				string[] resultArray = null;
-				resultArray = HighScore.resultData.Split(System.Convert.ToChar(System.Environment.NewLine[0]));
+				string[] resultArray = HighScore.resultData.Split(System.Environment.NewLine[0]);
 				// A twelve-line reply replaces the local rows 1..10 with lines 1..10; any other
 				// shape keeps the local table but still finishes the exchange.
 				if (resultArray.Length == 12) {

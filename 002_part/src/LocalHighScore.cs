@@ -23,29 +23,28 @@ public class LocalHighScore : MonoBehaviour
 		string star = string.Empty;
 		string msg = string.Empty;
 		string[] pName = null;
-		int index = ShowRank;
-		if (index == 1) {
-			pName = GamePoints.Hs1.Split(System.Convert.ToChar(";"[0]));
-		} else if (index == 2) {
-			pName = GamePoints.Hs2.Split(System.Convert.ToChar(";"[0]));
-		} else if (index == 3) {
-			pName = GamePoints.Hs3.Split(System.Convert.ToChar(";"[0]));
-		} else if (index == 4) {
-			pName = GamePoints.Hs4.Split(System.Convert.ToChar(";"[0]));
-		} else if (index == 5) {
-			pName = GamePoints.Hs5.Split(System.Convert.ToChar(";"[0]));
-		} else if (index == 6) {
-			pName = GamePoints.Hs6.Split(System.Convert.ToChar(";"[0]));
-		} else if (index == 7) {
-			pName = GamePoints.Hs7.Split(System.Convert.ToChar(";"[0]));
-		} else if (index == 8) {
-			pName = GamePoints.Hs8.Split(System.Convert.ToChar(";"[0]));
-		} else if (index == 9) {
-			pName = GamePoints.Hs9.Split(System.Convert.ToChar(";"[0]));
-		} else if (index == 10) {
-			pName = GamePoints.Hs10.Split(System.Convert.ToChar(";"[0]));
+		if (ShowRank == 1) {
+			pName = GamePoints.Hs1.Split(';');
+		} else if (ShowRank == 2) {
+			pName = GamePoints.Hs2.Split(';');
+		} else if (ShowRank == 3) {
+			pName = GamePoints.Hs3.Split(';');
+		} else if (ShowRank == 4) {
+			pName = GamePoints.Hs4.Split(';');
+		} else if (ShowRank == 5) {
+			pName = GamePoints.Hs5.Split(';');
+		} else if (ShowRank == 6) {
+			pName = GamePoints.Hs6.Split(';');
+		} else if (ShowRank == 7) {
+			pName = GamePoints.Hs7.Split(';');
+		} else if (ShowRank == 8) {
+			pName = GamePoints.Hs8.Split(';');
+		} else if (ShowRank == 9) {
+			pName = GamePoints.Hs9.Split(';');
+		} else if (ShowRank == 10) {
+			pName = GamePoints.Hs10.Split(';');
 		}
-		System.Int32 i = default(System.Int32);
+		int i = 0;
 		if (NameOrPoints == 0) {
 			// One-digit ranks get two extra spaces so names line up with those after "10".
 			if (pName[0].Length == 1) {
@@ -62,17 +61,16 @@ public class LocalHighScore : MonoBehaviour
 			text.text = msg;
 		} else {
 			points = string.Empty;
-			System.Int32 k = default(System.Int32);
 			// Points are zero-padded to seven digits; 4200 shows as "0004200". Longer numbers are
 			// left as they are.
-			for (k = 0; k < 7 - pName[2].Length; k++) {
+			for (int k = 0; k < 7 - pName[2].Length; k++) {
 				points = RuntimeServices.op_Addition(points, "0");
 			}
 			points = RuntimeServices.op_Addition(points, pName[2]);
 			// Pads to 20 characters so the stars start in one column.
 			for (i = 0; points.Length + i < 20; points = RuntimeServices.op_Addition(points, " ")) {
 			}
-			for (System.Int32 j = 0; j < int.Parse(pName[3]); j++) {
+			for (int j = 0; j < int.Parse(pName[3]); j++) {
 				star = RuntimeServices.op_Addition(star, "*");
 			}
 			msg = string.Format("{0}{1}", points, star);

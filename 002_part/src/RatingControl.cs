@@ -50,7 +50,7 @@ public class RatingControl : MonoBehaviour
             SaveLoadData.SaveDataToFile(GameSettings.ApplicationDir + "/../../Documents", "viewed.ball", text);
         }
 
-        var array = text.Split("="[0]);
+        var array = text.Split('=');
         // File format is viewed=N; text without '=' would fail at index 1.
         viewed = UnityBuiltins.parseInt(array[1]);
         viewed++;

@@ -49,7 +49,7 @@ public class RatingControl_Lite : MonoBehaviour
             SaveLoadData.SaveDataToFile(GameSettings.ApplicationDir + "/../../Documents", "viewed.ball", saveFileText);
         }
 
-        var split = saveFileText.Split("="[0]);
+        var split = saveFileText.Split('=');
         viewed = UnityBuiltins.parseInt(split[1]);
         viewed++;
         var www = new WWW("http://www.publisher.example/forward/escape_from_cyborgia.txt");

@@ -31,7 +31,7 @@ public class ScrollControl : MonoBehaviour
         if (transform.name == "scroll_Music") defaultX = Mathf.Sqrt(GameSettings.musicVolume / 100) * (limitX.x - limitX.y) + limitX.y;
         if (transform.name == "scroll_Effect") defaultX = Mathf.Sqrt(GameSettings.soundVolume / 100) * (limitX.x - limitX.y) + limitX.y;
         // Sensitivity 60..140 maps inversely onto the track: 140 sits at limitX.y, 60 at limitX.x.
-        if (transform.name == "scroll_Sensitive") defaultX = (float)(140 - GameSettings.sensitivity) / 80 * (limitX.x - limitX.y) + limitX.y;
+        if (transform.name == "scroll_Sensitive") defaultX = (140 - GameSettings.sensitivity) / 80 * (limitX.x - limitX.y) + limitX.y;
         // Kept so cancel can restore the position from when the screen opened.
         defaultX2 = defaultX;
         transform.position = new Vector3(defaultX, transform.position.y, transform.position.z);
@@ -66,22 +66,21 @@ public class ScrollControl : MonoBehaviour
 
     public virtual void LateUpdate()
     {
-        double num;
-        num = default(double);
+        float sliderValue;
         if (transform.name == "scroll_Music")
         {
             // Position rounded to whole percent, then squared: halfway gives 50, stored as 25
             // volume.
-            num = Mathf.Round((transform.position.x - limitX.y) / (limitX.x - limitX.y) * 100);
-            num = Mathf.Pow((float)(num / 100), 2);
-            GameSettings.musicVolume = (float)(num * 100);
+            sliderValue = Mathf.Round((transform.position.x - limitX.y) / (limitX.x - limitX.y) * 100);
+            sliderValue = Mathf.Pow(sliderValue / 100, 2);
+            GameSettings.musicVolume = sliderValue * 100;
         }
 
         if (transform.name == "scroll_Effect")
         {
-            num = Mathf.Round((transform.position.x - limitX.y) / (limitX.x - limitX.y) * 100);
-            num = Mathf.Pow((float)(num / 100), 2);
-            GameSettings.soundVolume = (float)(num * 100);
+            sliderValue = Mathf.Round((transform.position.x - limitX.y) / (limitX.x - limitX.y) * 100);
+            sliderValue = Mathf.Pow(sliderValue / 100, 2);
+            GameSettings.soundVolume = sliderValue * 100;
         }
 
         // Inverse of the Awake mapping; rounded to whole sensitivity steps.

@@ -82,16 +82,16 @@ public class StoryScreenControl : MonoBehaviour
         }
 
         if (!(Time.time <= endTime + exitAfterEnd) && setEndTime) animDone = true;
-        var hit = default(RaycastHit);
+        RaycastHit hit;
         var ray = Camera.main.ScreenPointToRay(new Vector2(Screen.width / 2, Screen.height / 2));
         // Cast from screen centre, up to 7 units, to find the box being looked at.
         if (Physics.Raycast(ray.origin, ray.direction * 7, out hit, 7))
         {
-            var num = CheckObjectIsSound(hit.collider.name);
+            var soundId = CheckObjectIsSound(hit.collider.name);
             // Same box repeating does not replay its sound; a different box does.
-            if (num != 0 && num != aktSoundId)
+            if (soundId != 0 && soundId != aktSoundId)
             {
-                aktSoundId = num;
+                aktSoundId = soundId;
                 audio.volume = GameSettings.soundVolume / 100;
                 // Box digit n plays sounds[n-1], so sounds must hold at least as many clips as the
                 // highest digit.
@@ -107,18 +107,17 @@ public class StoryScreenControl : MonoBehaviour
 
     public virtual short CheckObjectIsSound(string name)
     {
-        var num = 0;
-        string text;
-        text = string.Empty;
+        var soundId = 0;
+        string prefix = string.Empty;
         // Accepts only names of the form box_sound_0 plus one character; the result is that
         // character's offset from '0', 0 meaning no match.
         if (name.Length == 12)
         {
-            for (var i = 0; i < 11; i++) text = text + name[i];
-            if (text == "box_sound_0") num = name[11] - 48;
+            for (var i = 0; i < 11; i++) prefix = prefix + name[i];
+            if (prefix == "box_sound_0") soundId = name[11] - '0';
         }
 
-        return (short)num;
+        return (short)soundId;
     }
 
     public virtual void Main()
