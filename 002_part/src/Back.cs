@@ -17,15 +17,15 @@ public class Back : MonoBehaviour
 
     public virtual void Update()
     {
-        var num = Input.GetKey(KeyCode.DownArrow);
-        if (num)
+        var downPressed = Input.GetKey(KeyCode.DownArrow);
+        if (downPressed)
             Application.LoadLevel("_Score");
         else if (Input.touchCount == 1 && Input.GetTouch(0).phase == TouchPhase.Ended)
         {
             ray = Camera.main.ScreenPointToRay(Input.touches[0].position);
             Debug.DrawLine(ray.origin, ray.origin + ray.direction * 10);
-            // num is always false here, since the key branch handled it; hit is only set by a hit.
-            if (Physics.Raycast(ray.origin, ray.direction * 10, out hit) || num)
+            // downPressed is always false here, since the key branch handled it; hit is only set by a hit.
+            if (Physics.Raycast(ray.origin, ray.direction * 10, out hit) || downPressed)
                 if (hit.transform.name == "Back") Application.LoadLevel("_Score");
         }
     }

@@ -111,13 +111,13 @@ public class ConnectionGUI : MonoBehaviour
         int backX;
         if (showMenu)
         {
-            GUI.Box(new Rect(0f, 0f, (float)Screen.width, (float)Screen.height), string.Empty);
+            GUI.Box(new Rect(0f, 0f, Screen.width, Screen.height), string.Empty);
             if (this.menuLevel == string.Empty)
             {
-                GUI.Box(new Rect((float)x, (float)y, 500f, 350f), "Multi Player");
-                GUI.Label(new Rect((float)(x + 20), (float)(y + 50), 150f, 30f), "Your Name");
-                Multiplayer.myNick = GUI.TextField(new Rect((float)(x + 170), (float)(y + 50), 310f, 30f), Multiplayer.myNick);
-                if (GUI.Button(new Rect((float)(x + 20), (float)(y + 110), 460f, 50f), "Start Server"))
+                GUI.Box(new Rect(x, y, 500f, 350f), "Multi Player");
+                GUI.Label(new Rect(x + 20, y + 50, 150f, 30f), "Your Name");
+                Multiplayer.myNick = GUI.TextField(new Rect(x + 170, y + 50, 310f, 30f), Multiplayer.myNick);
+                if (GUI.Button(new Rect(x + 20, y + 110, 460f, 50f), "Start Server"))
                 {
                     Multiplayer.activePlayers = 1;
                     Multiplayer.isMultiplayer = true;
@@ -127,13 +127,13 @@ public class ConnectionGUI : MonoBehaviour
                     this.startServer = true;
                     this.menuLevel = "multiplayer_server";
                 }
-                if (GUI.Button(new Rect((float)(x + 20), (float)(y + 200), 460f, 50f), "Connect"))
+                if (GUI.Button(new Rect(x + 20, y + 200, 460f, 50f), "Connect"))
                 {
                     this.connectError = false;
                     this.networkMsg = "Connecting to server...";
                     this.menuLevel = "multiplayer_client";
                 }
-                if (GUI.Button(new Rect((float)(x + 150), (float)(y + 290), 200f, 50f), "Back"))
+                if (GUI.Button(new Rect(x + 150, y + 290, 200f, 50f), "Back"))
                 {
                     if (this.menuLevel == string.Empty)
                     {
@@ -144,32 +144,32 @@ public class ConnectionGUI : MonoBehaviour
             else if (this.menuLevel == "multiplayer_server")
             {
                 backX = 0;
-                GUI.Box(new Rect((float)x, (float)y, 500f, 350f), "Multiplayer Server");
+                GUI.Box(new Rect(x, y, 500f, 350f), "Multiplayer Server");
                 for (int i = 0; i < Multiplayer.Players.Length; i++)
                 {
                     if (Multiplayer.PlayerSlots[i])
                     {
-                        GUI.Label(new Rect((float)(x + 20), (float)(y + 50 + (30 * i)), 460f, 30f), RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Player ", i + 1), ": "), Multiplayer.Nicks[i]));
+                        GUI.Label(new Rect(x + 20, y + 50 + (30 * i), 460f, 30f), RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Player ", i + 1), ": "), Multiplayer.Nicks[i]));
                     }
                 }
                 if (Network.connections.Length == 0)
                 {
-                    GUI.Label(new Rect((float)(x + 20), (float)(y + 110), 460f, 30f), "Waiting for other players...");
+                    GUI.Label(new Rect(x + 20, y + 110, 460f, 30f), "Waiting for other players...");
                 }
                 if (!string.IsNullOrEmpty(this.message))
                 {
-                    GUI.Label(new Rect((float)(x + 20), (float)(y + 260), 460f, 30f), this.message);
+                    GUI.Label(new Rect(x + 20, y + 260, 460f, 30f), this.message);
                 }
                 backX = 150;
                 if (Multiplayer.activePlayers > 1)
                 {
                     backX = 25;
-                    if (GUI.Button(new Rect((float)(x + 275), (float)(y + 290), 200f, 50f), "Start"))
+                    if (GUI.Button(new Rect(x + 275, y + 290, 200f, 50f), "Start"))
                     {
                         Application.LoadLevel("m_LevelChooser");
                     }
                 }
-                if (GUI.Button(new Rect((float)(x + backX), (float)(y + 290), 200f, 50f), "Back"))
+                if (GUI.Button(new Rect(x + backX, y + 290, 200f, 50f), "Back"))
                 {
                     Network.Disconnect(200);
                     MasterServer.UnregisterHost();
@@ -179,10 +179,10 @@ public class ConnectionGUI : MonoBehaviour
             }
             else if (this.menuLevel == "multiplayer_client")
             {
-                GUI.Box(new Rect((float)x, (float)y, 500f, 350f), "Multiplayer Client");
+                GUI.Box(new Rect(x, y, 500f, 350f), "Multiplayer Client");
                 if (!this.remoteServerSelected)
                 {
-                    if (GUI.Button(new Rect((float)(x + 100), (float)(y + 50), 300f, 50f), "Refresh list") || !(Time.realtimeSinceStartup <= this.lastHostListRequest + this.hostListRefreshTimeout))
+                    if (GUI.Button(new Rect(x + 100, y + 50, 300f, 50f), "Refresh list") || !(Time.realtimeSinceStartup <= this.lastHostListRequest + this.hostListRefreshTimeout))
                     {
                         MasterServer.ClearHostList();
                         MasterServer.RequestHostList(this.gameName);
@@ -196,7 +196,7 @@ public class ConnectionGUI : MonoBehaviour
                     while (hostIndex < hostCount)
                     {
                         string label = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(hosts[hostIndex].gameName, " "), hosts[hostIndex].connectedPlayers), " / "), hosts[hostIndex].playerLimit);
-                        if (GUI.Button(new Rect((float)(x + 20), (float)(y + 60 + (row * 50)), 460f, 50f), label))
+                        if (GUI.Button(new Rect(x + 20, y + 60 + (row * 50), 460f, 50f), label))
                         {
                             this.remoteIP = string.Empty;
                             Network.Connect(hosts[hostIndex]);
@@ -211,7 +211,7 @@ public class ConnectionGUI : MonoBehaviour
                 }
                 else if (!this.connection || !this.syncToServer)
                 {
-                    GUI.Label(new Rect((float)(x + 20), (float)(y + 50), 460f, 30f), this.networkMsg);
+                    GUI.Label(new Rect(x + 20, y + 50, 460f, 30f), this.networkMsg);
                 }
                 else
                 {
@@ -219,14 +219,14 @@ public class ConnectionGUI : MonoBehaviour
                     {
                         if (Multiplayer.PlayerSlots[i])
                         {
-                            GUI.Label(new Rect((float)(x + 20), (float)(y + 50 + (30 * i)), 460f, 30f), RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Player ", i + 1), ": "), Multiplayer.Nicks[i]));
+                            GUI.Label(new Rect(x + 20, y + 50 + (30 * i), 460f, 30f), RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Player ", i + 1), ": "), Multiplayer.Nicks[i]));
                         }
                     }
                 }
                 if (this.connectError)
                 {
                     backX = 25;
-                    if (GUI.Button(new Rect((float)(x + 275), (float)(y + 290), 200f, 50f), "Try again"))
+                    if (GUI.Button(new Rect(x + 275, y + 290, 200f, 50f), "Try again"))
                     {
                         this.connectError = false;
                         this.networkMsg = "Connecting to server...";
@@ -237,7 +237,7 @@ public class ConnectionGUI : MonoBehaviour
                 {
                     backX = 150;
                 }
-                if (GUI.Button(new Rect((float)(x + backX), (float)(y + 290), 200f, 50f), "Back"))
+                if (GUI.Button(new Rect(x + backX, y + 290, 200f, 50f), "Back"))
                 {
                     if (this.remoteServerSelected)
                     {
@@ -292,8 +292,8 @@ public class ConnectionGUI : MonoBehaviour
 
     public virtual void StartingServer()
     {
-        bool flag = !Network.HavePublicAddress();
-        Network.InitializeServer(3, this.serverPort, flag);
+        bool useNat = !Network.HavePublicAddress();
+        Network.InitializeServer(3, this.serverPort, useNat);
         Multiplayer.Nicks[0] = Multiplayer.myNick;
         Multiplayer.Players[0] = Network.player;
         Multiplayer.PlayerSlots[0] = true;
@@ -319,25 +319,25 @@ public class ConnectionGUI : MonoBehaviour
         Multiplayer.activePlayers--;
         Network.RemoveRPCs(player);
         Network.DestroyPlayerObjects(player);
-        int num = 0;
-        while (num < Multiplayer.Players.Length)
+        int slot = 0;
+        while (slot < Multiplayer.Players.Length)
         {
-            if (Multiplayer.Players[num] == player)
+            if (Multiplayer.Players[slot] == player)
             {
                 break;
             }
-            num++;
+            slot++;
         }
-        num++;
-        while (num < Multiplayer.Players.Length)
+        slot++;
+        while (slot < Multiplayer.Players.Length)
         {
-            Multiplayer.Nicks[num - 1] = Multiplayer.Nicks[num];
-            Multiplayer.Players[num - 1] = Multiplayer.Players[num];
-            Multiplayer.PlayerSlots[num - 1] = Multiplayer.PlayerSlots[num];
-            Multiplayer.Nicks[num] = string.Empty;
-            Multiplayer.Players[num] = new NetworkPlayer();
-            Multiplayer.PlayerSlots[num] = false;
-            num++;
+            Multiplayer.Nicks[slot - 1] = Multiplayer.Nicks[slot];
+            Multiplayer.Players[slot - 1] = Multiplayer.Players[slot];
+            Multiplayer.PlayerSlots[slot - 1] = Multiplayer.PlayerSlots[slot];
+            Multiplayer.Nicks[slot] = string.Empty;
+            Multiplayer.Players[slot] = new NetworkPlayer();
+            Multiplayer.PlayerSlots[slot] = false;
+            slot++;
         }
         this.SyncWithClient();
     }

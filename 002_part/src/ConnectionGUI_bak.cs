@@ -45,7 +45,7 @@ public class ConnectionGUI_bak : MonoBehaviour
                 }
             }
             this.remoteIP = GUI.TextField(new Rect(120f, 10f, 100f, 20f), this.remoteIP);
-            this.remotePort = (int) UnityScript.Lang.UnityBuiltins.parseInt(GUI.TextField(new Rect(230f, 10f, 40f, 20f), this.remotePort.ToString()));
+            this.remotePort = UnityScript.Lang.UnityBuiltins.parseInt(GUI.TextField(new Rect(230f, 10f, 40f, 20f), this.remotePort.ToString()));
         }
         else
         {

@@ -17,8 +17,8 @@ public class GameEndBack : MonoBehaviour
 
     public virtual void Update()
     {
-        var num = Input.GetKey(KeyCode.DownArrow);
-        if (num)
+        var downPressed = Input.GetKey(KeyCode.DownArrow);
+        if (downPressed)
         {
             // Loading reads levelId to know which scene to open next.
             ControlLoading.levelId = "Menu";
@@ -28,7 +28,7 @@ public class GameEndBack : MonoBehaviour
         {
             ray = Camera.main.ScreenPointToRay(Input.touches[0].position);
             Debug.DrawLine(ray.origin, ray.origin + ray.direction * 10);
-            if (Physics.Raycast(ray.origin, ray.direction * 10, out hit) || num)
+            if (Physics.Raycast(ray.origin, ray.direction * 10, out hit) || downPressed)
                 if (hit.transform.name == "Back")
                 {
                     ControlLoading.levelId = "Menu";

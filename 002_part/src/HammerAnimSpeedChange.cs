@@ -45,12 +45,12 @@ public class HammerAnimSpeedChange : MonoBehaviour
     {
         // For example, CurrentTime 40 and ShowTime 3 keep the texture up while PlayerTime is below
         // 43.
-        if ((bool)GuiTexture && enable == 1 && CurrentTime + ShowTime > GamePoints.PlayerTime)
+        if (GuiTexture && enable == 1 && CurrentTime + ShowTime > GamePoints.PlayerTime)
         {
             GUI.DrawTexture(new Rect(0, 50, 200, 200), GuiTexture);
             CameraCount.active = true;
         }
-        else if ((bool)CameraCount)
+        else if (CameraCount)
         {
             CameraCount.active = false;
         }

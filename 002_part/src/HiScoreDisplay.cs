@@ -17,18 +17,17 @@ public class HiScoreDisplay : MonoBehaviour
 
     public virtual void Update()
     {
-        var x = true;
         // Blocks taps through the rating overlay; reads RatingControl, not the Lite flag.
         if (!RatingControl.ratingActive)
         {
-            var num = Input.GetKey(KeyCode.UpArrow);
-            if (num)
+            var upPressed = Input.GetKey(KeyCode.UpArrow);
+            if (upPressed)
                 Application.LoadLevel("_HighScore");
-            else if (Input.touchCount == 1 && Input.GetTouch(0).phase == TouchPhase.Ended && getName.getNameisDone == x)
+            else if (Input.touchCount == 1 && Input.GetTouch(0).phase == TouchPhase.Ended && getName.getNameisDone)
             {
                 ray = Camera.main.ScreenPointToRay(Input.touches[0].position);
                 Debug.DrawLine(ray.origin, ray.origin + ray.direction * 10);
-                if (Physics.Raycast(ray.origin, ray.direction * 10, out hit) || num)
+                if (Physics.Raycast(ray.origin, ray.direction * 10, out hit) || upPressed)
                     if (hit.transform.name == "HighScore") Application.LoadLevel("_HighScore");
             }
         }

@@ -22,14 +22,14 @@ public class KapuEvent : MonoBehaviour
             other.renderer.enabled = false;
             other.rigidbody.useGravity = false;
             Respawn.forceRespawn = true;
-            yield return new WaitForSeconds((float)3);
+            yield return new WaitForSeconds(3f);
             // halfBall must have children named Sphere01 and Sphere02. As triggers they drop
             // through the floor for 1 s before the ball reappears.
             Transform ball1 = ball.transform.Find("Sphere01");
             ball1.collider.isTrigger = true;
             Transform ball2 = ball.transform.Find("Sphere02");
             ball2.collider.isTrigger = true;
-            yield return new WaitForSeconds((float)1);
+            yield return new WaitForSeconds(1f);
             other.renderer.enabled = true;
             other.rigidbody.useGravity = true;
             Destroy(ball);

@@ -34,7 +34,7 @@ public class MusicControl : MonoBehaviour
 
     public virtual void Awake()
     {
-        UnityEngine.Object.DontDestroyOnLoad(transform.gameObject as UnityEngine.Object);
+        UnityEngine.Object.DontDestroyOnLoad(transform.gameObject);
         // Starts silent so the first clip rises smoothly to the configured volume.
         audio.volume = 0;
     }
@@ -43,7 +43,7 @@ public class MusicControl : MonoBehaviour
     {
         // Time stands still while paused, so nothing eases; OnGUI sets the volume straight from
         // the slider during the pause.
-        if (GameSettings.isPaused) audio.volume = (float)(GameSettings.musicVolume / 100);
+        if (GameSettings.isPaused) audio.volume = GameSettings.musicVolume / 100;
     }
 
     public virtual void Update()
@@ -57,7 +57,7 @@ public class MusicControl : MonoBehaviour
                 aktLevelMusic = -1;
                 aktMenuMusic++;
                 // Wraps to the first clip after the last, so the playlist loops.
-                if (aktMenuMusic > Extensions.get_length(menuMusics) - 1) aktMenuMusic = 0;
+                if (aktMenuMusic > menuMusics.Length - 1) aktMenuMusic = 0;
                 audio.clip = menuMusics[aktMenuMusic];
                 audio.Play();
             }
@@ -65,7 +65,7 @@ public class MusicControl : MonoBehaviour
             {
                 aktLevelMusic++;
                 aktMenuMusic = -1;
-                if (aktLevelMusic > Extensions.get_length(levelMusics) - 1) aktLevelMusic = 0;
+                if (aktLevelMusic > levelMusics.Length - 1) aktLevelMusic = 0;
                 audio.clip = levelMusics[aktLevelMusic];
                 audio.Play();
             }
@@ -117,7 +117,7 @@ public class MusicControl : MonoBehaviour
                 yVelocity = 0;
             }
         }
-        else audio.volume = Mathf.SmoothDamp(audio.volume, (float)(GameSettings.musicVolume / 100), ref yVelocity, smoothTime);
+        else audio.volume = Mathf.SmoothDamp(audio.volume, GameSettings.musicVolume / 100, ref yVelocity, smoothTime);
     }
 
     public virtual void Main()

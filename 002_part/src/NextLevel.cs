@@ -19,12 +19,11 @@ public class NextLevel : MonoBehaviour
 
     public virtual void Update()
     {
-        var x = true;
-        var num = 0;
+        var nextLevel = 0;
         if (!RatingControl.ratingActive)
         {
-            var num2 = Input.GetKey(KeyCode.RightArrow);
-            if (num2)
+            var rightPressed = Input.GetKey(KeyCode.RightArrow);
+            if (rightPressed)
             {
                 // Level points are banked into the total before saving and cleared after.
                 GamePoints.PlayerPoints += GamePoints.LevelPoints;
@@ -35,10 +34,10 @@ public class NextLevel : MonoBehaviour
                 GamePoints.LevelPoints = 0;
                 // Splits on 'l', the fifth character of "Level", so "Level7" gives data[1] = "7".
                 data = GamePoints.PlayerNextLevel.Split("Level"[4]);
-                num = UnityBuiltins.parseInt(data[1]);
-                print(num);
+                nextLevel = UnityBuiltins.parseInt(data[1]);
+                print(nextLevel);
                 // Levels 11 and up need the level pack; without it the menu opens instead.
-                if (num >= 11 && !GameStore.levelPack)
+                if (nextLevel >= 11 && !GameStore.levelPack)
                 {
                     ControlLoading.levelId = "Menu";
                     MainMenuControl.forceOpenMenu = true;
@@ -51,11 +50,11 @@ public class NextLevel : MonoBehaviour
 
                 Application.LoadLevel("Loading");
             }
-            else if (Input.touchCount == 1 && Input.GetTouch(0).phase == TouchPhase.Ended && getName.getNameisDone == x)
+            else if (Input.touchCount == 1 && Input.GetTouch(0).phase == TouchPhase.Ended && getName.getNameisDone)
             {
                 ray = Camera.main.ScreenPointToRay(Input.touches[0].position);
                 Debug.DrawLine(ray.origin, ray.origin + ray.direction * 10);
-                if (Physics.Raycast(ray.origin, ray.direction * 10, out hit) || num2)
+                if (Physics.Raycast(ray.origin, ray.direction * 10, out hit) || rightPressed)
                 {
                     Debug.Log(hit.transform.name);
                     if (hit.transform.name == "Next")
@@ -75,8 +74,8 @@ public class NextLevel : MonoBehaviour
 
                         GamePoints.LevelPoints = 0;
                         data = GamePoints.PlayerNextLevel.Split("Level"[4]);
-                        num = UnityBuiltins.parseInt(data[1]);
-                        if (num >= 11 && !GameStore.levelPack)
+                        nextLevel = UnityBuiltins.parseInt(data[1]);
+                        if (nextLevel >= 11 && !GameStore.levelPack)
                         {
                             ControlLoading.levelId = "Menu";
                             MainMenuControl.forceOpenMenu = true;

@@ -11,7 +11,7 @@ public class OpenDoorInv : MonoBehaviour
 
     public new void Update()
     {
-        if ((bool)distanceObject)
+        if (distanceObject)
         {
             float res = Vector3.Distance(distanceObject.position, gameObject.transform.position);
             // Fires when distanceObject is at least EnableDistant away, the opposite of OpenDor.

@@ -11,7 +11,7 @@ public class OpenDor : MonoBehaviour
 
     public new void Update()
     {
-        if ((bool)distanceObject)
+        if (distanceObject)
         {
             float res = Vector3.Distance(distanceObject.position, gameObject.transform.position);
             // Fires once distanceObject is within EnableDistant, boundary included. Nothing here

@@ -13,7 +13,7 @@ public class PowerUp : MonoBehaviour
     /// </summary>
     public new void OnCollisionEnter()
     {
-        if ((bool)FXPrefab)
+        if (FXPrefab)
         {
             Instantiate(FXPrefab, transform.position, Quaternion.identity);
         }

@@ -33,7 +33,7 @@ public class RatingControl : MonoBehaviour
         kiir = string.Empty;
     }
 
-    public virtual void Awake() => UnityEngine.Object.DontDestroyOnLoad(transform.gameObject as UnityEngine.Object);
+    public virtual void Awake() => UnityEngine.Object.DontDestroyOnLoad(transform.gameObject);
 
     public virtual void Start()
     {
@@ -50,9 +50,9 @@ public class RatingControl : MonoBehaviour
             SaveLoadData.SaveDataToFile(GameSettings.ApplicationDir + "/../../Documents", "viewed.ball", text);
         }
 
-        var array = text.Split('=');
+        var fields = text.Split('=');
         // File format is viewed=N; text without '=' would fail at index 1.
-        viewed = UnityBuiltins.parseInt(array[1]);
+        viewed = UnityBuiltins.parseInt(fields[1]);
         viewed++;
         kiir = "viewed: " + viewed;
         if (viewed == 3 || viewed == 10 || viewed == 25 || viewed == 50 || viewed == 100) showRating = true;
@@ -63,21 +63,20 @@ public class RatingControl : MonoBehaviour
 
     public virtual void OnGUI()
     {
-        var x = true;
         if (Screen.width == 480)
             GUI.skin = mySkin_small;
         else
             GUI.skin = mySkin;
         // On the score scene the prompt waits until name entry is finished.
-        if (showRating && (Application.loadedLevelName == "Menu" || Application.loadedLevelName == "_Score" && getName.getNameisDone == x))
+        if (showRating && (Application.loadedLevelName == "Menu" || Application.loadedLevelName == "_Score" && getName.getNameisDone))
         {
             GUI.Box(new Rect(0, 0, Screen.width, Screen.height), string.Empty);
             // Drawn twice to darken the backdrop further.
             GUI.Box(new Rect(0, 0, Screen.width, Screen.height), string.Empty);
-            var num = Screen.height / 2 - 100 / setGUIStyle;
-            var num2 = Screen.width / 2 - 250 / setGUIStyle;
-            GUI.Label(new Rect(num2 + 150 / setGUIStyle, num / setGUIStyle, 300 / setGUIStyle, 30 / setGUIStyle), "Do You like this game?");
-            if (GUI.Button(new Rect(num2, num + 70 / setGUIStyle, 250 / setGUIStyle, 70 / setGUIStyle), "Yes"))
+            var top = Screen.height / 2 - 100 / setGUIStyle;
+            var left = Screen.width / 2 - 250 / setGUIStyle;
+            GUI.Label(new Rect(left + 150 / setGUIStyle, top / setGUIStyle, 300 / setGUIStyle, 30 / setGUIStyle), "Do You like this game?");
+            if (GUI.Button(new Rect(left, top + 70 / setGUIStyle, 250 / setGUIStyle, 70 / setGUIStyle), "Yes"))
             {
                 showRating = false;
                 // 101 marks the prompt answered: saving stops and resumes no longer count.
@@ -88,7 +87,7 @@ public class RatingControl : MonoBehaviour
                 changeView = true;
             }
 
-            if (GUI.Button(new Rect(num2 + 300 / setGUIStyle, num + 70 / setGUIStyle, 250 / setGUIStyle, 70 / setGUIStyle), "No")) showRating = false;
+            if (GUI.Button(new Rect(left + 300 / setGUIStyle, top + 70 / setGUIStyle, 250 / setGUIStyle, 70 / setGUIStyle), "No")) showRating = false;
         }
     }
 

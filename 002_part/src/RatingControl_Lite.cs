@@ -33,7 +33,7 @@ public class RatingControl_Lite : MonoBehaviour
     {
         kiir = string.Empty;
     }
-    public virtual void Awake() => UnityEngine.Object.DontDestroyOnLoad(transform.gameObject as UnityEngine.Object);
+    public virtual void Awake() => UnityEngine.Object.DontDestroyOnLoad(transform.gameObject);
 
     public virtual IEnumerator Start()
     {
@@ -65,7 +65,6 @@ public class RatingControl_Lite : MonoBehaviour
 
     public virtual void OnGUI()
     {
-        var x = true;
         if (Screen.width == 480)
             GUI.skin = mySkin_small;
         else
@@ -80,17 +79,17 @@ public class RatingControl_Lite : MonoBehaviour
 
         // Shown whenever the count is below 100 on the Level1 score screen, not only at set
         // counts.
-        if (viewed < 100 && Application.loadedLevelName == "_Score" && getName.getNameisDone == x && GamePoints.PlayerLevel == "Level1" && !Application.isLoadingLevel)
+        if (viewed < 100 && Application.loadedLevelName == "_Score" && getName.getNameisDone && GamePoints.PlayerLevel == "Level1" && !Application.isLoadingLevel)
         {
             // Set while drawing, but Update overwrites it from showRating, which this class never
             // sets true.
             ratingActive = true;
             GUI.Box(new Rect(0, 0, Screen.width, Screen.height), string.Empty);
             GUI.Box(new Rect(0, 0, Screen.width, Screen.height), string.Empty);
-            var num = Screen.height / 2 - 100 / setGUIStyle;
-            var num2 = Screen.width / 2 - 250 / setGUIStyle;
-            GUI.Label(new Rect(num2 + 150 / setGUIStyle, num / setGUIStyle, 300 / setGUIStyle, 30 / setGUIStyle), "Do You like this game?");
-            if (GUI.Button(new Rect(num2 + 150 / setGUIStyle, num + 70 / setGUIStyle, 250 / setGUIStyle, 70 / setGUIStyle), "Yes"))
+            var top = Screen.height / 2 - 100 / setGUIStyle;
+            var left = Screen.width / 2 - 250 / setGUIStyle;
+            GUI.Label(new Rect(left + 150 / setGUIStyle, top / setGUIStyle, 300 / setGUIStyle, 30 / setGUIStyle), "Do You like this game?");
+            if (GUI.Button(new Rect(left + 150 / setGUIStyle, top + 70 / setGUIStyle, 250 / setGUIStyle, 70 / setGUIStyle), "Yes"))
             {
                 showRating = false;
                 viewed = 101;

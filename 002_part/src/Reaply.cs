@@ -16,8 +16,8 @@ public class Reaply : MonoBehaviour
     {
         if (!RatingControl.ratingActive)
         {
-            bool flag = Input.GetKey(KeyCode.LeftArrow);
-            if (flag)
+            bool leftPressed = Input.GetKey(KeyCode.LeftArrow);
+            if (leftPressed)
             {
                 GamePoints.LevelPoints = 0;
                 this.data = GamePoints.PlayerLevel.Split(new char[] { "Level"[4] });
@@ -28,7 +28,7 @@ public class Reaply : MonoBehaviour
             {
                 this.ray = Camera.main.ScreenPointToRay(Input.touches[0].position);
                 Debug.DrawLine(this.ray.origin, this.ray.origin + this.ray.direction * 10f);
-                if (Physics.Raycast(this.ray.origin, this.ray.direction * 10f, out this.hit) || flag)
+                if (Physics.Raycast(this.ray.origin, this.ray.direction * 10f, out this.hit) || leftPressed)
                 {
                     if (this.hit.transform.name == "Reaply")
                     {

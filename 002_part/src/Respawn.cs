@@ -80,7 +80,7 @@ public class Respawn : MonoBehaviour
             // hitTime marks first contact. OnCollisionStay respawns only after restartTime of
             // contact; for example, a hit at 10.0 s respawns after 12.0 s.
             hitTime = Time.time;
-            if ((bool)respawn_Sound)
+            if (respawn_Sound)
             {
                 audio.PlayOneShot(respawn_Sound);
             }
@@ -128,7 +128,7 @@ public class Respawn : MonoBehaviour
         if (hit.gameObject.tag == "Kalapacs")
         {
             Instantiate(kalapacsPrefab, transform.position, Quaternion.identity);
-            if ((bool)kalapacs_sound) audio.PlayOneShot(kalapacs_sound);
+            if (kalapacs_sound) audio.PlayOneShot(kalapacs_sound);
             rigidbody.useGravity = false;
             collider.isTrigger = true;
             rigidbody.velocity = new Vector3(0, 0, 0);
@@ -151,7 +151,7 @@ public class Respawn : MonoBehaviour
         if (hit.gameObject.tag == "Fire")
         {
             Instantiate(tuzPrefab, transform.position, Quaternion.identity);
-            if ((bool)tuz_sound) audio.PlayOneShot(tuz_sound);
+            if (tuz_sound) audio.PlayOneShot(tuz_sound);
             rigidbody.useGravity = false;
             collider.isTrigger = true;
             rigidbody.velocity = new Vector3(0, 0, 0);
@@ -162,7 +162,7 @@ public class Respawn : MonoBehaviour
         }
         if (hit.gameObject.tag == "Dinamics")
         {
-            if ((bool)dinamics_Collision_sound)
+            if (dinamics_Collision_sound)
             {
                 audio.volume = GameSettings.soundVolume / 100;
                 audio.PlayOneShot(dinamics_Collision_sound);
@@ -200,7 +200,7 @@ public class Respawn : MonoBehaviour
                 respawn = true;
                 // Clearing forceRespawn makes each request act only once.
                 forceRespawn = false;
-                if ((bool)respawn_Sound)
+                if (respawn_Sound)
                 {
                     audio.volume = GameSettings.soundVolume / 100;
                     audio.PlayOneShot(respawn_Sound);

@@ -34,11 +34,6 @@ namespace UnityScript
 			}
 		}
 
-		public static class Extensions
-		{
-			public static int get_length(System.Array a) { return a.Length; }
-		}
-
 		public class UnityBuiltins
 		{
 			public static float parseFloat(string value) { return float.Parse(value, CultureInfo.InvariantCulture); }
