@@ -63,15 +63,15 @@ public class MySmoothFollow : MonoBehaviour
             endIndex = pointcount;
         }
         Vector3 closestPoint = pathPoint[closestIndex];
-        float res = Vector3.Distance(closestPoint, target.position);
-        for (int l = startIndex; l < endIndex; l++)
+        float closestDistance = Vector3.Distance(closestPoint, target.position);
+        for (int i = startIndex; i < endIndex; i++)
         {
-            float dd = Vector3.Distance(pathPoint[l], target.position);
-            if (dd < res)
+            float pointDistance = Vector3.Distance(pathPoint[i], target.position);
+            if (pointDistance < closestDistance)
             {
-                closestIndex = l;
-                closestPoint = pathPoint[l];
-                res = dd;
+                closestIndex = i;
+                closestPoint = pathPoint[i];
+                closestDistance = pointDistance;
             }
         }
         // From the closest point, walk until a point lies at least distance from the target. With
@@ -102,29 +102,29 @@ public class MySmoothFollow : MonoBehaviour
             }
         }
         Vector3 pathPosition = pathPoint[index];
-        float x = Vector3.Distance(pathPosition, target.position);
-        Vector3 vector;
+        float pathDistance = Vector3.Distance(pathPosition, target.position);
+        Vector3 desiredPosition;
         if (index > 0)
         {
             // Places a point exactly distance from the target toward pathPosition, then projects
             // its offset onto the segment to the previous path point, so the camera stays on that
             // segment's line.
-            Vector3 cameraPosition = (pathPosition - target.position) * (distance / x) + target.position;
+            Vector3 cameraPosition = (pathPosition - target.position) * (distance / pathDistance) + target.position;
             Vector3 offset = cameraPosition - pathPosition;
             Vector3 segment = pathPoint[index - 1] - pathPosition;
             cameraPosition = Vector3.Project(offset, segment) + pathPosition;
-            vector = cameraPosition;
+            desiredPosition = cameraPosition;
         }
         else
         {
             // Index 0 has no previous segment, so the first path point is used as is.
-            vector = pathPosition;
+            desiredPosition = pathPosition;
         }
         // Right after Respawn clears prevPos, the camera holds still for one frame. Otherwise it
         // covers deltaTime×1.5 of the gap per frame, for example 2.5% at 60 fps.
         if (prevPos)
         {
-            transform.position = Vector3.Lerp(transform.position, vector, Time.deltaTime * 1.5f);
+            transform.position = Vector3.Lerp(transform.position, desiredPosition, Time.deltaTime * 1.5f);
         }
         else
         {
@@ -133,7 +133,7 @@ public class MySmoothFollow : MonoBehaviour
         Quaternion rotation = Quaternion.LookRotation(target.position - transform.position);
         transform.rotation = Quaternion.Lerp(transform.rotation, rotation, Time.deltaTime * 1.5f);
         prevClosestPointIndex = closestIndex;
-        prevCurPos = vector;
+        prevCurPos = desiredPosition;
     }
 
     public new void LateUpdate()

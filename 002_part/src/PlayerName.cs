@@ -28,7 +28,7 @@ public class PlayerName : MonoBehaviour
 		this.gameObject.renderer.material.SetColor("_Color", this.TextColor);
 		// The TextMesh on this object is required; if it is missing, textMesh is null and the
 		// assignment below throws.
-		TextMesh textMesh = (this.GetComponent(typeof(TextMesh)) == null)? null : ((TextMesh)this.GetComponent(typeof(TextMesh)));
+		TextMesh textMesh = this.GetComponent(typeof(TextMesh)) as TextMesh;
 		textMesh.text = GameCenterBinding.playerAlias();
 	}
 

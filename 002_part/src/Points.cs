@@ -18,9 +18,8 @@ public class Points : MonoBehaviour
     public virtual void Start()
     {
         base.gameObject.renderer.material.SetColor("_Color", this.TextColor);
-        TextMesh component = this.GetComponent(typeof(TextMesh)) as TextMesh;
-        int levelPoints = GamePoints.LevelPoints;
-        component.text = levelPoints.ToString();
+        TextMesh textMesh = this.GetComponent(typeof(TextMesh)) as TextMesh;
+        textMesh.text = GamePoints.LevelPoints.ToString();
     }
 
     public virtual void Main()

@@ -20,12 +20,12 @@ public class Stars : MonoBehaviour
     {
         base.gameObject.renderer.material.SetColor("_Color", this.TextColor);
         string text = string.Empty;
-        TextMesh component = this.GetComponent(typeof(TextMesh)) as TextMesh;
+        TextMesh textMesh = this.GetComponent(typeof(TextMesh)) as TextMesh;
         for (int i = 0; i < GamePoints.PlayerStars; i++)
         {
             text = RuntimeServices.op_Addition(text, "*");
         }
-        component.text = text;
+        textMesh.text = text;
     }
 
     public virtual void Main()

@@ -124,41 +124,41 @@ public class create_gui : MonoBehaviour
 			
 			GUI.Box(new Rect(0, 0, Screen.width, Screen.height), "");
 			
-			var x = 0;
-			var y = 0;
+			var top = 0;
+			var left = 0;
 			
 			if (menuLevel == "options")
 			{
 				// Centres a 900x580 panel at normal size; at setGUIStyle 2 it is 450x290, with
 				// offsets halved too.
-				x = ((Screen.height / 2) - (290 / setGUIStyle));
-				y = ((Screen.width / 2) - (450 / setGUIStyle));
-				GUI.Box(new Rect(y, x, (900 / setGUIStyle), (580 / setGUIStyle)), "Settings");
+				top = ((Screen.height / 2) - (290 / setGUIStyle));
+				left = ((Screen.width / 2) - (450 / setGUIStyle));
+				GUI.Box(new Rect(left, top, (900 / setGUIStyle), (580 / setGUIStyle)), "Settings");
 				
-				GUI.Label(new Rect((y + (50 / setGUIStyle)), (x + (100 / setGUIStyle)), (150 / setGUIStyle), (30 / setGUIStyle)), "Music Volume");
-				GameSettings.musicVolume = GUI.HorizontalSlider(new Rect((y + (270 / setGUIStyle)), (x + (100 / setGUIStyle)), (550 / setGUIStyle), (40 / setGUIStyle)), GameSettings.musicVolume, 0, 100);
+				GUI.Label(new Rect((left + (50 / setGUIStyle)), (top + (100 / setGUIStyle)), (150 / setGUIStyle), (30 / setGUIStyle)), "Music Volume");
+				GameSettings.musicVolume = GUI.HorizontalSlider(new Rect((left + (270 / setGUIStyle)), (top + (100 / setGUIStyle)), (550 / setGUIStyle), (40 / setGUIStyle)), GameSettings.musicVolume, 0, 100);
 				
-				GUI.Label(new Rect((y + (50 / setGUIStyle)), (x + (200 / setGUIStyle)), (150 / setGUIStyle), (30 / setGUIStyle)), "Effect Volume");
-				GameSettings.soundVolume = GUI.HorizontalSlider(new Rect((y + (270 / setGUIStyle)), (x + (200 / setGUIStyle)), (550 / setGUIStyle), (40 / setGUIStyle)), GameSettings.soundVolume, 0, 100);
+				GUI.Label(new Rect((left + (50 / setGUIStyle)), (top + (200 / setGUIStyle)), (150 / setGUIStyle), (30 / setGUIStyle)), "Effect Volume");
+				GameSettings.soundVolume = GUI.HorizontalSlider(new Rect((left + (270 / setGUIStyle)), (top + (200 / setGUIStyle)), (550 / setGUIStyle), (40 / setGUIStyle)), GameSettings.soundVolume, 0, 100);
 				
-				GUI.Label(new Rect((y + (50 / setGUIStyle)), (x + (300 / setGUIStyle)), (150 / setGUIStyle), (30 / setGUIStyle)), "Sensitivity");
+				GUI.Label(new Rect((left + (50 / setGUIStyle)), (top + (300 / setGUIStyle)), (150 / setGUIStyle), (30 / setGUIStyle)), "Sensitivity");
 				// Minimum 140 and maximum 60 make the slider run the other way, so dragging right
 				// lowers sensitivity.
-				GameSettings.sensitivity = GUI.HorizontalSlider(new Rect((y + (270 / setGUIStyle)), (x + (300 / setGUIStyle)), (550 / setGUIStyle), (40 / setGUIStyle)), GameSettings.sensitivity, 140, 60);
+				GameSettings.sensitivity = GUI.HorizontalSlider(new Rect((left + (270 / setGUIStyle)), (top + (300 / setGUIStyle)), (550 / setGUIStyle), (40 / setGUIStyle)), GameSettings.sensitivity, 140, 60);
 				
-				GUI.Label(new Rect((y + (50 / setGUIStyle)), (x + (400 / setGUIStyle)), (150 / setGUIStyle), (30 / setGUIStyle)), "Calibration");
-				if (GUI.Button(new Rect((y + (250 / setGUIStyle)), (x + (400 / setGUIStyle)), (200 / setGUIStyle), (60 / setGUIStyle)), "Calibration"))
+				GUI.Label(new Rect((left + (50 / setGUIStyle)), (top + (400 / setGUIStyle)), (150 / setGUIStyle), (30 / setGUIStyle)), "Calibration");
+				if (GUI.Button(new Rect((left + (250 / setGUIStyle)), (top + (400 / setGUIStyle)), (200 / setGUIStyle), (60 / setGUIStyle)), "Calibration"))
 				{
 					// Calibration stores the current device tilt as the neutral reading; Reset
 					// restores flat face-up (0, 0, -1).
 					GameSettings.defCenter = new Vector3(Input.acceleration.x, Input.acceleration.y, Input.acceleration.z);
 				}
-				if (GUI.Button(new Rect((y + (500 / setGUIStyle)), (x + (400 / setGUIStyle)), (200 / setGUIStyle), (60 / setGUIStyle)), "Reset"))
+				if (GUI.Button(new Rect((left + (500 / setGUIStyle)), (top + (400 / setGUIStyle)), (200 / setGUIStyle), (60 / setGUIStyle)), "Reset"))
 				{
 					GameSettings.defCenter = new Vector3(0, 0, -1);
 				}
 				
-				if (GUI.Button(new Rect((y + (350 / setGUIStyle)), (x + (500 / setGUIStyle)), (200 / setGUIStyle), (60 / setGUIStyle)), "Save"))
+				if (GUI.Button(new Rect((left + (350 / setGUIStyle)), (top + (500 / setGUIStyle)), (200 / setGUIStyle), (60 / setGUIStyle)), "Save"))
 				{
 					GameSettings.forceSave = true;
 					menuLevel = "";
@@ -168,8 +168,7 @@ public class create_gui : MonoBehaviour
 				// FindObjectsOfTypeAll.
 				GameObject.Find("Music(Clone)").audio.volume = GameSettings.musicVolume / 100;
 				
-				AudioSource[] sAudio = null;
-				sAudio = (AudioSource[])(Resources.FindObjectsOfTypeAll(typeof(AudioSource)));
+				AudioSource[] sAudio = (AudioSource[])(Resources.FindObjectsOfTypeAll(typeof(AudioSource)));
 				foreach (var source in sAudio)
 				{
 					if (source.name != "Music(Clone)")
@@ -180,20 +179,20 @@ public class create_gui : MonoBehaviour
 			}
 			else
 			{
-				x = ((Screen.height / 2) - (200 / setGUIStyle));;
-				y = ((Screen.width / 2) - (250 / setGUIStyle));;
-				GUI.Box(new Rect(y, x, (500 / setGUIStyle), (400 / setGUIStyle)), "Game Menu");
+				top = ((Screen.height / 2) - (200 / setGUIStyle));
+				left = ((Screen.width / 2) - (250 / setGUIStyle));
+				GUI.Box(new Rect(left, top, (500 / setGUIStyle), (400 / setGUIStyle)), "Game Menu");
 				
-				if (GUI.Button(new Rect((y + (20 / setGUIStyle)), (x + (70 / setGUIStyle)), (460 / setGUIStyle), (70 / setGUIStyle)), "Resume game"))
+				if (GUI.Button(new Rect((left + (20 / setGUIStyle)), (top + (70 / setGUIStyle)), (460 / setGUIStyle), (70 / setGUIStyle)), "Resume game"))
 				{
 					forceQuitMenu = true;
 				}
-				if (GUI.Button(new Rect((y + (20 / setGUIStyle)), (x + (170 / setGUIStyle)), (460 / setGUIStyle), (70 / setGUIStyle)), "Settings"))
+				if (GUI.Button(new Rect((left + (20 / setGUIStyle)), (top + (170 / setGUIStyle)), (460 / setGUIStyle), (70 / setGUIStyle)), "Settings"))
 				{
 					menuLevel = "options";
 				}
 				
-				if (GUI.Button(new Rect((y + (20 / setGUIStyle)), (x + (270 / setGUIStyle)), (460 / setGUIStyle), (70 / setGUIStyle)), "Return to main menu"))
+				if (GUI.Button(new Rect((left + (20 / setGUIStyle)), (top + (270 / setGUIStyle)), (460 / setGUIStyle), (70 / setGUIStyle)), "Return to main menu"))
 				{
 					ControlLoading.levelId = "Menu";
 					Application.LoadLevel("Loading");
@@ -216,7 +215,7 @@ public class create_gui : MonoBehaviour
 			
 			if (gui_scoreDif != 0)
 			{
-				var y = "";
+				var prefix = "";
 				if (gui_scoreDif < 0)
 				{
 					SlowMotionFloat = gui_scoreDif;
@@ -228,11 +227,11 @@ public class create_gui : MonoBehaviour
 				else
 				{
 					GUI.skin = guiSkin_pointGreen;
-					y = "+ ";
+					prefix = "+ ";
 				}
 				
 				// gui_scoreDif already carries its sign, so only gains get a "+ " prefix.
-				GUI.Label(new Rect((Screen.width - (170 / setGUIStyle)), ((42 / setGUIStyle)), ((120 / setGUIStyle)), ((20 / setGUIStyle))), y + string.Empty + MainMenuControl.FormatScore(gui_scoreDif));
+				GUI.Label(new Rect((Screen.width - (170 / setGUIStyle)), ((42 / setGUIStyle)), ((120 / setGUIStyle)), ((20 / setGUIStyle))), prefix + string.Empty + MainMenuControl.FormatScore(gui_scoreDif));
 			}
 		}
 	}

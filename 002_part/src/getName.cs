@@ -42,9 +42,9 @@ public class getName : MonoBehaviour
         {
             this.shiftIsOn = true;
         }
-        GameObject gameObject = GameObject.Find("/Keyboard/Name");
-        TextMesh component = gameObject.GetComponent(typeof(TextMesh)) as TextMesh;
-        component.text = GamePoints.PlayerName;
+        GameObject nameObject = GameObject.Find("/Keyboard/Name");
+        TextMesh nameText = nameObject.GetComponent(typeof(TextMesh)) as TextMesh;
+        nameText.text = GamePoints.PlayerName;
         getNameisDone = true;
     }
 
@@ -163,18 +163,18 @@ public class getName : MonoBehaviour
                     }
                 }
             }
-            GameObject gameObject = GameObject.Find("/Keyboard/shift");
+            GameObject shiftKey = GameObject.Find("/Keyboard/shift");
             if (this.shiftIsOn)
             {
-                gameObject.renderer.enabled = true;
+                shiftKey.renderer.enabled = true;
             }
             else
             {
-                gameObject.renderer.enabled = false;
+                shiftKey.renderer.enabled = false;
             }
-            GameObject gameObject2 = GameObject.Find("/Keyboard/Name");
-            TextMesh component = gameObject2.GetComponent(typeof(TextMesh)) as TextMesh;
-            component.text = GamePoints.PlayerName;
+            GameObject nameObject = GameObject.Find("/Keyboard/Name");
+            TextMesh nameText = nameObject.GetComponent(typeof(TextMesh)) as TextMesh;
+            nameText.text = GamePoints.PlayerName;
         }
         else if (getNameisDone && this.keyboardShowed)
         {
