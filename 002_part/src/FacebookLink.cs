@@ -43,15 +43,13 @@ public class FacebookLink : MonoBehaviour {
 	
 	public virtual void  Update (){
 
-		bool Button = true;
-
 		if(!RatingControl.ratingActive)
 		{
 			if (Input.touchCount > 0) 
 			{
 				for (var i = 0; i < Input.touchCount; i++)
 				{	
-					if (guiTexture.HitTest(Input.GetTouch(i).position) && guiTexture.enabled == Button)
+					if (guiTexture.HitTest(Input.GetTouch(i).position) && guiTexture.enabled)
 					{
 						CancelInvoke("OpenLink");
 						Invoke("OpenLink",0.2f);

@@ -16,8 +16,6 @@ public class GameCenterkLink : MonoBehaviour {
 	
 	public virtual void  Update (){
 
-		bool Button = true;
-
 		if(GameCenterBinding.isGameCenterAvailable())
 		{
 			if(!RatingControl.ratingActive)
@@ -26,7 +24,7 @@ public class GameCenterkLink : MonoBehaviour {
 				{
 					for (var i = 0; i < Input.touchCount; i++)
 					{	
-						if (guiTexture.HitTest(Input.GetTouch(i).position) && guiTexture.enabled == Button)
+						if (guiTexture.HitTest(Input.GetTouch(i).position) && guiTexture.enabled)
 						{
 							if (Input.GetTouch(i).phase == TouchPhase.Ended)
 							{

@@ -77,12 +77,12 @@ public class MainMenuControl : MonoBehaviour {
 	private int setGUIStyle = 1;
 	
 	public virtual void Awake() {
-		GameObject objMusic = GameObject.Find("Music(Clone)");
-		if(objMusic == null)
+		GameObject prefabInstance = GameObject.Find("Music(Clone)");
+		if(prefabInstance == null)
 			Instantiate(MusicPrefab, new Vector3(0,0,0), Quaternion.identity);
 				
-		objMusic = GameObject.Find("Rating(Clone)");
-		if(objMusic == null)
+		prefabInstance = GameObject.Find("Rating(Clone)");
+		if(prefabInstance == null)
 			Instantiate(RatingPrefab, new Vector3(0,0,0), Quaternion.identity);
 		
 		Menuitem1.AddComponent("AudioSource");
@@ -152,7 +152,7 @@ public class MainMenuControl : MonoBehaviour {
 			if(items.Length > 4) {
 				item = items[4].Split('=');
 				if(item.Length > 1)
-					GameStore.megaPack = item[1] == "TRUE" ? true : false;
+					GameStore.megaPack = item[1] == "TRUE";
 			}
 		} else {
 			purchasedItem = "lvlPack1=" +  (GameStore.lvlPack1 ? "TRUE" : "FALSE") +
@@ -454,7 +454,7 @@ public class MainMenuControl : MonoBehaviour {
 			}
 			
 			if(MenuOpened != 0) {
-				((GUITexture)GameObject.Find("Facebook").guiTexture).enabled = false;
+				GameObject.Find("Facebook").guiTexture.enabled = false;
 			}
 		}
 		
@@ -585,7 +585,7 @@ public class MainMenuControl : MonoBehaviour {
 	}
 	
 	public virtual void FacebookShow() {
-		((GUITexture)GameObject.Find("Facebook").guiTexture).enabled = true;
+		GameObject.Find("Facebook").guiTexture.enabled = true;
 	}
 	
 	public virtual void MenuitemShow1() {

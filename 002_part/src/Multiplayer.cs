@@ -302,18 +302,18 @@ public class Multiplayer : MonoBehaviour {
 	[RPC]
 	public void ReadyToPlay(bool ready, NetworkPlayer player){
 		
-		bool startT = true;
+		bool allReady = true;
 		
 		for(int i = 0; i < Players.Length; i++) {
 			if(Players[i] == player) 
 				playerReady[i] = ready;
 		
 			if(PlayerSlots[i] == true && playerReady[i] == false) 
-				startT = false;
+				allReady = false;
 		}
 		
-		print(startT);
-		if(startT)
+		print(allReady);
+		if(allReady)
 			networkView.RPC("StartGame", RPCMode.AllBuffered);
 		
 	}

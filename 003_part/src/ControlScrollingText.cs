@@ -56,32 +56,32 @@ public class ControlScrollingText : UnityEngine.MonoBehaviour
     {
         this.captionGameObject.renderer.material.color = this.defaultColor;
         // SetText needs Start to have run first, because textMesh is only looked up here.
-        this.textMesh = ((UnityEngine.TextMesh)(this.captionGameObject.GetComponent("TextMesh")));
+        this.textMesh = (UnityEngine.TextMesh)this.captionGameObject.GetComponent("TextMesh");
     }
     
     public virtual void Update()
     {
         // One state is handled per frame, and a state change takes effect on the next frame.
-        int state_keyVar = this.captionState;
-        if (state_keyVar == this.CAPTION_BRING_UP)
+        int state = this.captionState;
+        if (state == this.CAPTION_BRING_UP)
         {
             this.BringUpText();
         }
         else
         {
-            if (state_keyVar == this.CAPTION_UP)
+            if (state == this.CAPTION_UP)
             {
                 this.UpdateScroll();
             }
             else
             {
-                if (state_keyVar == this.CAPTION_BRING_DOWN)
+                if (state == this.CAPTION_BRING_DOWN)
                 {
                     this.BringDownText();
                 }
                 else
                 {
-                    if (state_keyVar == this.CAPTION_DOWN)
+                    if (state == this.CAPTION_DOWN)
                     {
                     }
                     else
@@ -101,22 +101,18 @@ public class ControlScrollingText : UnityEngine.MonoBehaviour
         // happens when the centre reaches 8.
         if ((curXPos - (textBounds.size.x / 2)) >= this.captionEndXPos)
         {
-            float changeXPos;
             // Centre goes to start plus half the width, so the left edge lands on
             // captionStartXPos. With start -6 and width 4, the centre is -4.
-            changeXPos = this.captionStartXPos + (textBounds.size.x / 2);
-            UnityEngine.Vector3 temp_up_0 = this.captionGameObject.transform.position;
-            temp_up_0.x = changeXPos;
-            this.captionGameObject.transform.position = temp_up_0;
+            UnityEngine.Vector3 position = this.captionGameObject.transform.position;
+            position.x = this.captionStartXPos + (textBounds.size.x / 2);
+            this.captionGameObject.transform.position = position;
         }
         else
         {
             curXPos += (UnityEngine.Time.deltaTime * this.scrollSpeed);
-            float temp_0;
-            temp_0 = curXPos;
-            UnityEngine.Vector3 temp_up_1 = this.captionGameObject.transform.position;
-            temp_up_1.x = temp_0;
-            this.captionGameObject.transform.position = temp_up_1;
+            UnityEngine.Vector3 position = this.captionGameObject.transform.position;
+            position.x = curXPos;
+            this.captionGameObject.transform.position = position;
         }
     }
     
@@ -130,11 +126,9 @@ public class ControlScrollingText : UnityEngine.MonoBehaviour
             // The last step can pass visibleYPos by up to one frame's move, and the state switches
             // on the following frame.
             curYPos += (UnityEngine.Time.deltaTime * this.moveSpeed);
-            float temp_3;
-            temp_3 = curYPos;
-            UnityEngine.Vector3 temp_up_5 = this.transform.position;
-            temp_up_5.y = temp_3;
-            this.transform.position = temp_up_5;
+            UnityEngine.Vector3 position = this.transform.position;
+            position.y = curYPos;
+            this.transform.position = position;
         }
         else
         {
@@ -148,11 +142,9 @@ public class ControlScrollingText : UnityEngine.MonoBehaviour
         if (curYPos > this.hiddenYPos)
         {
             curYPos -= (UnityEngine.Time.deltaTime * this.moveSpeed);
-            float temp_1;
-            temp_1 = curYPos;
-            UnityEngine.Vector3 temp_up_2 = this.transform.position;
-            temp_up_2.y = temp_1;
-            this.transform.position = temp_up_2;
+            UnityEngine.Vector3 position = this.transform.position;
+            position.y = curYPos;
+            this.transform.position = position;
         }
         else
         {
