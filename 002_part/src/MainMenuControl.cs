@@ -143,16 +143,16 @@ public class MainMenuControl : MonoBehaviour {
 		string purchasedItem = SaveLoadData.LoadDataFromFile(GameSettings.ApplicationDir + "/../../Documents", "purchaseditems.dat");
 		if(!string.IsNullOrEmpty(purchasedItem) && purchasedItem != string.Empty) {
 			print(purchasedItem);
-			var items = purchasedItem.Split('|');
-			var item = items[0].Split('=');
+			var items = purchasedItem.Split("|"[0]);
+			var item = items[0].Split("="[0]);
 			GameStore.lvlPack1 = true;
 			GameStore.lvlPack2 = true;
 			GameStore.lvlPack3 = true;
 			GameStore.levelPack = true;
 			if(items.Length > 4) {
-				item = items[4].Split('=');
+				item = items[4].Split("="[0]);
 				if(item.Length > 1)
-					GameStore.megaPack = item[1] == "TRUE";
+					GameStore.megaPack = item[1] == "TRUE" ? true : false;
 			}
 		} else {
 			purchasedItem = "lvlPack1=" +  (GameStore.lvlPack1 ? "TRUE" : "FALSE") +

@@ -19,7 +19,7 @@ public class NextLevel : MonoBehaviour
 
     public virtual void Update()
     {
-        var nextLevel = 0;
+        var num = 0;
         if (!RatingControl.ratingActive)
         {
             var rightPressed = Input.GetKey(KeyCode.RightArrow);
@@ -34,10 +34,10 @@ public class NextLevel : MonoBehaviour
                 GamePoints.LevelPoints = 0;
                 // Splits on 'l', the fifth character of "Level", so "Level7" gives data[1] = "7".
                 data = GamePoints.PlayerNextLevel.Split("Level"[4]);
-                nextLevel = UnityBuiltins.parseInt(data[1]);
-                print(nextLevel);
+                num = UnityBuiltins.parseInt(data[1]);
+                print(num);
                 // Levels 11 and up need the level pack; without it the menu opens instead.
-                if (nextLevel >= 11 && !GameStore.levelPack)
+                if (num >= 11 && !GameStore.levelPack)
                 {
                     ControlLoading.levelId = "Menu";
                     MainMenuControl.forceOpenMenu = true;
@@ -74,8 +74,8 @@ public class NextLevel : MonoBehaviour
 
                         GamePoints.LevelPoints = 0;
                         data = GamePoints.PlayerNextLevel.Split("Level"[4]);
-                        nextLevel = UnityBuiltins.parseInt(data[1]);
-                        if (nextLevel >= 11 && !GameStore.levelPack)
+                        num = UnityBuiltins.parseInt(data[1]);
+                        if (num >= 11 && !GameStore.levelPack)
                         {
                             ControlLoading.levelId = "Menu";
                             MainMenuControl.forceOpenMenu = true;
