@@ -16,8 +16,8 @@ public class GameSettings : UnityEngine.MonoBehaviour
 
 	public virtual void Awake()
 	{
-		// -1 is Unity's SleepTimeout.NeverSleep, so the screen never dims during play.
-		UnityEngine.Screen.sleepTimeout = -1;
+		// The screen never dims during play.
+		UnityEngine.Screen.sleepTimeout = UnityEngine.SleepTimeout.NeverSleep;
 		GameSettings.isPaused = false;
 		GameSettings.ApplicationDir = UnityEngine.Application.dataPath;
 		GameSettings.actualLevel = this.level_index;

@@ -222,7 +222,7 @@ public class create_gui : MonoBehaviour
 					GUI.skin = guiSkin_pointRed;
 					// A penalty of 1500 gives -1500 / 1500 * 10 = -10, so index 10 draws the full
 					// bar; a larger penalty (slow motion and a checkpoint together) also draws it.
-					GUI.Box(new Rect(((Screen.width / 2.5f)), ((10)), ((80)), ((20))), string.Empty + score[Math.Min(10, -1 * UnityScript.Lang.UnityBuiltins.parseInt((SlowMotionFloat / 1500 * 10)))]);
+					GUI.Box(new Rect(((Screen.width / 2.5f)), ((10)), ((80)), ((20))), string.Empty + score[Math.Min(10, -1 * UnityScript.Lang.UnityBuiltins.parseInt((SlowMotionFloat / slowMotionValue * 10)))]);
 				}
 				else
 				{

@@ -497,6 +497,11 @@ namespace UnityEngine
 		}
 	}
 
+	public sealed class SleepTimeout
+	{
+		public const int NeverSleep = -1;
+	}
+
 	public class Screen
 	{
 		public static int width { get; set; } = 1024;
