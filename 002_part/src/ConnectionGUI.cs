@@ -189,11 +189,9 @@ public class ConnectionGUI : MonoBehaviour
                         this.lastHostListRequest = (int)Time.realtimeSinceStartup;
                     }
                     row = 1;
-                    HostData[] hostList = MasterServer.PollHostList();
+                    HostData[] hosts = MasterServer.PollHostList();
                     int hostIndex = 0;
-                    HostData[] hosts = hostList;
-                    int hostCount = hosts.Length;
-                    while (hostIndex < hostCount)
+                    while (hostIndex < hosts.Length)
                     {
                         string label = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(hosts[hostIndex].gameName, " "), hosts[hostIndex].connectedPlayers), " / "), hosts[hostIndex].playerLimit);
                         if (GUI.Button(new Rect(x + 20, y + 60 + (row * 50), 460f, 50f), label))
@@ -362,12 +360,12 @@ public class ConnectionGUI : MonoBehaviour
 
     public virtual void SyncWithClient()
     {
-        this.networkView.RPC("ResetPlayersData", RPCMode.OthersBuffered, new object[0]);
+        this.networkView.RPC("ResetPlayersData", RPCMode.OthersBuffered);
         for (int i = 0; i < Multiplayer.Players.Length; i++)
         {
             if (Multiplayer.PlayerSlots[i])
             {
-                this.networkView.RPC("SyncWithServer", RPCMode.OthersBuffered, new object[] { Multiplayer.Nicks[i], Multiplayer.Players[i] });
+                this.networkView.RPC("SyncWithServer", RPCMode.OthersBuffered, Multiplayer.Nicks[i], Multiplayer.Players[i]);
             }
         }
     }
@@ -408,7 +406,7 @@ public class ConnectionGUI : MonoBehaviour
         this.connection = true;
         this.syncToServer = false;
         this.networkMsg = "Waiting for syncronization...";
-        this.networkView.RPC("SetPlayerName", RPCMode.Server, new object[] { Multiplayer.myNick, Network.player });
+        this.networkView.RPC("SetPlayerName", RPCMode.Server, Multiplayer.myNick, Network.player);
     }
 
     public virtual void OnFailedToConnect(NetworkConnectionError error)

@@ -18,12 +18,10 @@ public class GombaEvent : UnityEngine.MonoBehaviour
 		{
 			// The push runs horizontally from this object's centre to the first contact point, so
 			// a hit farther off-centre pushes harder.
-			UnityEngine.ContactPoint contactPoint = hit.contacts[0];
-			UnityEngine.Vector3 point = contactPoint.point;
-			UnityEngine.Vector3 a = point - this.transform.position;
+			UnityEngine.Vector3 push = hit.contacts[0].point - this.transform.position;
 			// Zeroing y keeps the push flat so the ball is not launched upward.
-			a.y = 0f;
-			hit.rigidbody.AddForce(a * this.forcePower);
+			push.y = 0f;
+			hit.rigidbody.AddForce(push * this.forcePower);
 		}
 	}
 

@@ -15,7 +15,7 @@ public class HiPosition : MonoBehaviour
     public HiPosition() : base()
     {
         // Boxed ints from the array are unboxed as floats to build white text colour.
-        theColor = new UnityScript.Lang.Array(new object[] {1, 1, 1});
+        theColor = new UnityScript.Lang.Array(1, 1, 1);
         TextColor = new Color(Boo.Lang.Runtime.RuntimeServices.UnboxSingle(theColor[0]), Boo.Lang.Runtime.RuntimeServices.UnboxSingle(theColor[1]), Boo.Lang.Runtime.RuntimeServices.UnboxSingle(theColor[2]), 1);
     }
 

@@ -14,7 +14,7 @@ public class LevelTime : MonoBehaviour
 
     public LevelTime() : base()
     {
-        theColor = new UnityScript.Lang.Array(new object[] {1, 1, 1});
+        theColor = new UnityScript.Lang.Array(1, 1, 1);
         TextColor = new Color(Boo.Lang.Runtime.RuntimeServices.UnboxSingle(theColor[0]), Boo.Lang.Runtime.RuntimeServices.UnboxSingle(theColor[1]), Boo.Lang.Runtime.RuntimeServices.UnboxSingle(theColor[2]), 1);
     }
 

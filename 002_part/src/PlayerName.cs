@@ -12,12 +12,7 @@ public class PlayerName : MonoBehaviour
 
 	public PlayerName()
 	{
-		this.theColor = new UnityScript.Lang.Array(new object[]
-		{
-			1,
-			1,
-			1
-		});
+		this.theColor = new UnityScript.Lang.Array(1, 1, 1);
 		// The Color is built once in the constructor, so later edits to theColor do not change
 		// TextColor; the inspector's TextColor value is what Start applies.
 		this.TextColor = new Color(RuntimeServices.UnboxSingle(this.theColor[0]), RuntimeServices.UnboxSingle(this.theColor[1]), RuntimeServices.UnboxSingle(this.theColor[2]), 1f);

@@ -11,7 +11,7 @@ public class Points : MonoBehaviour
 
     public Points()
     {
-        this.theColor = new UnityScript.Lang.Array(new object[] { 1, 1, 1 });
+        this.theColor = new UnityScript.Lang.Array(1, 1, 1);
         this.TextColor = new Color(Boo.Lang.Runtime.RuntimeServices.UnboxSingle(this.theColor[0]), Boo.Lang.Runtime.RuntimeServices.UnboxSingle(this.theColor[1]), Boo.Lang.Runtime.RuntimeServices.UnboxSingle(this.theColor[2]), 1f);
     }
 
