@@ -44,18 +44,17 @@ public class Respawn : MonoBehaviour
         position = transform.position;
         position.z = myDestroyPos.z;
         transform.position = position;
-        int type = deathType;
         // Types 0 and 5 shrink by 0.01 per call, type 4 collapses the ball at once, and other
         // values keep its size.
-        if (type == 0)
+        if (deathType == 0)
         {
             transform.localScale = transform.localScale - new Vector3(0.01f, 0.01f, 0.01f);
         }
-        else if (type == 4)
+        else if (deathType == 4)
         {
             transform.localScale = new Vector3(0.001f, 0.001f, 0.001f);
         }
-        else if (type == 5)
+        else if (deathType == 5)
         {
             transform.localScale = transform.localScale - new Vector3(0.01f, 0.01f, 0.01f);
         }

@@ -113,14 +113,14 @@ public class m_Follow : MonoBehaviour {
 			
 			// The up vector is built from relativePoint, so the view rolls with the point it looks
 			// at.
-			Vector3 relativePoint2 	= new Vector3(0, relativePoint.z, -relativePoint.y); 
+			Vector3 upVector 	= new Vector3(0, relativePoint.z, -relativePoint.y); 
 				 
 			// Smoothing cam move
 			transform.position 		= Vector3.SmoothDamp(transform.position, wantedPosition3, ref Velocity, smoothTime); 
 			
 			
 			// Smoothing cam rotation: relativePoint is a direction from the camera.
-			transform.LookAt(transform.position + relativePoint, relativePoint2);
+			transform.LookAt(transform.position + relativePoint, upVector);
 				
 			
 			
