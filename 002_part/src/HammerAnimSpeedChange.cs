@@ -23,9 +23,8 @@ public class HammerAnimSpeedChange : MonoBehaviour
     public new void OnCollisionEnter()
     {
         SelectObjectAnim1.animation["Take 001"].speed = AnimSpeed;
-        Transform transform = gameObject.transform;
-        transform.audio.volume = GameSettings.soundVolume / 100;
-        transform.audio.PlayOneShot(Sound);
+        audio.volume = GameSettings.soundVolume / 100;
+        audio.PlayOneShot(Sound);
         SelectSwichObjectMaterial.renderer.material = matOn;
         // enable latches to 1 on the first hit only. Later hits and exits just restart the timer
         // through CurrentTime.

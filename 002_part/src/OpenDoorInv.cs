@@ -13,15 +13,14 @@ public class OpenDoorInv : MonoBehaviour
     {
         if (distanceObject)
         {
-            float res = Vector3.Distance(distanceObject.position, gameObject.transform.position);
+            float distance = Vector3.Distance(distanceObject.position, gameObject.transform.position);
             // Fires when distanceObject is at least EnableDistant away, the opposite of OpenDor.
             // Nothing here lowers doorCooldown, so the door plays once until something resets it
             // to 0.
-            if (!(res < EnableDistant) && doorCooldown == 0)
+            if (!(distance < EnableDistant) && doorCooldown == 0)
             {
-                Transform transform = gameObject.transform;
-                transform.audio.PlayOneShot(Sound);
-                transform.animation.Play("EndDoorOpen");
+                audio.PlayOneShot(Sound);
+                animation.Play("EndDoorOpen");
                 doorCooldown = 10;
             }
         }

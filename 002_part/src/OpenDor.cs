@@ -13,15 +13,14 @@ public class OpenDor : MonoBehaviour
     {
         if (distanceObject)
         {
-            float res = Vector3.Distance(distanceObject.position, gameObject.transform.position);
+            float distance = Vector3.Distance(distanceObject.position, gameObject.transform.position);
             // Fires once distanceObject is within EnableDistant, boundary included. Nothing here
             // lowers doorCooldown, so the door plays once until something resets it to 0. The
             // object needs an AudioSource and an EndDoorOpen animation clip.
-            if (!(res > EnableDistant) && doorCooldown == 0)
+            if (!(distance > EnableDistant) && doorCooldown == 0)
             {
-                Transform transform = gameObject.transform;
-                transform.audio.PlayOneShot(Sound);
-                transform.animation.Play("EndDoorOpen");
+                audio.PlayOneShot(Sound);
+                animation.Play("EndDoorOpen");
                 doorCooldown = 10;
             }
         }
