@@ -29,9 +29,9 @@ public class VentiEvent : MonoBehaviour {
 		hit = new RaycastHit();
 
 		
-		GameObject[] resource_list = GameObject.FindGameObjectsWithTag("Player");
+		GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
 
-		foreach (GameObject item in resource_list)
+		foreach (GameObject item in players)
 		{
 			direction = item.transform.position - transform.position; //richtung von venti zu ball
 			angle = Vector3.Angle(direction, transform.forward); //Winkel zwischen venti und ball

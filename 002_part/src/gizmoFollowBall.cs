@@ -54,8 +54,8 @@ public class gizmoFollowBall : MonoBehaviour
 			if (speed.magnitude < 0.01f) speed = new Vector3(1, 0, 0);
 		}
 		// Averages two steps' velocity and turns a quarter of the way toward it.
-		Vector3 target = Vector3.Slerp(transform.forward, Vector3.Lerp(oldSpeed, speed, 0.5f) * 10, 0.25f);
-		transform.LookAt(transform.position + target);
+		Vector3 lookDirection = Vector3.Slerp(transform.forward, Vector3.Lerp(oldSpeed, speed, 0.5f) * 10, 0.25f);
+		transform.LookAt(transform.position + lookDirection);
 
 		oldPosition = transform.position;
 		oldSpeed = speed;
