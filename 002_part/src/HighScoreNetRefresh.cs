@@ -270,10 +270,8 @@ public class HighScoreNetRefresh : MonoBehaviour
 						string[] positionParts = player[2].Split(';');
 						GamePoints.PlayerPosition = positionParts[0];
 						HighScore.HighScoreGet(Leveln);
-						OneTime1 = 1;
-					} else {
-						OneTime1 = 1;
 					}
+					OneTime1 = 1;
 				}
 			}
 			if (OneTime1 == 1 && OneTime == 0 && HighScore.resultIsDone) {
